@@ -1,0 +1,18 @@
+using UnityEngine;
+using Belterio.BattleActionField;
+
+/// <summary>
+/// Start and Update are empty, so this component has no effect.
+/// </summary>
+public class PlayerMessageReceiver : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
