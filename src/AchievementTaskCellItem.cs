@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Cross;
 
 /// <summary>
 /// One entry in the achievement list, looked up by task type and id. Otherwise it is built like the

@@ -92,6 +92,8 @@ public static class PropType
     public const int Type_8 = 8;
     public const int Type_9 = 9;
     public const int Type_10 = 10;
+    // Detail kinds for PropDetailController.SetType (see PropDetailController.DataType)
+    public const int TOOLS = 1, COIN = 2, GOLD = 3, HERO = 5, BABYEXP = 6;
 }
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using DXTEST;
 
 public class BabyHangupSceneItem : UIDragItem {
     //全局变量（数据加UI,数据从服务器获取，UI从配置获取）

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DataTable;
 /// <summary>
 /// Drag item.
 /// </summary>

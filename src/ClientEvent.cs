@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-public delegate void ObjectDelegate(object e);
 
 public class ClientEventArgs
 {

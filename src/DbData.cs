@@ -248,6 +248,7 @@ public class DBUserInfoManager
             Debug.LogError("creat new db");
             // Records the current version before the first database is created.
             PlayerPrefs.SetString("user_client_version", newversion);
+            path = string.Format(GameConfig.DBUserInfoLocalPath, newversion);
             FileStream stream = File.Create(path);
             stream.Close();
             stream.Dispose();
@@ -611,7 +612,7 @@ public class DBUserInfoManager
     /// </summary>
     /// <param name="tableName">表名</param>
     /// <param name="valueArray">值数组</param>
-    public static void InsertInfo(string tableName, string[] valueArray, bool force)
+    public static void InsertInfo(string tableName, string[] valueArray, bool force = false)
     {
         // With force, the write runs at once in its own transaction. Otherwise it is queued and
         // runs in a later Update. The queue keeps the caller's array, so the array must not be
@@ -641,7 +642,7 @@ public class DBUserInfoManager
     /// <param name="colsvalues">值</param>
     /// <param name="selectkey">索引列名</param>
     /// <param name="selectvalue">索引值</param>
-    public static void UpdateInfo(string tableName, string[] cols, string[] colsvalues, string selectkey, string selectvalue, bool force)
+    public static void UpdateInfo(string tableName, string[] cols, string[] colsvalues, string selectkey, string selectvalue, bool force = false)
     {
         // The same force rule as InsertInfo. The queued entry holds the caller's arrays.
         if (force)
@@ -670,7 +671,7 @@ public class DBUserInfoManager
     /// <param name="tableName"></param>
     /// <param name="cols"></param>
     /// <param name="colsvalues"></param>
-    public static void DeleteInfo(string tableName, string[] cols, string[] colsvalues, bool force)
+    public static void DeleteInfo(string tableName, string[] cols, string[] colsvalues, bool force = false)
     {
         // The same force rule as InsertInfo. cols and colsvalues are passed on to DeleteItems as
         // given.

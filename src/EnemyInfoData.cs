@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Com.Game.Data;
 
 /// <summary>
 /// Holds the enemy preview: one model instantiated under the "EnemyTrans" object, plus a camera

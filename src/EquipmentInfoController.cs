@@ -1,6 +1,5 @@
 using UnityEngine; 
 using ProtoBuf; 
-using Com.Game.Module;
  
 /// <summary>
 /// 装备信息控制器类

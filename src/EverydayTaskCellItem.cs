@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Cross;
 
 /// <summary>
 /// One entry in the daily task list. It is a plain object wrapped around an existing row transform,

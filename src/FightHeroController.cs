@@ -1,9 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Com.Game.Utils;
-using Com.Game.Manager;
-using Kit;
-using Com.Game;
 using ProtoBuf;
 /// <summary>
 /// 战斗界面控制器类
@@ -481,7 +477,7 @@ public class FightHeroController : IController
         return mSkillId1;
     }
 
-    public void ChangeHp(int hp,bool isbaby )
+    public void ChangeHp(int hp,bool isbaby = false)
     {
         mUIFightHero.ChangeHp(hp, isbaby);
     }

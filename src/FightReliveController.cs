@@ -1,6 +1,4 @@
 using UnityEngine;
-using Com.Game.Manager;
-using Com.Game.View;
 
 /// <summary>
 /// 战斗界面控制器类

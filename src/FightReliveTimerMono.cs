@@ -1,5 +1,4 @@
 using UnityEngine;
-using Com.Game.Utils;
 
 public class FightReliveTimerMono : IMonoBase {
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using Com.Game.Utils;
 using ProtoBuf;
-using Com.Game.Data;
 
 public class FightSkillController : IController
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Cross;
-using protocol.game;
 
 /// <summary>
 /// Hero card on the formation screen. Tapping the card opens hero details, and its button puts the

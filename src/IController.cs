@@ -7,6 +7,9 @@ using UnityEngine;
 /// </summary>
 public class IController : ClientEventDispatcher
 {
+	// Pop-up effect codes given to UIManager.OpenUI: 0 none, 1 zoom, 2 lesser (EPopEffect.Slide is 3)
+	public enum PopEffect { Zoom = 1, Lesser = 2 }
+
 	public IController ()
 	{
 	}

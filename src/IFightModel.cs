@@ -1242,9 +1242,9 @@ public class IFightModel
             if (no != null && no.decoid != 0)
             {
                 DecoData decoData = ConfigManager.Instance.DecoConfigClass.GetData(no.decoid);
-                string decoPath = ComTool.GetABNameByPath(decoData.model);
-                UnityEngine.Object prefab_Deco = IResManager.Instance.GetRes(decoData.model, decoPath);
-                GameObject temp_Deco = GameObjectTool.Instantiate(prefab_Deco);
+                string decoName = ComTool.GetABNameByPath(decoData.model);
+                UnityEngine.Object decoPrefab = IResManager.Instance.GetRes(decoData.model, decoName);
+                GameObject temp_Deco = GameObjectTool.Instantiate(decoPrefab);
                 temp_Deco.transform.parent = _model.transform;
                 temp_Deco.transform.localPosition = Vector3.zero;
                 temp_Deco.transform.localRotation = Quaternion.identity;

@@ -12,6 +12,7 @@ public class IHelp
     static int mSound = 1;
     static int mMusic = 1;
     static int mEffect = 3;
+    public const int HIGHEFFECT = 3; // game_effect: 1 low, 2 middle, 3 high
     static bool mGamePause = false;
     static bool mFightOver = false;
     static bool mPlayWinAction = false;

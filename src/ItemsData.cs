@@ -17,6 +17,8 @@ public class ItemsData
     public int maxnum;
     public int sale;
     public string kuang;
+    // Item table "type": 2 equipment (shown with stars), 4 piece
+    public enum ClassType { TASK = 2, SOUL = 4 }
 }
 
 public class PropData : ItemsData

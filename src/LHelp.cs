@@ -9,6 +9,9 @@ using Object = UnityEngine.Object;
 
 public class LHelp
 {
+    // GameConfig.GetGreenVersion(): 1 is the green (healthy) version without real-money pay
+    public enum GreenVersionId { Healthy = 1 }
+
     public static void Push(BetterList<byte> buffer, byte value)
     {
         buffer.Add(value);

@@ -35,7 +35,7 @@ public class LabelFightManger
         List<int> skillList = new List<int>();
 
         //主角技能配置 需要预下载
-        ILPlayerMe mPlayerMe = ServiceManager.ServiceScene.GetMainRole();
+        RoleObject mPlayerMe = ServiceManager.ServiceScene.GetMainRole();
 
         int occId = mPlayerMe.GetOcc();
 

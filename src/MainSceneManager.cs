@@ -1,9 +1,6 @@
 using UnityEngine;
-using Welrovo.Util;
 using System;
 using System.Collections.Generic;
-using Welrovo.Game;
-using Welrovo.GameData;
 /// <summary>
 /// Single instance that preloads main-city assets, runs the entry steps and unloads on exit. Its
 /// first-entry flags live as long as the instance, which is never replaced.

@@ -549,6 +549,7 @@ public class StarReward {
 }
 
 public class CarbonReward {
+    public enum BONUSTYOE { GOLD = 1, COIN = 2, ITEM = 3, NPC = 4, BABYEXP = 6 }//type: 1钻石 2金钱 3道具 4英雄 6宝宝经验
     public int type;
     public int id;
     public int num;

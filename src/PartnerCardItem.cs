@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Cross;
 
 /// <summary>
 /// Partner card on the formation screen, identified by its Occid.

@@ -7,6 +7,8 @@ public class PropDetailController
     : IController
 {
 	private int  type;
+	// Kinds of SetType: the data is an item id, a coin/diamond/exp amount, an occ, hero or skill id
+	public enum DataType { Item = 1, Coin = 2, Gold = 3, Occ = 4, Hero = 5, BabyExp = 6, Skill = 7 }
 	
 	private  PropDetailController()
 	{

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Belterio.BattleActionField;
 using LitJson;
-using Belterio.Data;
 
 /// <summary>
 /// Values follow declaration order from 0. Reordering changes what stored numbers mean.

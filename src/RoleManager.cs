@@ -7,6 +7,7 @@ using System.Collections.Generic;
 /// OnDestroy.
 /// </summary>
 public class RoleManager : MonoBehaviour {
+    public const string TAG_ROLE = "role", TAG_NPC = "npc";//角色与敌人的GameObject.tag
 
     public List<RoleController> mMainRoles;
     public List<RoleController> mEnemeys;

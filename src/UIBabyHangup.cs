@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DXTEST;
 
 public class UIBabyHangup : UITop {
     // 标签列表

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Detail popup fields for one backpack item: name, icon, text, HP, attack.

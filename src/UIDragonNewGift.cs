@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using bag;
 
 // 紫宝龙套新手专享礼包
 public class UIDragonNewGift : UIBase

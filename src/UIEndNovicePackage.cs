@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 
 using System.Collections.Generic;
-using Dxx.XmlTable;
 using System.Timers;
 public class UIEndNovicePackage : UIBase
 {

@@ -1227,7 +1227,7 @@ public class UIHeroDetail : UITop
                 switch (GameConfig.GetGreenVersion())
                 {
                     case 0:
-                        PelriNix.Pay("SuperDragon", "force/uinew/herodetail/herodetail");
+                        DXIGame.Pay("SuperDragon", "force/uinew/herodetail/herodetail");
                         DragonNewGiftController.GetInstance().Pay = GetUnLockAllHero;
                         ServiceManager.ServiceScene.GetMainRole().SetAstrictshop(1051.ToString());
                         break;
@@ -1238,7 +1238,7 @@ public class UIHeroDetail : UITop
                         ServiceManager.ServiceScene.GetMainRole().SetAstrictshop(1051.ToString());
                         break;
                     case 2:
-                        PelriNix.Pay("SuperDragon", "force/uinew/herodetail/herodetail");
+                        DXIGame.Pay("SuperDragon", "force/uinew/herodetail/herodetail");
                         DragonNewGiftController.GetInstance().Pay = GetUnLockAllHero;
                         ServiceManager.ServiceScene.GetMainRole().SetAstrictshop(1051.ToString());
                         break;
@@ -1268,7 +1268,7 @@ public class UIHeroDetail : UITop
             // The CostType 1 result arrives later in PayCallBack under the Hero_1/Hero_2 ids.
             if (posdata.CostType == 1)
             {
-                PelriNix.Pay(posdata.PayCode, UIPath);
+                DXIGame.Pay(posdata.PayCode, UIPath);
             }
             else if(posdata.CostType == 2)
             {
@@ -1576,7 +1576,7 @@ public class UIHeroDetail : UITop
             case 0:
                 if (UserGuideController.getInstance().CheckOver())
                 {
-                    PelriNix.Pay("Hero_Max", UIPath);
+                    DXIGame.Pay("Hero_Max", UIPath);
                 }
                 else
                 {
@@ -1591,7 +1591,7 @@ public class UIHeroDetail : UITop
             case 2:
                 if (UserGuideController.getInstance().CheckOver())
                 {
-                    PelriNix.Pay("Hero_Max", UIPath);
+                    DXIGame.Pay("Hero_Max", UIPath);
                 }
                 else
                 {
@@ -1603,7 +1603,7 @@ public class UIHeroDetail : UITop
     }
     private void SuperHeroLevelUp()
     {
-        PelriNix.Pay("Hero_Max", UIPath);
+        DXIGame.Pay("Hero_Max", UIPath);
     }
 
     #region baby level up
@@ -1632,7 +1632,7 @@ public class UIHeroDetail : UITop
         bool getbaby = false;
         if (type == 1)
         {
-            PelriNix.Pay(posdata.PayCode, UIPath);
+            DXIGame.Pay(posdata.PayCode, UIPath);
         }
         else if (type == 2)
         {
@@ -1967,7 +1967,7 @@ public class UIHeroDetail : UITop
         HeroData data = ConfigManager.Instance.HeroConfigClass.GetHeroData(mPreRoleItem.npcdata.npcId);
         string id = string.Empty;
         id = "Hero_MaxEvo";
-        PelriNix.Pay(id, UIPath);
+        DXIGame.Pay(id, UIPath);
     }
     private void HeroExpEffect1()
     {
@@ -2099,7 +2099,7 @@ public class UIHeroDetail : UITop
             case 0:
                 if (UserGuideController.getInstance().CheckOver())
                 {
-                    PelriNix.Pay("Equip_Max", UIPath);
+                    DXIGame.Pay("Equip_Max", UIPath);
                 }
                 else
                 {
@@ -2114,7 +2114,7 @@ public class UIHeroDetail : UITop
             case 2:
                 if (UserGuideController.getInstance().CheckOver())
                 {
-                    PelriNix.Pay("Equip_Max", UIPath);
+                    DXIGame.Pay("Equip_Max", UIPath);
                 }
                 else
                 {
@@ -2126,7 +2126,7 @@ public class UIHeroDetail : UITop
     }
     private void SuperWeaponLevelUp()
     {
-        PelriNix.Pay("Equip_Max", UIPath);
+        DXIGame.Pay("Equip_Max", UIPath);
     }
 	/// <summary>
 	/// Runs the upgrade event of every level in (oldlevel, newlevel]. Example: 3 → 6 checks 4, 5

@@ -702,7 +702,7 @@ public class UIMainCity : UIBase
             switch (GameConfig.GetGreenVersion())
             {
                 case 0:
-                    RENBENEXGame.Pay("Hero_Max", UIPath);
+                    DXIGame.Pay("Hero_Max", UIPath);
                     break;
                 case 1:
                     //极限升级
@@ -710,7 +710,7 @@ public class UIMainCity : UIBase
                     MaxUpgradeController.getInstance().InitUI();
                     break;
                 case 2:
-                    RENBENEXGame.Pay("Hero_Max", UIPath);
+                    DXIGame.Pay("Hero_Max", UIPath);
                     break;
             }
         }
@@ -719,14 +719,14 @@ public class UIMainCity : UIBase
             switch (GameConfig.GetGreenVersion())
             {
                 case 0:
-                    RENBENEXGame.Pay("Equip_Max", "force/uinew/maincity/uimaincity");
+                    DXIGame.Pay("Equip_Max", "force/uinew/maincity/uimaincity");
                     break;
                 case 1:
                     MaxUpgradeController.getInstance().SetItemdata("Equip_Max", mPreWeapon, SuperWeaponUp);
                     MaxUpgradeController.getInstance().InitUI();
                     break;
                 case 2:
-                    RENBENEXGame.Pay("Equip_Max", "force/uinew/maincity/uimaincity");
+                    DXIGame.Pay("Equip_Max", "force/uinew/maincity/uimaincity");
                     break;
             }
         }
@@ -871,14 +871,14 @@ public class UIMainCity : UIBase
             switch (GameConfig.GetGreenVersion())
             {
                 case 0:
-                    RENBENEXGame.Pay("SuperDragon", "force/uinew/maincity/uimaincity");
+                    DXIGame.Pay("SuperDragon", "force/uinew/maincity/uimaincity");
                     break;
                 case 1:
                     DragonNewGiftController.GetInstance().Id = 1051;
                     DragonNewGiftController.GetInstance().InitUI();
                     break;
                 case 2:
-                    RENBENEXGame.Pay("SuperDragon", "force/uinew/maincity/uimaincity");
+                    DXIGame.Pay("SuperDragon", "force/uinew/maincity/uimaincity");
                     break;
             }
         }
@@ -1218,7 +1218,7 @@ public class UIMainCity : UIBase
 
     private void SuperHeroLevelUp()
     {
-        RENBENEXGame.Pay("Hero_Max", UIPath);
+        DXIGame.Pay("Hero_Max", UIPath);
     }
 
     //武将素质强化
@@ -1255,7 +1255,7 @@ public class UIMainCity : UIBase
             payId = "Hero_Evo6";
         }
 
-        RENBENEXGame.Pay(payId, UIPath);
+        DXIGame.Pay(payId, UIPath);
     }
 
     //显示英雄升级特效
@@ -1310,7 +1310,7 @@ public class UIMainCity : UIBase
 
     private void SuperWeaponUp()
     {
-        RENBENEXGame.Pay("Equip_Max", UIPath);
+        DXIGame.Pay("Equip_Max", UIPath);
     }
 
     private void OnClickSkill1Event(GameObject go)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SDK;
 //多龙悠闲礼包
 public class UIManyDragonsGift : UIBase
 {

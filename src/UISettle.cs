@@ -4,6 +4,7 @@ using UnityEngine;
 
 public class UISettle : UIBase
 {
+    public bool NeedSortOrder = true; // SettleFightController turns it off
     string mBabyCatch = string.Empty;
     string mPayCode = string.Empty;
     /// <summary>
@@ -1193,7 +1194,7 @@ public class UISettle : UIBase
         else if (mCatchType == 2)
         {
             // The payment result arrives later in PayCallBack, filtered by this screen's UIPath.
-            RENBENEXGame.Pay(mPayCode, UIPath);
+            DXIGame.Pay(mPayCode, UIPath);
         }
     }
     private void VipBtn(GameObject go)

@@ -1,0 +1,172 @@
+// The host example: it does the Unity engine's part. It creates the first scene's object with
+// CSharpRoot on it, runs the engine stand-in's frame loop, and reads typed commands that stand in
+// for the touch screen and the display:
+//   tap <path>     a click on the object at that path (through NGUI's input, UICamera)
+//   wait <seconds> runs frames for that much game time
+//   screen         prints each active object under the UI with its path, text and click handler
+//   key escape     the back key
+//   quit           ends the run (as does the end of the input); the game quits as it does on a device
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+
+public static class Host
+{
+	public static void Main()
+	{
+		Boot();
+		string line;
+		while (!DXIGame.Exited && (line = Console.ReadLine()) != null)
+		{
+			if (!Command(line, Console.Out))
+			{
+				break;
+			}
+		}
+		Quit();
+	}
+
+	/// <summary>
+	/// The first scene: CSharpRoot starts the game. Each scene that loads reaches the game through
+	/// CSharpRoot.FunctionType(0, name), as the scenes' content did. The remote config answers in
+	/// real time, so the first frames run at a real pace until the game loads its first scene; the
+	/// boot ends when the loading scene has passed.
+	/// </summary>
+	public static void Boot()
+	{
+		Engine.SceneLoaded -= OnSceneLoaded;
+		Engine.SceneLoaded += OnSceneLoaded;
+		GameObject root = new GameObject("CSharpRoot");
+		root.AddComponent<CSharpRoot>();
+		for (int i = 0; i < 1500 && Application.loadedLevelName == string.Empty; i++)
+		{
+			Engine.Step();
+			Thread.Sleep(10);
+		}
+		// Then on through the loading screen to the game's first screen.
+		for (int i = 0; i < 1500 && Application.loadedLevelName == "Loading"; i++)
+		{
+			Engine.Step();
+		}
+	}
+
+	static void OnSceneLoaded(string sceneName)
+	{
+		CSharpRoot.Instance.FunctionType(0, sceneName);
+	}
+
+	public static void Quit()
+	{
+		CSharpRoot.Instance.gameObject.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>
+	/// Runs one typed command; false when the run ends.
+	/// </summary>
+	public static bool Command(string line, TextWriter output)
+	{
+		string[] parts = line.Trim().Split(new char[] { ' ' }, 2);
+		string arg = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+		switch (parts[0])
+		{
+			case "tap":
+				GameObject go = FindLive(arg);
+				if (go == null || !go.activeInHierarchy)
+				{
+					output.WriteLine("no active object at " + arg);
+				}
+				else
+				{
+					UICamera.Click(go);
+				}
+				Engine.Step();
+				break;
+			case "wait":
+				Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+				break;
+			case "screen":
+				Print(GameObject.Find("UI Root").transform, "UI Root", output);
+				break;
+			case "key":
+				if (arg == "escape")
+				{
+					Input.SetKeyUp(KeyCode.Escape);
+				}
+				Engine.Step();
+				break;
+			case "quit":
+				return false;
+			case "":
+				break;
+			default:
+				output.WriteLine("unknown command: " + line);
+				break;
+		}
+		return !DXIGame.Exited;
+	}
+
+	/// <summary>
+	/// The live object at a path of names, without making anything below the scene's top object.
+	/// </summary>
+	static GameObject FindLive(string path)
+	{
+		string[] names = path.Split('/');
+		Transform t = GameObject.Find(names[0]).transform;
+		for (int i = 1; i < names.Length && t != null; i++)
+		{
+			Transform next = null;
+			for (int c = 0; c < t.childCount && next == null; c++)
+			{
+				if (t.GetChild(c).name == names[i])
+				{
+					next = t.GetChild(c);
+				}
+			}
+			t = next;
+		}
+		return t != null ? t.gameObject : null;
+	}
+
+	static void Print(Transform t, string path, TextWriter output)
+	{
+		if (!t.gameObject.activeSelf)
+		{
+			return;
+		}
+		string line = path;
+		UILabel label = t.GetComponent<UILabel>();
+		if (label != null && !string.IsNullOrEmpty(label.text))
+		{
+			line += " \"" + label.text + "\"";
+		}
+		UISprite sprite = t.GetComponent<UISprite>();
+		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+		{
+			line += " [" + sprite.spriteName + "]";
+		}
+		if (HasClick(t.gameObject))
+		{
+			line += " (tap)";
+		}
+		output.WriteLine(line);
+		for (int i = 0; i < t.childCount; i++)
+		{
+			Print(t.GetChild(i), path + "/" + t.GetChild(i).name, output);
+		}
+	}
+
+	static bool HasClick(GameObject go)
+	{
+		foreach (MonoBehaviour behaviour in go.GetComponents<MonoBehaviour>())
+		{
+			UIEventListener listener = behaviour as UIEventListener;
+			if (listener != null ? listener.onClick != null : behaviour.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+}

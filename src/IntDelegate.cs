@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public delegate void IntDelegate(int value);
+
+public delegate void GameObjectDelegate(GameObject go);

@@ -1,0 +1,6 @@
+/// <summary>
+/// Screen of ComposeController, which nothing opens: it holds only what src/ calls on it.
+/// </summary>
+public class UICompose : UIBase
+{
+}
