@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Renderer, MeshRenderer, SkinnedMeshRenderer): holds the
-// materials and sorting the code sets and reads. As in Unity, reading material/materials gives the
-// renderer its own copies of the shared materials, once. Draws nothing.
+// materials and sorting order the code sets and reads. As in Unity, reading material/materials gives
+// the renderer its own copies of the shared materials, once. Draws nothing.
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -11,24 +11,10 @@ namespace UnityEngine
 
 		public bool enabled = true;
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
 
 		public Material[] sharedMaterials { get { return (Material[])mShared.Clone(); } set { mShared = (Material[])value.Clone(); mOwnCopiesOf = 0; } }
-		public Material sharedMaterial
-		{
-			get { return mShared.Length > 0 ? mShared[0] : null; }
-			set { if (mShared.Length == 0) mShared = new Material[1]; mShared[0] = value; mOwnCopiesOf = 0; }
-		}
-		public Material[] materials
-		{
-			get { OwnCopies(); return (Material[])mShared.Clone(); }
-			set { mShared = (Material[])value.Clone(); mOwnCopiesOf = GetInstanceID(); }
-		}
-		public Material material
-		{
-			get { OwnCopies(); return mShared.Length > 0 ? mShared[0] : null; }
-			set { sharedMaterial = value; mOwnCopiesOf = GetInstanceID(); }
-		}
+		public Material[] materials { get { OwnCopies(); return (Material[])mShared.Clone(); } }
+		public Material material { get { OwnCopies(); return mShared.Length > 0 ? mShared[0] : null; } }
 
 		void OwnCopies()
 		{

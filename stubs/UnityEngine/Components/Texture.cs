@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Shadowmap = 3, RGB565 = 4, ARGB4444 = 5, ARGB1555 = 6, Default = 7 }
+	public enum RenderTextureFormat { ARGB32 = 0, RGB565 = 4, ARGB4444 = 5 }
 
 	public class Texture : Object
 	{
@@ -13,8 +13,8 @@ namespace UnityEngine
 
 		protected Texture() { }
 
-		public virtual int width { get { return mWidth; } set { mWidth = value; } }
-		public virtual int height { get { return mHeight; } set { mHeight = value; } }
+		public int width { get { return mWidth; } }
+		public int height { get { return mHeight; } }
 	}
 
 	public class Texture2D : Texture

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public float outTangent;
 
 		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 	}
 
 	[System.Serializable]
@@ -27,10 +26,9 @@ namespace UnityEngine
 		public Keyframe[] keys
 		{
 			get { return mKeys.ToArray(); }
-			set { mKeys = new List<Keyframe>(value ?? new Keyframe[0]); mKeys.Sort((a, b) => a.time.CompareTo(b.time)); }
+			set { mKeys = new List<Keyframe>(value); mKeys.Sort((a, b) => a.time.CompareTo(b.time)); }
 		}
 		public int length { get { return mKeys.Count; } }
-		public Keyframe this[int index] { get { return mKeys[index]; } }
 
 		// Inserts the key in time order and answers its index (-1 when a key already has that time).
 		public int AddKey(Keyframe key)

@@ -21,7 +21,6 @@ namespace UnityEngine
 			set { mX = value.x - mWidth / 2f; mY = value.y - mHeight / 2f; }
 		}
 		public float xMin { get { return mX; } set { float old = xMax; mX = value; mWidth = old - mX; } }
-		public float yMin { get { return mY; } set { float old = yMax; mY = value; mHeight = old - mY; } }
 		public float xMax { get { return mX + mWidth; } set { mWidth = value - mX; } }
 		public float yMax { get { return mY + mHeight; } set { mHeight = value - mY; } }
 
