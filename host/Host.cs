@@ -54,6 +54,44 @@ public static class Host
 
 	static void OnSceneLoaded(string sceneName)
 	{
+		// A fight scene held the fight's managers on its objects (found through their Instance):
+		// the roles and sounds on FightContainer, the camera rig and the shadow camera with its plane.
+		if (sceneName.Contains("Fight"))
+		{
+			GameObject container = new GameObject("FightContainer");
+			container.AddComponent<RoleManager>();
+			container.AddComponent<FightSoundManager>();
+			GameObject camera = new GameObject("FightCamera");
+			IHelp.SetMainCamera(camera.AddComponent<Camera>());
+			camera.AddComponent<FC2Camera>();
+			camera.AddComponent<CameraController>();
+			GameObject shadow = new GameObject("ShadowCamera");
+			new GameObject("ShadowPlane").transform.parent = shadow.transform;
+			shadow.AddComponent<ShadowCameraController>();
+			// The map: the hero starts at RoleCreater_N (placeholders at the origin), the enemies come
+			// from PartTrans/part1/EnemyCreater_1..3 close to its left (the way the scene runs), and
+			// the parts' bounds and camera lock points.
+			GameObject parts = new GameObject("PartTrans");
+			parts.transform.parent = container.transform;
+			parts.AddComponent<BoxCollider>().size = new Vector3(60, 10, 20);
+			parts.AddComponent<CameraLockPoint>();
+			GameObject part = new GameObject("part1");
+			part.transform.parent = parts.transform;
+			part.AddComponent<BoxCollider>().size = new Vector3(60, 10, 20);
+			part.AddComponent<CameraLockPoint>();
+			for (int i = 1; i <= 3; i++)
+			{
+				GameObject creater = new GameObject("EnemyCreater_" + i);
+				creater.transform.parent = part.transform;
+				creater.transform.position = new Vector3(-1.5f, 0, i - 2);
+			}
+		}
+		// The main city's scene held the sounds' manager too (the shown hero's win sound; its
+		// UnLoad clears the pool).
+		if (sceneName == "Main")
+		{
+			new GameObject("SoundManager").AddComponent<FightSoundManager>();
+		}
 		CSharpRoot.Instance.FunctionType(0, sceneName);
 	}
 
@@ -159,6 +197,11 @@ public static class Host
 
 	static bool HasClick(GameObject go)
 	{
+		// A tap misses an object whose collider is disabled (UICamera.Click).
+		if (Array.Exists(go.GetComponents<Collider>(), c => !c.enabled))
+		{
+			return false;
+		}
 		foreach (MonoBehaviour behaviour in go.GetComponents<MonoBehaviour>())
 		{
 			UIEventListener listener = behaviour as UIEventListener;

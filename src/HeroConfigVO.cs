@@ -136,7 +136,7 @@ public class HeroConfigVO: BaseConfigVO {
                 string maxbuff = node.Attributes.GetNamedItem("max-buff").Value;
                 int max = 0;
                 int maxnum = 0;
-                if (addbuff != "0") {
+                if (maxbuff != "0") {
                     string[] sets = maxbuff.Split('-');
                     max = int.Parse(sets[0]);
                     maxnum = int.Parse(sets[1]);

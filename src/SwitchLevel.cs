@@ -12,6 +12,11 @@ public class SwitchLevel
 	public static void LoadLevel(string sceneName)
 	{
 		mNextSceneName = sceneName;
+		// A fight left lets its scene's data go (FightManager.UnLoad has no other caller).
+		if (mCurrentSceneName.Contains("Fight"))
+		{
+			FightManager.GetInstance().UnLoad();
+		}
 		UIManager.CloseAllUI();
 		SceneScriptManager.SetLoadingState(true);
 		Application.LoadLevel("Loading");

@@ -174,9 +174,10 @@ public class UserGuideController : IController
         {
             return;
         }
-        InitUI();
-        // The guide starts from GetInitOver once the overlay's open event arrives.
+        // The guide starts from GetInitOver once the overlay's open event arrives; the overlay's
+        // OnInit sends it while InitUI opens it, so the listener goes first.
         IClientEventManager.ClientDispatcher.AddEventListener("Event_UserGuideOpen", GetInitOver);
+        InitUI();
     }
 
     public void CheckStep(int step,int index)

@@ -37,9 +37,10 @@ public class UICamera : MonoBehaviour
 		if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 	}
 
-	// A tap on the object: press, release, click.
+	// A tap on the object: press, release, click. As NGUI's raycast, a tap misses an object whose collider is disabled.
 	public static void Click(GameObject go)
 	{
+		if (go != null && System.Array.Exists(go.GetComponents<Collider>(), c => !c.enabled)) return;
 		Notify(go, "OnPress", true);
 		Notify(go, "OnPress", false);
 		Notify(go, "OnClick", null);

@@ -82,6 +82,12 @@ public abstract class UITweener : MonoBehaviour
 	}
 
 	protected abstract void OnUpdate(float factor, bool isFinished);
+
+	// What a placeholder answers for GetComponent<UITweener>(): a tween that moves nothing.
+	public class Blank : UITweener
+	{
+		protected override void OnUpdate(float factor, bool isFinished) { }
+	}
 }
 
 public class TweenPosition : UITweener

@@ -42,7 +42,7 @@ public class ConfigTests
 	/// with its HTTP proxy set to a local server that answers as the config stand-in (stubs/ConfigServer):
 	/// its Config.xml to every request. Returns what the run printed.
 	/// </summary>
-	static string RunWithConfigStandIn(string input)
+	internal static string RunWithConfigStandIn(string input)
 	{
 		byte[] config = File.ReadAllBytes(Path.Combine(Application.dataPath, "stubs", "ConfigServer", "Config.xml"));
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

@@ -26,10 +26,16 @@ static class Game
 			// One process runs many games: the screens' controllers are let go as a new process would.
 			UIManager.CloseAllUI();
 			Host.Quit();
+			// So is the fight mode: one set by a test without its fight scene (no Init) would make
+			// the next SetCarbon/SetLabelFightInfotmation fail in its OnDestroy.
+			typeof(FightManager).GetField("mFightMode", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(FightManager.GetInstance(), null);
 		}
 		Engine.Reset();
 		if (fresh && Directory.Exists(Data))
 		{
+			// The last run's unsaved writes die with it, as with a new process: left queued, they
+			// would reopen the deleted database empty, fail there and keep it locked.
+			typeof(DBUserInfoManager).GetField("mLocalDBInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			Directory.Delete(Data, true);
 			Engine.Reset();
 		}

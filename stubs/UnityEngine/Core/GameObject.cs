@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.GameObject): components, activation, Find, messages.
 // A placeholder GameObject (from Resources.Load or GameObject.Find of content that isn't written)
-// stands in for a prefab: GetComponent<T>() adds T when absent, Transform.Find makes missing children.
+// stands in for a prefab: GetComponent<T>() adds T when absent (an abstract T: its nested Blank kind),
+// Transform.Find makes missing children.
 using System;
 using System.Collections.Generic;
 
@@ -62,7 +63,12 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in mComponents) if (type.IsInstanceOfType(c) && !c.mDestroyed) return c;
-			if (mPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
+			if (mPlaceholder && typeof(Component).IsAssignableFrom(type))
+			{
+				// An abstract kind is answered by its blank concrete kind (a nested class Blank), if it has one.
+				if (type.IsAbstract) type = type.GetNestedType("Blank");
+				if (type != null) return AddComponent(type);
+			}
 			return null;
 		}
 		public Component GetComponent(string type)
@@ -149,6 +155,8 @@ namespace UnityEngine
 				GameObject r = new GameObject(parts[0]);
 				r.mPlaceholder = true;
 				root = r.mTransform;
+				// A scene's "UI Root" holds NGUI's UIRoot, which scales it so the screen is 2 units high.
+				if (r.name == "UI Root") root.localScale = Vector3.one * (2f / Screen.height);
 			}
 			return parts.Length == 1 ? root.mGameObject : root.MakePath(string.Join("/", parts, 1, parts.Length - 1)).mGameObject;
 		}

@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine.Resources, TextAsset, PlayerPrefs).
 // Resources.Load reads a text asset from Resources/<path>.<any extension> under the repo root
 // (GAME_RESOURCES_PATH, else the first folder holding Resources/ found walking up from the current
-// directory or from the program's folder). A missing text asset answers null; anything else answers a
-// blank placeholder of the type asked (a placeholder GameObject stands in for a prefab).
+// directory or from the program's folder). A missing text asset answers null; another asset type
+// (ScriptableObject) reads its public fields from Resources/<path>.json when there is one; anything
+// else answers a blank placeholder of the type asked (a placeholder GameObject stands in for a prefab).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -75,7 +76,12 @@ namespace UnityEngine
 				go.mPlaceholder = true;
 				return type == typeof(GameObject) ? (Object)go : go.GetComponent(type);
 			}
-			Object asset = (Object)Activator.CreateInstance(type, true);
+			// Another asset (a ScriptableObject) holds the public fields saved in its asset file,
+			// written here as Resources/<path>.json.
+			string json = Path.Combine(RootPath, "Resources", path + ".json");
+			Object asset = File.Exists(json)
+				? (Object)JsonSerializer.Deserialize(File.ReadAllText(json), type, new JsonSerializerOptions { IncludeFields = true })
+				: (Object)Activator.CreateInstance(type, true);
 			asset.name = name;
 			return asset;
 		}
