@@ -69,21 +69,25 @@ public static class Host
 			new GameObject("ShadowPlane").transform.parent = shadow.transform;
 			shadow.AddComponent<ShadowCameraController>();
 			// The map: the hero starts at RoleCreater_N (placeholders at the origin), the enemies come
-			// from PartTrans/part1/EnemyCreater_1..3 close to its left (the way the scene runs), and
-			// the parts' bounds and camera lock points.
+			// from PartTrans/partN/EnemyCreater_1..3 close to its left (the way the scene runs), and
+			// the parts' bounds and camera lock points. The camera locks part N for wave N
+			// (FightLevelMode.TakeNextWave), whose enemies wait for it: a part for each of 3 waves.
 			GameObject parts = new GameObject("PartTrans");
 			parts.transform.parent = container.transform;
 			parts.AddComponent<BoxCollider>().size = new Vector3(60, 10, 20);
 			parts.AddComponent<CameraLockPoint>();
-			GameObject part = new GameObject("part1");
-			part.transform.parent = parts.transform;
-			part.AddComponent<BoxCollider>().size = new Vector3(60, 10, 20);
-			part.AddComponent<CameraLockPoint>();
-			for (int i = 1; i <= 3; i++)
+			for (int n = 1; n <= 3; n++)
 			{
-				GameObject creater = new GameObject("EnemyCreater_" + i);
-				creater.transform.parent = part.transform;
-				creater.transform.position = new Vector3(-1.5f, 0, i - 2);
+				GameObject part = new GameObject("part" + n);
+				part.transform.parent = parts.transform;
+				part.AddComponent<BoxCollider>().size = new Vector3(60, 10, 20);
+				part.AddComponent<CameraLockPoint>();
+				for (int i = 1; i <= 3; i++)
+				{
+					GameObject creater = new GameObject("EnemyCreater_" + i);
+					creater.transform.parent = part.transform;
+					creater.transform.position = new Vector3(-1.5f, 0, i - 2);
+				}
 			}
 		}
 		// The main city's scene held the sounds' manager too (the shown hero's win sound; its

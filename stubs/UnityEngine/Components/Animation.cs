@@ -1,6 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine.Animation, AnimationState, AnimationClip,
 // AnimationEvent, WrapMode): holders of the clips and of which one plays. Nothing is animated;
-// a clip that does not loop counts as playing until its length has passed in game time.
+// a clip that does not loop counts as playing until its length has passed in game time. Each frame
+// (after Update and coroutines) the playing clip's time moves on by the scaled frame time times the
+// state's speed, and the clip's events passed on the way are sent, as Unity does, to the behaviours
+// of the object (a looping clip sends them again each loop; a clip switched away by Play/CrossFade/
+// Stop sends no more). A placeholder's Animation makes a blank clip for a state asked by name
+// (Play, CrossFade, this[name]); GetClip answers only the clips it holds, as in Unity.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -43,6 +48,7 @@ namespace UnityEngine
 		List<AnimationState> mStates = new List<AnimationState>();
 		AnimationState mCurrent;
 		float mStartTime;
+		int mPlays;
 
 		public AnimationClip clip;
 		public WrapMode wrapMode;
@@ -76,13 +82,13 @@ namespace UnityEngine
 			}
 			return mStates;
 		}
-		AnimationState Find(string name)
+		AnimationState Find(string name, bool make = true)
 		{
 			foreach (AnimationState s in States())
 				if (s.name == name)
 					return s;
 			// On a placeholder for an unwritten prefab, the clip asked for is made, blank.
-			if (gameObject.mPlaceholder)
+			if (make && gameObject.mPlaceholder)
 			{
 				AnimationState made = new AnimationState { mOwner = this, name = name, clip = new AnimationClip() };
 				made.clip.name = name;
@@ -94,7 +100,7 @@ namespace UnityEngine
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
-			AnimationState s = Find(newName);
+			AnimationState s = Find(newName, false);
 			if (s == null)
 			{
 				s = new AnimationState { mOwner = this, name = newName };
@@ -104,7 +110,7 @@ namespace UnityEngine
 		}
 		public AnimationClip GetClip(string name)
 		{
-			AnimationState s = Find(name);
+			AnimationState s = Find(name, false);
 			return s != null ? s.clip : null;
 		}
 
@@ -120,10 +126,50 @@ namespace UnityEngine
 			mCurrent = s;
 			s.time = 0f;
 			mStartTime = Time.time;
+			mPlays++;
 			return true;
 		}
 		// No blending: the clip starts at once.
 		public void CrossFade(string animation) { Play(animation); }
-		public void Stop() { mCurrent = null; }
+		public void Stop() { mCurrent = null; mPlays++; }
+
+		// Engine.Step: moves the playing clip on by dt and sends the events passed, in [from, to) of
+		// each loop; a clip that does not loop sends those up to its end once, its end included.
+		internal void Advance(float dt)
+		{
+			States();
+			AnimationState s = mCurrent;
+			if (s == null || s.clip == null || dt * s.speed <= 0f)
+				return;
+			float len = s.clip.length;
+			WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : (s.clip.wrapMode != WrapMode.Default ? s.clip.wrapMode : wrapMode);
+			bool loop = mode == WrapMode.Loop || mode == WrapMode.PingPong;
+			float from = s.time;
+			float to = from + dt * s.speed;
+			s.time = to;
+			AnimationEvent[] events = s.clip.events;
+			if (events.Length == 0 || (!loop && from >= len && len > 0f) || (loop && len <= 0f))
+				return;
+			int plays = mPlays;
+			float start = loop ? from % len : from;
+			float left = to - from;
+			while (left > 0f)
+			{
+				float end = loop ? System.Math.Min(len, start + left) : to;
+				foreach (AnimationEvent e in events)
+				{
+					if (e.time < start || (e.time >= end && !(!loop && end >= len && e.time <= len)))
+						continue;
+					if (!Engine.Send(gameObject, e.functionName, null))
+						Debug.LogError("'" + e.functionName + "' AnimationEvent has no receiver! (clip " + s.clip.name + ")");
+					if (mPlays != plays || mDestroyed)
+						return;
+				}
+				if (!loop)
+					return;
+				left -= end - start;
+				start = 0f;
+			}
+		}
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's player loop. `Engine` is a stand-in-only name (Unity has no such
 // class): the host and the tests call Engine.Step() / Run(seconds) / Reset(). Each frame advances game
 // time by a fixed 0.02 s (times Time.timeScale): Start, FixedUpdate, trigger messages, Update,
-// coroutines, LateUpdate, then Destroy and scene loads take effect.
+// coroutines, animations (their clips' events), LateUpdate, then Destroy and scene loads take effect.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,6 +34,9 @@ namespace UnityEngine
 			StartPending();
 			foreach (MonoBehaviour b in Running(true)) Message(b, "Update");
 			RunCoroutines();
+			foreach (GameObject go in sObjects.ToArray())
+				if (!go.mDestroyed && go.activeInHierarchy)
+					foreach (Component c in go.mComponents.ToArray()) if (c is Animation a && a.enabled && !a.mDestroyed) a.Advance(Time.deltaTime);
 			foreach (MonoBehaviour b in Running(true)) Message(b, "LateUpdate");
 			for (int i = 0; i < sDestroys.Count; i++)
 				if (sDestroys[i].Value <= Time.time + 1e-4f) { Object o = sDestroys[i].Key; sDestroys.RemoveAt(i--); DestroyNow(o); }

@@ -16,6 +16,7 @@ namespace UnityEngine
 		internal bool mActiveSelf = true;
 		internal bool mInScene;
 		internal bool mPlaceholder;
+		internal HashSet<string> mWithout;
 		internal bool mKeep;
 		public int layer;
 		public string tag = "Untagged";

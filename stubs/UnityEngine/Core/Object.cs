@@ -89,6 +89,7 @@ namespace UnityEngine
 			go.layer = src.layer;
 			go.tag = src.tag;
 			go.mPlaceholder = src.mPlaceholder;
+			go.mWithout = src.mWithout;
 			Transform t = go.transform, st = src.transform;
 			t.mLocalPosition = st.mLocalPosition; t.mLocalRotation = st.mLocalRotation; t.mLocalScale = st.mLocalScale;
 			map[src] = go; map[st] = t;

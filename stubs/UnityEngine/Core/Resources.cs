@@ -4,6 +4,10 @@
 // directory or from the program's folder). A missing text asset answers null; another asset type
 // (ScriptableObject) reads its public fields from Resources/<path>.json when there is one; anything
 // else answers a blank placeholder of the type asked (a placeholder GameObject stands in for a prefab).
+// A file with Unity's clip extension, Resources/<path>.anim, is an AnimationClip (loaded untyped or as
+// AnimationClip), written as a small JSON: {"name", "length", "wrapMode" (a WrapMode name, optional),
+// "events": [{"functionName", "time"}]}. A prefab's placeholder holds no child named in the "without"
+// list of Resources/<path>.prefab (JSON, when there is one), e.g. a part that makes a kind of enemy.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -63,10 +67,16 @@ namespace UnityEngine
 		static Object Make(string path, Type type)
 		{
 			string name = Path.GetFileName(path);
+			if (type == typeof(AnimationClip))
+			{
+				string anim = FindFile(path);
+				return anim != null && anim.EndsWith(".anim") ? ReadClip(anim, name) : null;
+			}
 			if (type == typeof(TextAsset) || type == typeof(Object))
 			{
 				string file = FindFile(path);
-				if (file != null) return new TextAsset(File.ReadAllBytes(file)) { name = name };
+				if (file != null && file.EndsWith(".anim") && type == typeof(Object)) return ReadClip(file, name);
+				if (file != null && !file.EndsWith(".prefab")) return new TextAsset(File.ReadAllBytes(file)) { name = name };
 				if (type == typeof(TextAsset)) return null;
 				type = typeof(GameObject);
 			}
@@ -74,6 +84,12 @@ namespace UnityEngine
 			{
 				GameObject go = new GameObject(name, false);
 				go.mPlaceholder = true;
+				string prefab = Path.Combine(RootPath, "Resources", path + ".prefab");
+				if (File.Exists(prefab))
+				{
+					go.mWithout = new HashSet<string>();
+					foreach (JsonElement e in JsonDocument.Parse(File.ReadAllText(prefab)).RootElement.GetProperty("without").EnumerateArray()) go.mWithout.Add(e.GetString());
+				}
 				return type == typeof(GameObject) ? (Object)go : go.GetComponent(type);
 			}
 			// Another asset (a ScriptableObject) holds the public fields saved in its asset file,
@@ -84,6 +100,19 @@ namespace UnityEngine
 				: (Object)Activator.CreateInstance(type, true);
 			asset.name = name;
 			return asset;
+		}
+
+		static AnimationClip ReadClip(string file, string name)
+		{
+			JsonElement root = JsonDocument.Parse(File.ReadAllText(file)).RootElement;
+			JsonElement v;
+			AnimationClip clip = new AnimationClip { name = root.TryGetProperty("name", out v) ? v.GetString() : name };
+			if (root.TryGetProperty("length", out v)) clip.length = v.GetSingle();
+			if (root.TryGetProperty("wrapMode", out v)) clip.wrapMode = (WrapMode)Enum.Parse(typeof(WrapMode), v.GetString());
+			if (root.TryGetProperty("events", out v))
+				foreach (JsonElement e in v.EnumerateArray())
+					clip.AddEvent(new AnimationEvent { functionName = e.GetProperty("functionName").GetString(), time = e.GetProperty("time").GetSingle() });
+			return clip;
 		}
 
 		static string FindFile(string path)

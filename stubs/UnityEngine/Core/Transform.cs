@@ -51,7 +51,7 @@ namespace UnityEngine
 			{
 				Transform next = null;
 				foreach (Transform c in t.mChildren) if (c.mGameObject.name == part) { next = c; break; }
-				if (next == null && t.mGameObject.mPlaceholder) next = t.MakeChild(part);
+				if (next == null && t.mGameObject.mPlaceholder && (t.mGameObject.mWithout == null || !t.mGameObject.mWithout.Contains(part))) next = t.MakeChild(part);
 				if (next == null) return null;
 				t = next;
 			}
