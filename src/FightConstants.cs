@@ -1,15 +1,15 @@
 /// <summary>
 /// Fight model kinds (IFightModel.type, also RoleController's role type) and camps. Player side
 /// is 0 and 3, which RoleController and DamageController test as plain numbers; FightManager
-/// creates common npcs as 1, bosses as 2 and the baby and escort as 3.
+/// creates common npcs as 1, bosses as 2 and the baby and escort as 3: the kinds of FightModelType.
 /// </summary>
 public class FightInfo
 {
-    public const int PLAYER = 0;
-    public const int COMMONNPC = 1;
-    public const int BOSS = 2;
-    public const int WORLDBOSS = 3;
-    public const int ASSIST = 4;
+    public const int PLAYER = FightModelType.TypeRole;
+    public const int COMMONNPC = FightModelType.TypeNpc;
+    public const int BOSS = FightModelType.TypeBoss;
+    public const int WORLDBOSS = FightModelType.TypeBaby;
+    public const int ASSIST = FightModelType.TypeParter;
 
     //阵营 0 我方 1 敌方
     public const int MY_CAMP = 0;

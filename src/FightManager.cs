@@ -2347,7 +2347,6 @@ public class FightManager
 
         mTryUseInfo = string.Empty;
         EnemyWaveManager.GetInstance().Unload();
-        FightSkillManager.GetInstance().Unload();
         FightHeroController.getInstance().DestroyUI();
         FightSoundManager.Instance.Destroy();
         CommandManager.GetInstance().UnLoad();
@@ -2384,6 +2383,8 @@ public class FightManager
         mMainBossModel = null;
         mEnemyFightModel.Clear();
         mEnemyFightModel = null;
+        // After the enemies: a boss still standing plays its coin effect through it as it goes.
+        FightSkillManager.GetInstance().Unload();
         //single
         if (mEnemyHintInstance != null)
         {

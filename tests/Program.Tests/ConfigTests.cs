@@ -13,9 +13,9 @@ public class ConfigTests
 	[Fact]
 	public void ReturningPlayerReadsTheNoticeOfTheRemoteConfig()
 	{
-		// A player past the guide's first step, saved as the guide saves it at that step's last tap (Fight on mission 1-1).
+		// A player past the guide's first step, saved as the guide saves it at that step's last tap (mission 1-1).
 		Game.StartInMainCity();
-		ServiceManager.ServiceScene.GetMainRole().UpdateGuideStepInfo(0, 3);
+		ServiceManager.ServiceScene.GetMainRole().UpdateGuideStepInfo(0, 2);
 		Game.Do("wait 1");
 		Host.Quit();
 

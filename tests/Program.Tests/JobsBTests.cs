@@ -58,7 +58,7 @@ public class JobsBTests
 	{
 		// A player past the guide's first step, as it saves that step's last tap.
 		Game.StartInMainCity();
-		ServiceManager.ServiceScene.GetMainRole().UpdateGuideStepInfo(0, 3);
+		ServiceManager.ServiceScene.GetMainRole().UpdateGuideStepInfo(0, 2);
 		Game.Do("wait 1");
 		Host.Quit();
 
@@ -131,17 +131,14 @@ public class JobsBTests
 		string screen = ConfigTests.RunWithConfigStandIn("tap UI Root/Camera/loginui/StartBtn\nwait 6\nscreen\n"
 			+ "tap " + Guide + "CC/content/NextBtn\nscreen\n"
 			+ "tap " + Guide + "RB/item_fight\nwait 1\nscreen\n"
-			+ "tap " + Guide + "CC/1\nwait 1\nscreen\n"
-			+ "tap " + Guide + "RB/item_fight\nwait 1\n");
+			+ "tap " + Guide + "CC/1\nwait 1\n");
 
 		InOrder(screen,
 			Guide + "CC/content/Label \"Monsters are attacking Flower Town!\"",
 			Guide + "CC/content/Label \"Tap Fight to stop them.\"",
 			Guide + "RB/item_fight (tap)",
-			Guide + "CC/content/Label \"Choose the first mission.\"",
-			Guide + "CC/1/num \"Mission 1\"",
-			Guide + "CC/content/Label \"Aria is ready. Take two Healing Potions and start the mission!\"",
-			Guide + "RB/item_fight (tap)");
+			Guide + "CC/content/Label \"Take two Healing Potions and choose the first mission.\"",
+			Guide + "CC/1/num \"Mission 1\"");
 		// A player on the guide's first step gets no sign-in either.
 		Assert.DoesNotContain("signinui", screen);
 

@@ -164,8 +164,8 @@ public class JobsGHTests
 	}
 
 	/// <summary>
-	/// The fight's own hook (FightManager.TestSetAllEnemyDie) clears the round's monsters; the
-	/// player gives up through the pause screen, which ends the run as a loss in the next round.
+	/// The player clears each round by tapping Attack until its monsters are dead, then gives up
+	/// through the pause screen, which ends the run as a loss in the next round.
 	/// </summary>
 	static void ClearARoundAndGiveUp(int rounds)
 	{
@@ -177,10 +177,10 @@ public class JobsGHTests
 			{
 				Game.Do("wait 0.25");
 			}
-			for (int t = 0; t < 20 && fight.GetEnemyCount() > 0; t++)
+			for (int t = 0; t < 400 && fight.GetEnemyCount() > 0; t++)
 			{
-				fight.TestSetAllEnemyDie();
-				Game.Do("wait 0.5");
+				Game.Do("tap UI Root/Camera/fightui/content/RB/content/skillitem/skill0/Btn/Btn0");
+				Game.Do("wait 0.1");
 			}
 		}
 		Game.Do("tap UI Root/Camera/fightui/content/CT/stop");

@@ -54,6 +54,11 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
+			// As Unity's serializer does, a script's public list and array fields start empty, not null.
+			if (c is MonoBehaviour)
+				foreach (var f in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+					if (f.GetValue(c) == null && (f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
+						f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
 			c.mGameObject = this;
 			mComponents.Add(c);
 			Engine.Added(c);
@@ -131,7 +136,8 @@ namespace UnityEngine
 		}
 
 		// Finds an active object by name or by "a/b/c" path (matching the end of its hierarchy path).
-		// A path that no live object has (active or not) answers a placeholder made at that path (scene content).
+		// A path that no live object has (active or not) answers a placeholder made at that path (scene content),
+		// except a screen under "UI Root/Camera" (below).
 		public static GameObject Find(string name)
 		{
 			string[] parts = name.Trim('/').Split('/');
@@ -148,6 +154,9 @@ namespace UnityEngine
 				}
 			}
 			if (inactive) return null;
+			// The screens under the UI camera are opened by the game (UIManager), never scene content:
+			// one not open answers null, as in Unity.
+			if (parts.Length > 2 && parts[0] == "UI Root" && parts[1] == "Camera") return null;
 			Transform root = null;
 			foreach (GameObject go in Engine.LiveObjects())
 				if (go.mTransform.mParent == null && go.name == parts[0]) { root = go.mTransform; break; }

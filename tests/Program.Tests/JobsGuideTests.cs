@@ -1,0 +1,91 @@
+using System;
+using System.Reflection;
+using Xunit;
+
+/// <summary>
+/// B5, the tutorial past its first step: the first guided fight (FirstFightInit, userguide step 1)
+/// as a new player plays it.
+/// </summary>
+public class JobsGuideTests : IDisposable
+{
+	const string Guide = "UI Root/Camera/userguideui/content/";
+	const string Attack = "tap UI Root/Camera/fightui/content/RB/content/skillitem/skill0/Btn/Btn0";
+
+	static readonly FieldInfo sGuide = typeof(UserGuideController).GetField("_self", BindingFlags.NonPublic | BindingFlags.Static);
+	readonly object mOtherGuide = sGuide.GetValue(null);
+
+	/// <summary>
+	/// The other tests' guide comes back, as it was.
+	/// </summary>
+	public void Dispose()
+	{
+		sGuide.SetValue(null, mOtherGuide);
+	}
+
+	/// <summary>
+	/// A new player's first run: the guide lives as long as the process, so it is let go as a new process would.
+	/// </summary>
+	static void StartNewPlayer()
+	{
+		sGuide.SetValue(null, null);
+		Game.StartInMainCity();
+	}
+
+	/// <summary>
+	/// Taps, every 0.1 s, what the story, the enemy card or the guide shows, else Attack, until the
+	/// settlement shows (or 60 s have passed); returns the screens the guide showed.
+	/// </summary>
+	static string PlayUntilSettlement()
+	{
+		string guided = "";
+		for (int i = 0; i < 600; i++)
+		{
+			string screen = Game.Screen();
+			if (screen.Contains("newsettlementui"))
+			{
+				break;
+			}
+			string command = Attack;
+			foreach (string line in screen.Split('\n'))
+			{
+				if (line.EndsWith(" (tap)") && (line.Contains("storyui") || line.Contains("enemyinfo") || line.Contains("userguideui")))
+				{
+					command = "tap " + line.Substring(0, line.Length - " (tap)".Length);
+					break;
+				}
+			}
+			if (command.Contains("userguideui"))
+			{
+				guided += screen;
+			}
+			Game.Do(command);
+			Game.Do("wait 0.1");
+		}
+		return guided;
+	}
+
+	[Fact]
+	public void TheFirstGuidedFightShowsItsButtonsAndItsWinSavesTheGuidePastIt()
+	{
+		StartNewPlayer();
+		Game.Do("tap " + Guide + "CC/content/NextBtn");
+		Game.Do("tap " + Guide + "RB/item_fight");
+		Game.Do("wait 1");
+		Game.Do("tap " + Guide + "CC/1");
+		Game.Do("wait 6");
+
+		string guided = PlayUntilSettlement();
+
+		Assert.Contains(Guide + "CC/content/Label \"Tap Attack to strike the monsters.\"", guided);
+		Assert.Contains(Guide + "RB/Btn0 (tap)", guided);
+		Assert.Contains(Guide + "RB/Btn2 (tap)", guided);
+		Assert.Contains(Guide + "RB/Btn3 (tap)", guided);
+		Assert.Contains("newsettlementui/content/CC/win/ui/btnnext (tap)", Game.Screen());
+		Game.Start(false);
+		RoleObject role = ServiceManager.ServiceScene.GetMainRole();
+		// Steps 0-2 passed: the guide goes on with step 3, the second mission.
+		Assert.Equal(3, role.GetUserGuideStep());
+		// A new player's two Healing Potions, step 0's two (CheckReward), less the one the hp hint had drunk.
+		Assert.Equal(3, role.GetItem(4001).itemnum);
+	}
+}
