@@ -191,6 +191,8 @@ public class FightSkillManager
         if (mSkillMono != null)
         {
             // The fly-UI callback below fires only when a type 200 skill was actually cleared.
+            // Like DestroyBehavior for the other types, the ended skill clears isSkill.
+            isSkill = false;
             SceneScriptManager.UnReg(mSkillMono);
             mSkillMono.OnDestroy();
             mSkillMono = null;

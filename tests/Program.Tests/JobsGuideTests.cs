@@ -88,4 +88,36 @@ public class JobsGuideTests : IDisposable
 		// A new player's two Healing Potions, step 0's two (CheckReward), less the one the hp hint had drunk.
 		Assert.Equal(3, role.GetItem(4001).itemnum);
 	}
+	/// <summary>
+	/// Mission 1-2 as guide step 3 leads to it after the first guided fight: its round 3 brings the
+	/// boss the kill hint waits for, and once he falls the win story ends the fight with the mission
+	/// passed.
+	/// </summary>
+	[Fact]
+	public void TheSecondGuidedFightBringsItsBossAndItsWinPassesMission1_2()
+	{
+		StartNewPlayer();
+		Game.Do("tap " + Guide + "CC/content/NextBtn");
+		Game.Do("tap " + Guide + "RB/item_fight");
+		Game.Do("wait 1");
+		Game.Do("tap " + Guide + "CC/1");
+		Game.Do("wait 6");
+		PlayUntilSettlement();
+		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
+		Game.Do("wait 8");
+		Game.Do("tap " + Guide + "RB/item_fight");
+		Game.Do("wait 1");
+		Game.Do("tap " + Guide + "CC/2");
+		Game.Do("wait 6");
+
+		string guided = PlayUntilSettlement() + PlayUntilSettlement();
+
+		Assert.Contains(Guide + "CC/content/Label \"The leader is weakened. Finish him!\"", guided);
+		Assert.Contains("newsettlementui/content/CC/win/ui/btnnext (tap)", Game.Screen());
+		Game.Start(false);
+		RoleObject role = ServiceManager.ServiceScene.GetMainRole();
+		Assert.Equal(4, role.GetUserGuideStep());
+		// Chapter 1's next section is 3.
+		Assert.Equal(new[] { 1, 3 }, role.GetMissionChapterSection(0));
+	}
 }
