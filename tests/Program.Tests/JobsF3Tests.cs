@@ -19,26 +19,12 @@ public class JobsF3Tests : IDisposable
 		new JobsFTests().Dispose();
 	}
 
-	static bool sSceneRan;
-
 	static RoleObject EnterMission1_1()
 	{
-		Game.StartInMainCity();
-		// A mode made before without its scene (FightTests) gets its scene's Init first.
-		if (!sSceneRan && FightManager.GetInstance().GetFightMode() != null)
-		{
-			SwitchLevel.LoadLevel("Fight01");
-			Game.Do("wait 6");
-			new JobsFTests().Dispose();
-		}
-		sSceneRan = true;
-		Game.Do("tap UI Root/Camera/uimaincity/content/RB/content/item_fight");
-		Game.Do("wait 1");
-		Game.Do("tap UI Root/Camera/dungeonui2/content/CC/content/normal/1/levels/1");
-		Game.Do("wait 6");
+		RoleObject role = JobsFTests.EnterMission1_1();
 		Game.Do("tap UI Root/Camera/enemyinfo/content/CC/content/prop/btn2");
 		Game.Do("wait 1");
-		return ServiceManager.ServiceScene.GetMainRole();
+		return role;
 	}
 
 	/// <summary>

@@ -17,8 +17,6 @@ public class JobsF8Tests : IDisposable
 		new JobsFTests().Dispose();
 	}
 
-	static bool sSceneRan;
-
 	/// <summary>
 	/// A new player in the dungeon; the first sections up to last won (each by the fight's win, as its
 	/// last wave's death ends it) and their settlements' Next back to the dungeon.
@@ -26,14 +24,6 @@ public class JobsF8Tests : IDisposable
 	static RoleObject WinSectionsUpTo(int last)
 	{
 		Game.StartInMainCity();
-		// A mode made before without its scene (FightTests) gets its scene's Init first.
-		if (!sSceneRan && FightManager.GetInstance().GetFightMode() != null)
-		{
-			SwitchLevel.LoadLevel("Fight01");
-			Game.Do("wait 6");
-			new JobsFTests().Dispose();
-		}
-		sSceneRan = true;
 		Game.Do("tap UI Root/Camera/uimaincity/content/RB/content/item_fight");
 		Game.Do("wait 1");
 		for (int section = 1; section <= last; section++)

@@ -23,23 +23,12 @@ public class JobsFTests : IDisposable
 		}
 	}
 
-	static bool sSceneRan;
-
-	static RoleObject EnterMission1_1(bool fresh = true)
+	internal static RoleObject EnterMission1_1(bool fresh = true)
 	{
 		if (fresh)
 		{
 			Game.StartInMainCity();
 		}
-		// A mode made before without its scene (FightTests) gets its scene's Init first, as
-		// SetCarbon expects of the mode it replaces; then back to Main.
-		if (!sSceneRan && FightManager.GetInstance().GetFightMode() != null)
-		{
-			SwitchLevel.LoadLevel("Fight01");
-			Game.Do("wait 6");
-			new JobsFTests().Dispose();
-		}
-		sSceneRan = true;
 		Game.Do("tap UI Root/Camera/uimaincity/content/RB/content/item_fight");
 		Game.Do("wait 1");
 		Game.Do("tap UI Root/Camera/dungeonui2/content/CC/content/normal/1/levels/1");
