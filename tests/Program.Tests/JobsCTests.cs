@@ -107,32 +107,44 @@ public class JobsCTests
 		Assert.DoesNotContain("btnget", screen);
 	}
 
+	/// <summary>
+	/// Every daily task done, as the game reports each (CheckUserEverydayTask: types 1-5, 7, 8), and
+	/// claimed: the day's 100 points, and each point chest grants once.
+	/// </summary>
 	[Fact]
-	public void EachPointChestGrantsOnceAndANewDayStartsAgain()
+	public void TheDailyTasksMake100PointsEachChestGrantsOnceAndANewDayStartsAgain()
 	{
 		Game.StartInMainCity();
-		Role().SetTaskIntegral(60);
+		foreach (int type in new[] { 1, 2, 3, 4, 5, 7, 8 })
+		{
+			ServiceManager.CheckUserEverydayTask(type, 3);
+		}
 		Game.Do("tap " + City + "LC/content/item_mission");
-		Game.Do("tap " + Tasks + "content/treasurebox/btn");
-		Game.Do("tap " + Tasks + "content/treasurebox/btn");
+		for (int i = 0; i < 7; i++)
+		{
+			Game.Do("tap " + Tasks + "everydaytasklist/UIGrid/everydaytask0/btnget");
+		}
+		Game.Do("wait 1");
+		Assert.Contains("treasurebox/Label2 \"100/100\"", Game.Screen());
+		// The tasks' 9000 coins, 10 diamonds and a potion.
+		Assert.Equal(2000 + 9000, Role().GetGold());
+		Assert.Equal(10, Role().GetDiamond());
+		Assert.Equal(2 + 1, Role().GetItemNum(4001));
+
+		for (int i = 0; i < 4; i++)
+		{
+			Game.Do("tap " + Tasks + "content/treasurebox/btn");
+		}
 		Game.Do("wait 1");
 
-		// The 30 chest (5000 coins, 2 potions) and the 60 chest (20 diamonds, a super skill scroll).
-		Assert.Equal(7000, Role().GetGold());
-		Assert.Equal(20, Role().GetDiamond());
-		Assert.Equal(2 + 2, Role().GetItemNum(4001));
-		Assert.Equal("30,60,", Role().GetTaskTreasureStr());
-
-		// At 100 points only the 100 chest is left.
-		Role().SetTaskIntegral(40);
-		Game.Do("tap " + Tasks + "content/bg/close");
-		Game.Do("tap " + City + "LC/content/item_mission");
-		Game.Do("tap " + Tasks + "content/treasurebox/btn");
-		Game.Do("wait 1");
-		Assert.Equal(7000, Role().GetGold());
-		Assert.Equal(70, Role().GetDiamond());
+		// The 30 chest (5000 coins, 2 potions), the 60 chest (20 diamonds, a super skill scroll) and
+		// the 100 chest (50 diamonds, a star crystal), each once.
+		Assert.Equal(11000 + 5000, Role().GetGold());
+		Assert.Equal(10 + 20 + 50, Role().GetDiamond());
+		Assert.Equal(3 + 2, Role().GetItemNum(4001));
 		Assert.Equal("30,60,100,", Role().GetTaskTreasureStr());
-		Game.Do("wait 4");
+		// The claims' saves, queued one per 16 frames, are all written.
+		Game.Do("wait 15");
 
 		Role().SetLastLogin("2000-1-1");
 		ServiceManager.UpdateUserLastLogin();
@@ -140,7 +152,7 @@ public class JobsCTests
 		LogIn();
 		Assert.Equal(0, Role().GetTaskIntegral());
 		Assert.Empty(Role().GetTaskTreasure());
-		Assert.Equal(70, Role().GetDiamond());
+		Assert.Equal(80, Role().GetDiamond());
 	}
 
 	[Fact]

@@ -222,6 +222,35 @@ public class JobsETests
 	}
 
 	[Fact]
+	public void E6_TheGiftTabsFourPetsPackShowsItsPetsAndUnlocksThemWhenPaid()
+	{
+		Game.StartInMainCity();
+		// The pets list gives the role its locked pets, as the main city's first preload in a process does.
+		Game.Do("tap " + City + "LC/content/item_baby");
+		Game.Do("tap UI Root/Camera/herodetail/content/RT/item_back/pic");
+		Game.Do("tap " + City + "LC/content/item_shop");
+		Game.Do("wait 1");
+		Game.Do("tap " + Shop + "btn/giftbtn");
+		Game.Do("wait 1");
+		Game.Do("tap " + Shop + "itemlist/uigrid/gift/2/btn");
+		Game.Do("wait 1");
+		string screen = Game.Screen();
+		Assert.Contains("manydragonsgift/content/CC/content/bg/tbg/biaotoufont \"Four Pets Pack\"", screen);
+		Assert.Contains("manydragonsgift/content/CC/content/two/name0 \"Puff\"", screen);
+		Assert.Contains("manydragonsgift/content/CC/content/two/name1 \"Spark\"", screen);
+		Game.Do("tap UI Root/Camera/manydragonsgift/content/CC/content/btn/btn");
+		Game.Do("wait 1");
+		Assert.True(Role().GetNpcByNpcId(3000015).isLock);
+
+		Paid("Baby_Four", "force/uinew/chargegift/manydragonsgift");
+
+		RoleObject saved = Saved();
+		Assert.False(saved.GetNpcByNpcId(3000011).isLock);
+		Assert.False(saved.GetNpcByNpcId(3000015).isLock);
+		Assert.False(saved.CheckGiftShopOverCount("1030", 1));
+	}
+
+	[Fact]
 	public void E6_TheGiftTabsPetContractUnlocksPuffAsTheFormationPetWhenPaid()
 	{
 		Game.StartInMainCity();

@@ -11,6 +11,7 @@ public class JobsF8Tests : IDisposable
 {
 	const string Attack = "tap UI Root/Camera/fightui/content/RB/content/skillitem/skill0/Btn/Btn0";
 	const string CloseIntro = "tap UI Root/Camera/enemyinfo/content/CC/content/prop/btn2";
+	const string Chariot = "tap UI Root/Camera/fightui/content/RB/content/skillitem/skill1/Btn/Btn1";
 
 	public void Dispose()
 	{
@@ -97,27 +98,32 @@ public class JobsF8Tests : IDisposable
 		Game.Do("tap UI Root/Camera/dungeonui2/content/CC/content/normal/1/levels/5");
 		Game.Do("wait 6");
 		Assert.True(IHelp.GetGamePause());
-		Assert.Contains("tryuseui/content/CC/name \"Rescue\"", Game.Screen());
+		Assert.Contains("tryuseui/content/CC/name \"Chariot Skill\"", Game.Screen());
 		Assert.Contains("tryuseui/content/CC/desc1 \"Try the chariot skill in this mission!\"", Game.Screen());
 		Game.Do("tap UI Root/Camera/tryuseui/content/CC/btnok");
 		return role;
 	}
 
 	/// <summary>
-	/// try_obj "0-0": a player without chariot charges is lent two, offered before the fight starts;
-	/// at the end (the version switch at its default) the win is settled at once.
+	/// try_obj "0-0": a player without chariot charges is lent two, offered before the fight starts.
+	/// Each charge's chariot (skill 4005) hits every enemy on screen: the first clears wave 1, the
+	/// second wave 2; at the end (the version switch at its default) the win is settled at once.
 	/// </summary>
 	[Fact]
-	public void MissionFivesChariotTrialLendsTwoChargesForTheFight()
+	public void MissionFivesChariotTrialLendsTwoChargesThatClearTheFight()
 	{
 		RoleObject role = EnterMission1_5AndTakeTheTrial();
 		Assert.False(IHelp.GetGamePause());
 		Assert.Equal(2, FightManager.GetInstance().GetCarSkillNum());
 		Assert.Contains("skillitem/skill1/Btn/Label \"2\"", Game.Screen());
 
-		// The last wave beaten ends the fight here.
-		FightManager.GetInstance().FightWinEvent();
-		Game.Do("wait 6");
+		Game.Do(Chariot);
+		Game.Do("wait 4");
+		string screen = Game.Screen();
+		Assert.Contains("skillitem/skill1/Btn/Label \"1\"", screen);
+		Assert.Contains("fightui/content/RB/content/LabelWave \"Wave 2/2\"", screen);
+		Game.Do(Chariot);
+		Game.Do("wait 8");
 
 		Assert.Contains("newsettlementui/content/CC/win/ui/btnnext (tap)", Game.Screen());
 		Assert.True(role.GetUserMission(0, 1).sections[4].star > 0);

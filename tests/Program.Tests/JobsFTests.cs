@@ -56,6 +56,35 @@ public class JobsFTests : IDisposable
 		Assert.Equal(600, FightManager.GetInstance().GetMainHero().currentHp);
 	}
 
+	/// <summary>
+	/// F1's charms (fightbuff_conf index 0 attack, 1 hp, 2 power, as the fight's start reads them):
+	/// the attack and power charms chosen in the dungeon are each spent once and applied, +10% attack
+	/// and 10 power; the hp charm, not chosen, is neither spent nor applied.
+	/// </summary>
+	[Fact]
+	public void TheAttackAndPowerCharmsChosenAreSpentAndAppliedAtTheFightsStart()
+	{
+		Game.StartInMainCity();
+		RoleObject role = ServiceManager.ServiceScene.GetMainRole();
+		int attack = role.GetHeroAttack(role.GetNpcByNpcId(3000001));
+		Game.Do("tap UI Root/Camera/uimaincity/content/RB/content/item_fight");
+		Game.Do("wait 1");
+		Game.Do("tap UI Root/Camera/dungeonui2/content/CB/buffpanel/buff0/pic");
+		Game.Do("tap UI Root/Camera/dungeonui2/content/CB/buffpanel/buff2/pic");
+		Assert.Contains("buffpanel/buff2/label \"Power +10%\"", Game.Screen());
+		Game.Do("tap UI Root/Camera/dungeonui2/content/CC/content/normal/1/levels/1");
+		Game.Do("wait 6");
+
+		IFightModel hero = FightManager.GetInstance().GetMainHero();
+		Assert.Equal(600, hero.currentHp);
+		Assert.Equal(attack * 11 / 10, hero.attack);
+		Assert.Equal(10, FightHeroController.getInstance().GetMpBuff());
+		// The new player's 6 attack, 2 hp and 9 power charms.
+		Assert.Equal(5, role.GetItemNum(4302));
+		Assert.Equal(2, role.GetItemNum(4303));
+		Assert.Equal(8, role.GetItemNum(4304));
+	}
+
 	[Fact]
 	public void ClosingTheEnemyIntroResumesTheFightAndTheFirstWaveComes()
 	{
