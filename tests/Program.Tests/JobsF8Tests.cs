@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,10 @@ public class JobsF8Tests : IDisposable
 	public void Dispose()
 	{
 		new JobsFTests().Dispose();
+		// A fight that ends while the chariot's cinematic runs leaves the skill flag set, which the
+		// guided fights wait on: ClearSkillMono100, unlike ClearSkillMono, does not clear it. The next
+		// game starts without it, as in a new process.
+		typeof(FightSkillManager).GetField("isSkill", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(FightSkillManager.GetInstance(), false);
 	}
 
 	/// <summary>
