@@ -272,7 +272,10 @@ public class UICommonChargeGift : UIBase
             CommonChargeGiftController.GetInstance().Close = null;
         }
         UIManager.CloseUI("force/uinew/chargegift/commonchargegift");
-        FightManager.GetInstance().FightLose();
+        if (FightReliveController.getInstance().IsFightReliveControll)
+        {
+            FightManager.GetInstance().FightLose();
+        }
         FightReliveController.getInstance().IsFightReliveControll = false;
     }
     private void OnPayCallBack(object obj)

@@ -294,6 +294,47 @@ public class JobsETests
 	}
 
 	[Fact]
+	public void E8_APackClosedOutsideAFightLosesNoFightAndOneFromTheReviveLosesItsFight()
+	{
+		Game.StartInMainCity();
+		Game.Do("tap " + City + "RC/content/item_novice");
+		Game.Do("wait 2");
+		Game.Do("tap UI Root/Camera/commonchargegift/content/CC/content/bg/btn/closebtn");
+		Game.Do("wait 1");
+		Assert.DoesNotContain("commonchargegift", Game.Screen());
+
+		JobsFTests.EnterMission1_1(false);
+		Game.Do("tap UI Root/Camera/enemyinfo/content/CC/content/prop/btn2");
+		Game.Do("wait 1");
+		FightManager.GetInstance().FightWinEvent();
+		Game.Do("wait 6");
+		Assert.Contains("newsettlementui/content/CC/win/ui/btnnext (tap)", Game.Screen());
+		Assert.Equal(3, Role().GetUserMission(0, 1).sections[0].star);
+
+		// At version 0 the hero's death offers the Starter Pack in place of the revive: its close
+		// gives the fight up.
+		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
+		Game.Do("wait 8");
+		Game.Do("tap UI Root/Camera/dungeonui2/content/CC/content/normal/1/levels/1");
+		Game.Do("wait 6");
+		Game.Do("tap UI Root/Camera/enemyinfo/content/CC/content/prop/btn2");
+		Game.Do("wait 1");
+		GameConfig.SetGreenVersion(0);
+		try
+		{
+			FightManager.GetInstance().CheckHeroDeadEvent();
+			Game.Do("wait 2");
+			Game.Do("tap UI Root/Camera/commonchargegift/content/CC/content/bg/btn/closebtn");
+			Game.Do("wait 3");
+			Assert.Contains("newsettlementui/content/CC/lose/ui/btnreturn (tap)", Game.Screen());
+		}
+		finally
+		{
+			GameConfig.SetGreenVersion(1);
+		}
+	}
+
+	[Fact]
 	public void E9_VipBoughtMakesThePlayerVip1WithStarFox()
 	{
 		Game.StartInMainCity();
