@@ -91,7 +91,9 @@ public class JobsFTests : IDisposable
 		Game.Do("tap UI Root/Camera/pauseui/content/CC/btnclose");
 		Game.Do("wait 3");
 
-		Assert.Contains("newsettlementui/content/CC/lose/ui/btnreturn (tap)", Game.Screen());
+		string screen = Game.Screen();
+		Assert.Contains("newsettlementui/content/CC/lose/ui/btnreturn (tap)", screen);
+		Assert.DoesNotContain("newsettlementui/content/CC/win", screen);
 		Assert.Equal(2000, role.GetGold());
 		Assert.Equal(0, role.GetUserMission(0, 1).sections[0].star);
 	}
@@ -146,6 +148,10 @@ public class JobsFTests : IDisposable
 
 		Assert.Equal(2000 + 300 + 200 + 300 + 500, role.GetGold());
 		Assert.Equal(3, role.GetUserMission(0, 1).sections[0].star);
+		// Mission 1-1 has no pet: the lose panel and the catch panel stay hidden.
+		string screen = Game.Screen();
+		Assert.DoesNotContain("newsettlementui/content/CC/lose", screen);
+		Assert.DoesNotContain("win/baby", screen);
 		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
 		Game.Do("wait 8");
 
@@ -157,7 +163,7 @@ public class JobsFTests : IDisposable
 	/// Mission 1-1 won at three stars, its settlement's Next back to the dungeon, and mission 1-2
 	/// (which has a pet to catch) entered and won at three stars too: 6 of chapter 1's stars.
 	/// </summary>
-	static RoleObject WinMissions1_1And1_2(bool fresh = true)
+	internal static RoleObject WinMissions1_1And1_2(bool fresh = true)
 	{
 		RoleObject role = EnterMission1_1(fresh);
 		CloseEnemyIntro();
@@ -185,6 +191,7 @@ public class JobsFTests : IDisposable
 		int gold = role.GetGold();
 		int items = role.GetItemNum(4305);
 		Assert.Contains("win/baby/btncoin/Coin \"Free\"", Game.Screen());
+		Assert.DoesNotContain("newsettlementui/content/CC/lose", Game.Screen());
 
 		// This seed rolls 2486: babycatch 1's item range (1000-5000), two of item 4305.
 		UnityEngine.Random.InitState(1);
@@ -208,16 +215,27 @@ public class JobsFTests : IDisposable
 		Assert.Contains("dungeonui2/content/LB/rewardpanel/star/num \"Stars: 6/18\"", Game.Screen());
 
 		Game.Do("tap UI Root/Camera/dungeonui2/content/LB/rewardpanel/reward/pic");
+
+		// Chest 0 of chapter 1: 5000 coins, two HP potions and a Moon Ribbon, in slots 1-3.
+		string screen = Game.Screen();
+		Assert.Contains("giftitems/1/num \"5000\"", screen);
+		Assert.Contains("giftitems/2/num \"2\"", screen);
+		Assert.Contains("giftitems/3/num \"1\"", screen);
+		Assert.DoesNotContain("giftitems/4", screen);
+		Game.Do("tap UI Root/Camera/starrewardui/content/CC/content/giftitems/1");
+		Assert.Contains("itemdetailui/content/CC/name \"Coins +5000\"", Game.Screen());
+		Game.Do("tap UI Root/Camera/itemdetailui/mask");
 		Game.Do("tap UI Root/Camera/starrewardui/content/CC/okbtn");
 		Game.Do("wait 1");
 
-		// Chest 0 of chapter 1: 5000 coins and two HP potions.
 		Assert.Equal(gold + 5000, role.GetGold());
 		Assert.Equal(potions + 2, role.GetItemNum(4001));
+		Assert.Single(role.GetItems().FindAll(i => i.itemid == 5002));
 		Game.Do("tap UI Root/Camera/dungeonui2/content/LB/rewardpanel/reward/pic");
 		Game.Do("tap UI Root/Camera/starrewardui/content/CC/okbtn");
 		Game.Do("wait 1");
 		Assert.Equal(gold + 5000, role.GetGold());
+		Assert.Single(role.GetItems().FindAll(i => i.itemid == 5002));
 
 		// The claim is in the saved row: a returning player's chapter has chest 0 taken.
 		Game.Start(false);

@@ -5,12 +5,12 @@ public class ScreenTests
 	[Fact]
 	public void EquipmentDetailShowsTheItemItWasGivenAndClosesOnTheMask()
 	{
-		Game.StartInMainCity();
-
-		// As UIRewardBox opens it for a gear reward (item_conf type 2).
-		EquitmentDetailController.getInstance().SetType(DetailType.Type_4);
-		EquitmentDetailController.getInstance().SetData(5002);
-		EquitmentDetailController.getInstance().InitUi();
+		// Chapter 1's first chest holds a gear reward (item_conf type 2) in its third slot.
+		JobsFTests.WinMissions1_1And1_2();
+		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
+		Game.Do("wait 8");
+		Game.Do("tap UI Root/Camera/dungeonui2/content/LB/rewardpanel/reward/pic");
+		Game.Do("tap UI Root/Camera/starrewardui/content/CC/content/giftitems/3");
 		Game.Do("wait 1");
 
 		string screen = Game.Screen();

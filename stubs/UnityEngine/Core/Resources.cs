@@ -7,7 +7,8 @@
 // A file with Unity's clip extension, Resources/<path>.anim, is an AnimationClip (loaded untyped or as
 // AnimationClip), written as a small JSON: {"name", "length", "wrapMode" (a WrapMode name, optional),
 // "events": [{"functionName", "time"}]}. A prefab's placeholder holds no child named in the "without"
-// list of Resources/<path>.prefab (JSON, when there is one), e.g. a part that makes a kind of enemy.
+// list of Resources/<path>.prefab (JSON, when there is one), e.g. a part that makes a kind of enemy;
+// it starts with the children at the paths in its "children" list, and those in "hidden" inactive.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -87,8 +88,11 @@ namespace UnityEngine
 				string prefab = Path.Combine(RootPath, "Resources", path + ".prefab");
 				if (File.Exists(prefab))
 				{
+					JsonElement root = JsonDocument.Parse(File.ReadAllText(prefab)).RootElement, v;
 					go.mWithout = new HashSet<string>();
-					foreach (JsonElement e in JsonDocument.Parse(File.ReadAllText(prefab)).RootElement.GetProperty("without").EnumerateArray()) go.mWithout.Add(e.GetString());
+					if (root.TryGetProperty("without", out v)) foreach (JsonElement e in v.EnumerateArray()) go.mWithout.Add(e.GetString());
+					if (root.TryGetProperty("children", out v)) foreach (JsonElement e in v.EnumerateArray()) go.transform.MakePath(e.GetString());
+					if (root.TryGetProperty("hidden", out v)) foreach (JsonElement e in v.EnumerateArray()) go.transform.MakePath(e.GetString()).gameObject.mActiveSelf = false;
 				}
 				return type == typeof(GameObject) ? (Object)go : go.GetComponent(type);
 			}
