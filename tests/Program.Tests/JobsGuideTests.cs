@@ -33,15 +33,16 @@ public class JobsGuideTests : IDisposable
 
 	/// <summary>
 	/// Taps, every 0.1 s, what the story, the enemy card or the guide shows, else Attack, until the
-	/// settlement shows (or 60 s have passed); returns the screens the guide showed.
+	/// screen shows until (the settlement by default) or 60 s have passed; returns the screens the
+	/// guide showed.
 	/// </summary>
-	static string PlayUntilSettlement()
+	static string PlayUntilSettlement(string until = "newsettlementui")
 	{
 		string guided = "";
 		for (int i = 0; i < 600; i++)
 		{
 			string screen = Game.Screen();
-			if (screen.Contains("newsettlementui"))
+			if (screen.Contains(until))
 			{
 				break;
 			}
@@ -62,6 +63,15 @@ public class JobsGuideTests : IDisposable
 			Game.Do("wait 0.1");
 		}
 		return guided;
+	}
+
+	/// <summary>
+	/// Taps what the guide lights.
+	/// </summary>
+	static void TapGuide()
+	{
+		string lit = Array.Find(Game.Screen().Split('\n'), line => line.StartsWith(Guide) && line.EndsWith(" (tap)"));
+		Game.Do("tap " + lit.Substring(0, lit.Length - " (tap)".Length));
 	}
 
 	[Fact]
@@ -119,5 +129,76 @@ public class JobsGuideTests : IDisposable
 		Assert.Equal(4, role.GetUserGuideStep());
 		// Chapter 1's next section is 3.
 		Assert.Equal(new[] { 1, 3 }, role.GetMissionChapterSection(0));
+	}
+	/// <summary>
+	/// Mission 1-4 as guide step 8 leads to it, after the level-up steps and mission 1-3: the boss's
+	/// skill warning brings the super-skill hint, the super skill hits him, and the win pays the
+	/// hint's item and saves the guide's last step.
+	/// </summary>
+	[Fact]
+	public void TheThirdGuidedFightsBossWarningBringsTheSuperSkillHint()
+	{
+		StartNewPlayer();
+		Game.Do("tap " + Guide + "CC/content/NextBtn");
+		Game.Do("tap " + Guide + "RB/item_fight");
+		Game.Do("wait 1");
+		Game.Do("tap " + Guide + "CC/1");
+		Game.Do("wait 6");
+		PlayUntilSettlement();
+		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
+		Game.Do("wait 8");
+		Game.Do("tap " + Guide + "RB/item_fight");
+		Game.Do("wait 1");
+		Game.Do("tap " + Guide + "CC/2");
+		Game.Do("wait 6");
+		PlayUntilSettlement();
+		PlayUntilSettlement();
+		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
+		Game.Do("wait 8");
+		// Steps 4-6: the hero's and the weapon's level-up.
+		for (int i = 0; i < 4; i++)
+		{
+			TapGuide();
+			Game.Do("wait 2");
+		}
+		// Step 7 lights a mission's Fight: 1-3's, whose win opens 1-4, step 8's fight.
+		Game.Do("tap UI Root/Camera/herodetail/content/RT/item_back/pic");
+		Game.Do("wait 2");
+		Game.Do("tap UI Root/Camera/uimaincity/content/RB/content/item_fight");
+		Game.Do("wait 2");
+		Game.Do("tap UI Root/Camera/dungeonui2/content/CC/content/normal/1/levels/3");
+		Game.Do("wait 2");
+		Game.Do("tap " + Guide + "RB/item_fight");
+		Game.Do("wait 6");
+		PlayUntilSettlement();
+		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
+		Game.Do("wait 8");
+		Game.Do("tap UI Root/Camera/dungeonui2/content/CC/content/normal/1/levels/4");
+		Game.Do("wait 2");
+		Game.Do("tap UI Root/Camera/herodetail/content/RB/item_fight");
+		Game.Do("wait 6");
+
+		PlayUntilSettlement(Guide + "CC/content/Label \"The leader is tough! Use the super skill.\"");
+		// The hint waits for the boss's skill warning.
+		IFightModel boss = FightManager.GetInstance().GetMainBoss();
+		Assert.True(boss.GetModel().GetComponent<RoleAction>().GetWarning());
+		// The hint's tap pays its reward, the Super Skill the player had spent in the second fight.
+		TapGuide();
+		Assert.Equal(1, ServiceManager.ServiceScene.GetMainRole().GetItemNum(4006));
+		int hp = boss.currentHp;
+		// A Healing Potion first: the boss, in his warning, strikes the flying hero unstaggered.
+		Game.Do("tap UI Root/Camera/fightui/content/RB/content/skillitem/item0/Btn/Btn3");
+		Game.Do("tap UI Root/Camera/fightui/content/RB/content/skillitem/skill3/Btn/Btn3");
+		Game.Do("wait 3");
+		Assert.True(boss.currentHp < hp);
+		PlayUntilSettlement();
+
+		Assert.Contains("newsettlementui/content/CC/win/ui/btnnext (tap)", Game.Screen());
+		Game.Start(false);
+		RoleObject role = ServiceManager.ServiceScene.GetMainRole();
+		// Steps 0-8 passed; 1-4 won; the hint's Super Skill paid and spent.
+		Assert.Equal(9, role.GetUserGuideStep());
+		Assert.Equal(new[] { 1, 5 }, role.GetMissionChapterSection(0));
+		Assert.Equal(0, role.GetItemNum(4006));
 	}
 }
