@@ -132,8 +132,8 @@ public class JobsGuideTests : IDisposable
 	}
 	/// <summary>
 	/// Mission 1-4 as guide step 8 leads to it, after the level-up steps and mission 1-3: the boss's
-	/// skill warning brings the super-skill hint, the super skill hits him, and the win pays the
-	/// hint's item and saves the guide's last step.
+	/// skill warning brings the hint lighting the super skill, whose reward pays one; the super skill
+	/// hits him, and the win saves the guide's last step.
 	/// </summary>
 	[Fact]
 	public void TheThirdGuidedFightsBossWarningBringsTheSuperSkillHint()
@@ -182,8 +182,11 @@ public class JobsGuideTests : IDisposable
 		// The hint waits for the boss's skill warning.
 		IFightModel boss = FightManager.GetInstance().GetMainBoss();
 		Assert.True(boss.GetModel().GetComponent<RoleAction>().GetWarning());
-		// The hint's tap pays its reward, the Super Skill the player had spent in the second fight.
-		TapGuide();
+		// The hint lights the Super Skill, spent in the second fight: its tap asks to buy one (answered
+		// unpaid), the fight goes on and the hint's reward pays one.
+		Game.Do("tap " + Guide + "RB/Btn3");
+		Game.Do("wait 1");
+		Assert.False(IHelp.GetGamePause());
 		Assert.Equal(1, ServiceManager.ServiceScene.GetMainRole().GetItemNum(4006));
 		int hp = boss.currentHp;
 		// A Healing Potion first: the boss, in his warning, strikes the flying hero unstaggered.
