@@ -331,6 +331,7 @@ public class JobsETests
 		finally
 		{
 			GameConfig.SetGreenVersion(1);
+			new JobsFTests().Dispose();
 		}
 	}
 
