@@ -132,7 +132,7 @@ public class JobsDTests
 	{
 		Game.StartInMainCity();
 		OpenPets();
-		Role().AddGold(3000);
+		Role().AddGold(8000);
 		Game.Do("tap " + Baby + "lock/btn");
 		Game.Do("tap " + Baby + "unlock/level/unfinal/btn2");
 
@@ -203,15 +203,16 @@ public class JobsDTests
 		Game.StartInMainCity();
 		OpenPets();
 		Assert.Contains(Baby + "lock/btn (tap)", Game.Screen());
+		Assert.Contains(Baby + "lock/btn/cost2/num \"1万\"", Game.Screen());
 
-		// Puff costs 5000 coins (hero_conf babypos cost type 3); the new player has 2000.
+		// Puff costs 10000 coins, shown as "1万" (hero_conf babypos cost type 3); the new player has 2000.
 		Game.Do("tap " + Baby + "lock/btn");
 		Game.Do("wait 0.5");
 		Assert.Contains("UI Root/Camera/goldshopui", Game.Screen());
 		Assert.Equal(2000, Role().GetGold());
 		Assert.Null(Role().GetFormationBabyNpc());
 
-		Role().AddGold(3000);
+		Role().AddGold(8000);
 		Game.Do("tap " + Baby + "lock/btn");
 		Assert.Equal(0, Role().GetGold());
 		Assert.Contains(Baby + "unlock/level/num", Game.Screen());
@@ -242,7 +243,7 @@ public class JobsDTests
 	{
 		Game.StartInMainCity();
 		OpenPets();
-		Role().AddGold(3000);
+		Role().AddGold(8000);
 		Game.Do("tap " + Baby + "lock/btn");
 
 		// No pet exp: the exp pack (charge 1011) is offered and the level stays.

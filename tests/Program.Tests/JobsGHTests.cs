@@ -6,7 +6,7 @@ using Xunit;
 /// (labrankui, Rank_conf) and the pet hang-up (babyhangup, babyhangup_conf).
 /// Hang-up fields: 100011 Flower Meadow (owned, cd 1800 s, 1 diamond a minute to finish now;
 /// rewards: 4001 x1 or 4305 x2, 500 pet exp, 500-1000 coins), 100012 Moon Lake (50000 coins),
-/// 100013 Star Peak (200 diamonds). Pet Puff (3000011) unlocks for 5000 coins.
+/// 100013 Star Peak (200 diamonds). Pet Puff (3000011) unlocks for 10000 coins.
 /// </summary>
 public class JobsGHTests
 {
@@ -38,7 +38,7 @@ public class JobsGHTests
 	/// </summary>
 	static void SendPuffToFlowerMeadow()
 	{
-		Role().AddGold(5000);
+		Role().AddGold(8000);
 		OpenHangup();
 		Game.Do("tap " + Pets + "0");
 		Game.Do("tap " + Scenes + "0/btn");
@@ -50,12 +50,12 @@ public class JobsGHTests
 	public void H1_FieldsBoughtAreSavedAndAPetSentAndFinishedNowBringsItsRewards()
 	{
 		Game.StartInMainCity();
-		Role().AddGold(55000);
+		Role().AddGold(58000);
 		Role().AddDiamond(230);
 		OpenHangup();
 		Game.Do("tap " + Scenes + "1/btn");
 		Game.Do("tap " + Scenes + "2/btn");
-		Assert.Equal(2000 + 55000 - 50000, Role().GetGold());
+		Assert.Equal(2000 + 58000 - 50000, Role().GetGold());
 		Assert.Equal(30, Role().GetDiamond());
 		Assert.Contains(Scenes + "1/btn/label \"Send a pet\"", Game.Screen());
 
@@ -294,6 +294,10 @@ public class JobsGHTests
 		Assert.Contains(Ranks + "itemlist/uigrid/9/rank/name \"Fern\"", screen);
 		Assert.Contains(Ranks + "itemlist/uigrid/10/rank/name \"舞法天女\"", screen);
 		Assert.Contains(Ranks + "myrank/label \"My rank: 11\"", screen);
+		// Rank_conf's moves: Lily 0 the same, Rose 1 up, Daisy 2 down.
+		Assert.Contains(Ranks + "itemlist/uigrid/0/rank/rankchange [rank_balance]", screen);
+		Assert.Contains(Ranks + "itemlist/uigrid/1/rank/rankchange [rank_up]", screen);
+		Assert.Contains(Ranks + "itemlist/uigrid/2/rank/rankchange [rank_down]", screen);
 
 		// 10 rounds in 10:50: ahead of Hazel's 10 rounds in 11:40, behind Jasmine's 12.
 		Role().SetLabRank(10, 650);
