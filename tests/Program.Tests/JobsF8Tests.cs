@@ -56,7 +56,7 @@ public class JobsF8Tests : IDisposable
 	}
 
 	[Fact]
-	public void MissionFoursBossRoundOpensWithItsStoryTheBossIntroAndTheBossBanner()
+	public void MissionFoursBossRoundOpensWithItsStoryTheBossIntroAndTheBossBannerAndItsWinOffersItsPack()
 	{
 		WinSectionsUpTo(3);
 		Game.Do("tap UI Root/Camera/dungeonui2/content/CC/content/normal/1/levels/4");
@@ -89,6 +89,29 @@ public class JobsF8Tests : IDisposable
 		Assert.Contains(FightManager.GetInstance().GetEnemyModels(), e => e.name == "Bramble King");
 		Game.Do("wait 3");
 		Assert.DoesNotContain("bossui", Game.Screen());
+
+		// F6: with the version switch at 0 the win offers show_award's pack (1009, 300 diamonds).
+		// Unpaid, nothing is granted; the win is saved and 1-5 opens.
+		GameConfig.SetGreenVersion(0);
+		try
+		{
+			FightManager.GetInstance().FightWinEvent();
+			Game.Do("wait 6");
+			Assert.Contains("fightawardui/content/CC/item1/Label \"300\"", Game.Screen());
+			Game.Do("tap UI Root/Camera/fightawardui/content/CC/btnok");
+			Game.Do("tap UI Root/Camera/fightawardui/content/CC/btnclose");
+		}
+		finally
+		{
+			GameConfig.SetGreenVersion(1);
+		}
+		RoleObject role = ServiceManager.ServiceScene.GetMainRole();
+		Assert.Equal(0, role.GetDiamond());
+		Assert.Equal(new[] { 1, 5 }, role.GetMissionChapterSection(0));
+		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
+		Game.Do("wait 8");
+		Assert.Contains("normal/1/levels/5 (tap)", Game.Screen());
+		Assert.DoesNotContain("normal/1/levels/5/lock", Game.Screen());
 	}
 
 	static RoleObject EnterMission1_5AndTakeTheTrial()

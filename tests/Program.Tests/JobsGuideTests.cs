@@ -91,10 +91,10 @@ public class JobsGuideTests : IDisposable
 	/// <summary>
 	/// Mission 1-2 as guide step 3 leads to it after the first guided fight: its round 3 brings the
 	/// boss the kill hint waits for, and once he falls the win story ends the fight with the mission
-	/// passed.
+	/// passed. The guide then goes on through steps 4-6 to step 7's Fight button.
 	/// </summary>
 	[Fact]
-	public void TheSecondGuidedFightBringsItsBossAndItsWinPassesMission1_2()
+	public void TheSecondGuidedFightPassesMission1_2AndTheGuideGoesOnThroughTheWeaponStep()
 	{
 		StartNewPlayer();
 		Game.Do("tap " + Guide + "CC/content/NextBtn");
@@ -114,10 +114,29 @@ public class JobsGuideTests : IDisposable
 
 		Assert.Contains(Guide + "CC/content/Label \"The leader is weakened. Finish him!\"", guided);
 		Assert.Contains("newsettlementui/content/CC/win/ui/btnnext (tap)", Game.Screen());
-		Game.Start(false);
 		RoleObject role = ServiceManager.ServiceScene.GetMainRole();
-		Assert.Equal(4, role.GetUserGuideStep());
 		// Chapter 1's next section is 3.
 		Assert.Equal(new[] { 1, 3 }, role.GetMissionChapterSection(0));
+
+		// Steps 4-6 in the main city: the hero's level-up (1000 coins given, 100 spent), the weapon
+		// tab, and the weapon's level-up on the button that holds its listener (80 spent, 1000 paid).
+		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
+		Game.Do("wait 8");
+		int coins = role.GetGold();
+		foreach (string lit in new[] { "LC/item_role", "RC/btn", "RC/btn_equip", "RC/bg" })
+		{
+			Game.Do("tap " + Guide + lit);
+			Game.Do("wait 0.6");
+		}
+		Assert.Contains("equippanel/unfinal/weapon/level \"Lv.2\"", Game.Screen());
+		Assert.Equal(coins + 1000 - 100 - 80 + 1000, role.GetGold());
+		Assert.DoesNotContain("userguideui", Game.Screen());
+
+		// Step 7 lights the Fight button of the next mission's detail.
+		Game.Do("tap UI Root/Camera/herodetail/content/RT/item_back/pic");
+		Game.Do("tap UI Root/Camera/dungeonui2/content/CC/content/normal/1/levels/3");
+		Game.Do("wait 1");
+		Assert.Contains(Guide + "CC/content/Label \"The monster leader waits in the garden. Let's go!\"", Game.Screen());
+		Assert.Contains(Guide + "RB/item_fight (tap)", Game.Screen());
 	}
 }
