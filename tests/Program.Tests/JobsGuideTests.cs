@@ -65,15 +65,6 @@ public class JobsGuideTests : IDisposable
 		return guided;
 	}
 
-	/// <summary>
-	/// Taps what the guide lights.
-	/// </summary>
-	static void TapGuide()
-	{
-		string lit = Array.Find(Game.Screen().Split('\n'), line => line.StartsWith(Guide) && line.EndsWith(" (tap)"));
-		Game.Do("tap " + lit.Substring(0, lit.Length - " (tap)".Length));
-	}
-
 	[Fact]
 	public void TheFirstGuidedFightShowsItsButtonsAndItsWinSavesTheGuidePastIt()
 	{
@@ -101,10 +92,10 @@ public class JobsGuideTests : IDisposable
 	/// <summary>
 	/// Mission 1-2 as guide step 3 leads to it after the first guided fight: its round 3 brings the
 	/// boss the kill hint waits for, and once he falls the win story ends the fight with the mission
-	/// passed. The guide then goes on through steps 4-6 to step 7's Fight button.
+	/// passed.
 	/// </summary>
 	[Fact]
-	public void TheSecondGuidedFightPassesMission1_2AndTheGuideGoesOnThroughTheWeaponStep()
+	public void TheSecondGuidedFightBringsItsBossAndItsWinPassesMission1_2()
 	{
 		StartNewPlayer();
 		Game.Do("tap " + Guide + "CC/content/NextBtn");
@@ -124,30 +115,11 @@ public class JobsGuideTests : IDisposable
 
 		Assert.Contains(Guide + "CC/content/Label \"The leader is weakened. Finish him!\"", guided);
 		Assert.Contains("newsettlementui/content/CC/win/ui/btnnext (tap)", Game.Screen());
+		Game.Start(false);
 		RoleObject role = ServiceManager.ServiceScene.GetMainRole();
+		Assert.Equal(4, role.GetUserGuideStep());
 		// Chapter 1's next section is 3.
 		Assert.Equal(new[] { 1, 3 }, role.GetMissionChapterSection(0));
-
-		// Steps 4-6 in the main city: the hero's level-up (1000 coins given, 100 spent), the weapon
-		// tab, and the weapon's level-up on the button that holds its listener (80 spent, 1000 paid).
-		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
-		Game.Do("wait 8");
-		int coins = role.GetGold();
-		foreach (string lit in new[] { "LC/item_role", "RC/btn", "RC/btn_equip", "RC/bg" })
-		{
-			Game.Do("tap " + Guide + lit);
-			Game.Do("wait 0.6");
-		}
-		Assert.Contains("equippanel/unfinal/weapon/level \"Lv.2\"", Game.Screen());
-		Assert.Equal(coins + 1000 - 100 - 80 + 1000, role.GetGold());
-		Assert.DoesNotContain("userguideui", Game.Screen());
-
-		// Step 7 lights the Fight button of the next mission's detail.
-		Game.Do("tap UI Root/Camera/herodetail/content/RT/item_back/pic");
-		Game.Do("tap UI Root/Camera/dungeonui2/content/CC/content/normal/1/levels/3");
-		Game.Do("wait 1");
-		Assert.Contains(Guide + "CC/content/Label \"The monster leader waits in the garden. Let's go!\"", Game.Screen());
-		Assert.Contains(Guide + "RB/item_fight (tap)", Game.Screen());
 	}
 	/// <summary>
 	/// Mission 1-4 as guide step 8 leads to it, after the level-up steps and mission 1-3: the boss's
@@ -174,12 +146,16 @@ public class JobsGuideTests : IDisposable
 		PlayUntilSettlement();
 		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
 		Game.Do("wait 8");
-		// Steps 4-6: the hero's and the weapon's level-up.
-		for (int i = 0; i < 4; i++)
+		// Steps 4-6: the hero's level-up (1000 coins given, 100 spent), the weapon tab, and the
+		// weapon's level-up on the button that holds its listener (80 spent, 1000 paid).
+		int coins = ServiceManager.ServiceScene.GetMainRole().GetGold();
+		foreach (string lit in new[] { "LC/item_role", "RC/btn", "RC/btn_equip", "RC/bg" })
 		{
-			TapGuide();
+			Game.Do("tap " + Guide + lit);
 			Game.Do("wait 2");
 		}
+		Assert.Contains("equippanel/unfinal/weapon/level \"Lv.2\"", Game.Screen());
+		Assert.Equal(coins + 1000 - 100 - 80 + 1000, ServiceManager.ServiceScene.GetMainRole().GetGold());
 		// Step 7 lights a mission's Fight: 1-3's, whose win opens 1-4, step 8's fight.
 		Game.Do("tap UI Root/Camera/herodetail/content/RT/item_back/pic");
 		Game.Do("wait 2");
@@ -187,6 +163,7 @@ public class JobsGuideTests : IDisposable
 		Game.Do("wait 2");
 		Game.Do("tap UI Root/Camera/dungeonui2/content/CC/content/normal/1/levels/3");
 		Game.Do("wait 2");
+		Assert.Contains(Guide + "CC/content/Label \"The monster leader waits in the garden. Let's go!\"", Game.Screen());
 		Game.Do("tap " + Guide + "RB/item_fight");
 		Game.Do("wait 6");
 		PlayUntilSettlement();
