@@ -213,7 +213,9 @@ public class FightSkillManager
     {
         if (mSkillMono100 != null)
         {
-            // Restore runs first, while the instance is still registered.
+            // Like ClearSkillMono, the ended skill clears isSkill; Restore runs first, while the
+            // instance is still registered.
+            isSkill = false;
             mSkillMono100.Restore();
             SceneScriptManager.UnReg(mSkillMono100);
             mSkillMono100.OnDestroy();

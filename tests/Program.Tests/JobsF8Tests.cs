@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,10 +16,6 @@ public class JobsF8Tests : IDisposable
 	public void Dispose()
 	{
 		new JobsFTests().Dispose();
-		// A fight that ends while the chariot's cinematic runs leaves the skill flag set, which the
-		// guided fights wait on: ClearSkillMono100, unlike ClearSkillMono, does not clear it. The next
-		// game starts without it, as in a new process.
-		typeof(FightSkillManager).GetField("isSkill", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(FightSkillManager.GetInstance(), false);
 	}
 
 	/// <summary>
@@ -156,6 +151,8 @@ public class JobsF8Tests : IDisposable
 		Assert.Contains("newsettlementui/content/CC/win/ui/btnnext (tap)", Game.Screen());
 		Assert.True(role.GetUserMission(0, 1).sections[4].star > 0);
 		Assert.Equal(0, role.GetCarSkill());
+		// The win cut the second chariot short: its end clears the skill flag the guided fights wait on.
+		Assert.False(FightSkillManager.GetInstance().GetSkillState());
 	}
 
 	/// <summary>
