@@ -1,7 +1,11 @@
 // The host example: it does the Unity engine's part. It creates the first scene's object with
 // CSharpRoot on it, runs the engine stand-in's frame loop, and reads typed commands that stand in
 // for the touch screen and the display:
-//   tap <path>     a click on the object at that path (through NGUI's input, UICamera)
+//   tap <path>     a click on the object at that path (through NGUI's input, UICamera); it lets
+//                  go of an object that a drag holds
+//   type <path> <text>  puts the text into the label at that path, as the keyboard does through
+//                  NGUI's input field
+//   drag <path> <dx> <dy>  presses the object and drags it by that many pixels (UICamera), and holds it
 //   wait <seconds> runs frames for that much game time
 //   screen         prints each active object under the UI with its path, text and click handler
 //   key escape     the back key
@@ -68,25 +72,32 @@ public static class Host
 			GameObject shadow = new GameObject("ShadowCamera");
 			new GameObject("ShadowPlane").transform.parent = shadow.transform;
 			shadow.AddComponent<ShadowCameraController>();
-			// The map: the hero starts at RoleCreater_N (placeholders at the origin), the enemies come
-			// from PartTrans/partN/EnemyCreater_1..3 close to its left (the way the scene runs), and
-			// the parts' bounds and camera lock points. The camera locks part N for wave N
-			// (FightLevelMode.TakeNextWave), whose enemies wait for it: a part for each of 3 waves.
+			// The map, as a fight scene lays it: the parts one after another along x (part N from
+			// x = 20N - 30 to 20N - 10), each with its bounds and its spawners EnemyCreater_1..3; the
+			// hero starts at RoleCreater_N (a placeholder at the origin) in part 1. The camera locks
+			// part N for wave N (FightLevelMode.TakeNextWave) once it is at or left of the part's
+			// LockPointLeft (CameraLimitPos.CheckLock), and the wave's enemies wait for it: that point
+			// is the part's right end, so it locks wherever the hero ended the wave before, and the
+			// camera stays between the part's ends.
 			GameObject parts = new GameObject("PartTrans");
 			parts.transform.parent = container.transform;
+			parts.transform.position = new Vector3(20, 0, 0);
 			parts.AddComponent<BoxCollider>().size = new Vector3(60, 10, 20);
 			parts.AddComponent<CameraLockPoint>();
 			for (int n = 1; n <= 3; n++)
 			{
 				GameObject part = new GameObject("part" + n);
 				part.transform.parent = parts.transform;
-				part.AddComponent<BoxCollider>().size = new Vector3(60, 10, 20);
-				part.AddComponent<CameraLockPoint>();
+				part.transform.position = new Vector3(20 * n - 20, 0, 0);
+				part.AddComponent<BoxCollider>().size = new Vector3(20, 10, 20);
+				CameraLockPoint point = part.AddComponent<CameraLockPoint>();
+				point.LockPointLeft = part.transform.position + new Vector3(10, 0, 0);
+				point.LockPointRight = part.transform.position - new Vector3(10, 0, 0);
 				for (int i = 1; i <= 3; i++)
 				{
 					GameObject creater = new GameObject("EnemyCreater_" + i);
 					creater.transform.parent = part.transform;
-					creater.transform.position = new Vector3(-1.5f, 0, i - 2);
+					creater.transform.position = part.transform.position + new Vector3(-1.5f, 0, i - 2);
 				}
 			}
 		}
@@ -125,8 +136,35 @@ public static class Host
 				}
 				Engine.Step();
 				break;
+			case "type":
+				int end = arg.LastIndexOf(' ');
+				GameObject field = end > 0 ? FindLive(arg.Substring(0, end)) : null;
+				if (field == null || !field.activeInHierarchy || field.GetComponent<UILabel>() == null)
+				{
+					output.WriteLine("no active label at " + arg);
+				}
+				else
+				{
+					field.GetComponent<UILabel>().text = arg.Substring(end + 1);
+				}
+				Engine.Step();
+				break;
+			case "drag":
+				string[] drag = arg.Split(' ');
+				GameObject held = drag.Length > 2 ? FindLive(string.Join(" ", drag, 0, drag.Length - 2)) : null;
+				if (held == null || !held.activeInHierarchy)
+				{
+					output.WriteLine("no active object at " + arg);
+				}
+				else
+				{
+					UICamera.Notify(held, "OnPress", true);
+					UICamera.Notify(held, "OnDrag", new Vector2(Number(drag[drag.Length - 2]), Number(drag[drag.Length - 1])));
+				}
+				Engine.Step();
+				break;
 			case "wait":
-				Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+				Engine.Run(Number(arg));
 				break;
 			case "screen":
 				Print(GameObject.Find("UI Root").transform, "UI Root", output);
@@ -147,6 +185,11 @@ public static class Host
 				break;
 		}
 		return !DXIGame.Exited;
+	}
+
+	static float Number(string text)
+	{
+		return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>
