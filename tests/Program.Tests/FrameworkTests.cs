@@ -75,7 +75,7 @@ public class FrameworkTests
 		Game.StartInMainCity();
 		RoleObject role = ServiceManager.ServiceScene.GetMainRole();
 		Game.Do("tap " + City + "LT/content/item_duihuan");
-		GameObject.Find("UI Root").transform.FindChild("Camera/exchangeui/content/CC/content/Name").GetComponent<UILabel>().text = "GIFT2026";
+		Game.Do("type " + Exchange + "Name GIFT2026");
 		Game.Do("tap " + Exchange + "btnok");
 		Game.Do("wait 0.1");
 

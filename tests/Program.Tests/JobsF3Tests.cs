@@ -12,6 +12,7 @@ public class JobsF3Tests : IDisposable
 {
 	const string Attack = "tap UI Root/Camera/fightui/content/RB/content/skillitem/skill0/Btn/Btn0";
 	const string Skill = "tap UI Root/Camera/fightui/content/RB/content/skillitem/skill2/Btn/Btn2";
+	const string Stick = "UI Root/InputManager";
 	const string Potion = "tap UI Root/Camera/fightui/content/RB/content/skillitem/item0/Btn/Btn3";
 
 	public void Dispose()
@@ -39,8 +40,12 @@ public class JobsF3Tests : IDisposable
 		}
 	}
 
+	/// <summary>
+	/// The stick walks the hero its way until a tap lets it go; he ends the first wave at the right
+	/// end of the map's first part, and the second wave still comes to fight him there.
+	/// </summary>
 	[Fact]
-	public void TappingAttackHitsTheFirstWaveUntilItDiesAndTheSecondComes()
+	public void TappingAttackHitsTheFirstWaveUntilItDiesAndTheSecondComesWhereverTheHeroWalked()
 	{
 		EnterMission1_1();
 		List<IFightModel> wave1 = new List<IFightModel>(FightManager.GetInstance().GetEnemyModels());
@@ -51,11 +56,29 @@ public class JobsF3Tests : IDisposable
 		// The first hit's damage frame has passed: both imps (300 hp) took the hero's hit.
 		Assert.All(wave1, e => Assert.InRange(e.currentHp, 1, 299));
 
+		Transform hero = FightManager.GetInstance().GetMainHero().mModel.transform;
+		Vector3 from = hero.position;
+		Game.Do("drag " + Stick + " 100 0");
+		Game.Do("wait 1");
+		Assert.True(hero.position.x > from.x + 2);
+		Assert.Equal(from.z, hero.position.z, 1);
+		Game.Do("wait 2");
+		Game.Do("tap " + Stick);
+		from = hero.position;
+		Game.Do("wait 0.5");
+		Assert.Equal(from.x, hero.position.x, 1);
+
 		AttackUntil(() => wave1.TrueForAll(e => e.currentHp == 0));
 		Game.Do("wait 2");
 
 		Assert.All(wave1, e => Assert.DoesNotContain(e, FightManager.GetInstance().GetEnemyModels()));
-		Assert.Contains("fightui/content/RB/content/LabelWave \"Wave 2/2\"", Game.Screen());
+		string screen = Game.Screen();
+		Assert.Contains("fightui/content/RB/content/LabelWave \"Wave 2/2\"", screen);
+		// The camera has locked the second part: no go hint, and its enemies are on him.
+		Assert.DoesNotContain("fightui/content/CC/hint", screen);
+		int hp = FightManager.GetInstance().GetMainHero().currentHp;
+		Game.Do("wait 3");
+		Assert.True(FightManager.GetInstance().GetMainHero().currentHp < hp);
 		Assert.False(IHelp.GetFightOver());
 	}
 
