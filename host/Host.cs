@@ -3,7 +3,7 @@
 // for the touch screen and the display:
 //   tap <path>     a click on the object at that path (through NGUI's input, UICamera); it lets
 //                  go of an object that a drag holds
-//   type <path> <text>  puts the text into the label at that path, as the keyboard does through
+//   type <path> <text>  puts the text (one word) into the label at that path, as the keyboard does through
 //                  NGUI's input field
 //   drag <path> <dx> <dy>  presses the object and drags it by that many pixels (UICamera), and holds it
 //   wait <seconds> runs frames for that much game time
