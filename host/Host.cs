@@ -73,26 +73,26 @@ public static class Host
 			new GameObject("ShadowPlane").transform.parent = shadow.transform;
 			shadow.AddComponent<ShadowCameraController>();
 			// The map, as a fight scene lays it: the parts one after another along x (part N from
-			// x = 20N - 30 to 20N - 10), each with its bounds and its spawners EnemyCreater_1..3; the
-			// hero starts at RoleCreater_N (a placeholder at the origin) in part 1. The camera locks
-			// part N for wave N (FightLevelMode.TakeNextWave) once it is at or left of the part's
-			// LockPointLeft (CameraLimitPos.CheckLock), and the wave's enemies wait for it: that point
-			// is the part's right end, so it locks wherever the hero ended the wave before, and the
-			// camera stays between the part's ends.
+			// x = 10N - 40 to 10N + 20), each with its bounds, its spawners EnemyCreater_1..3 and its
+			// camera lock point (at its right end) in it; the hero starts at RoleCreater_N (a
+			// placeholder at the origin) in part 1. The camera locks part N for wave N
+			// (FightLevelMode.TakeNextWave) once it is at or left of the part's lock point
+			// (CameraLimitPos.CheckLock), and the wave's enemies wait for it: so it locks wherever the
+			// hero ended the wave before, and the waves whose enemies come from part 1 (mission_conf)
+			// meet them in the part they lock.
 			GameObject parts = new GameObject("PartTrans");
 			parts.transform.parent = container.transform;
-			parts.transform.position = new Vector3(20, 0, 0);
-			parts.AddComponent<BoxCollider>().size = new Vector3(60, 10, 20);
+			parts.transform.position = new Vector3(10, 0, 0);
+			parts.AddComponent<BoxCollider>().size = new Vector3(80, 10, 20);
 			parts.AddComponent<CameraLockPoint>();
 			for (int n = 1; n <= 3; n++)
 			{
 				GameObject part = new GameObject("part" + n);
 				part.transform.parent = parts.transform;
-				part.transform.position = new Vector3(20 * n - 20, 0, 0);
-				part.AddComponent<BoxCollider>().size = new Vector3(20, 10, 20);
+				part.transform.position = new Vector3(10 * n - 10, 0, 0);
+				part.AddComponent<BoxCollider>().size = new Vector3(60, 10, 20);
 				CameraLockPoint point = part.AddComponent<CameraLockPoint>();
-				point.LockPointLeft = part.transform.position + new Vector3(10, 0, 0);
-				point.LockPointRight = part.transform.position - new Vector3(10, 0, 0);
+				point.LockPointLeft = point.LockPointRight = part.transform.position + new Vector3(30, 0, 0);
 				for (int i = 1; i <= 3; i++)
 				{
 					GameObject creater = new GameObject("EnemyCreater_" + i);

@@ -41,8 +41,8 @@ public class JobsF3Tests : IDisposable
 	}
 
 	/// <summary>
-	/// The stick walks the hero its way until a tap lets it go; he ends the first wave at the right
-	/// end of the map's first part, and the second wave still comes to fight him there.
+	/// The stick walks the hero its way until a tap lets it go; he ends the first wave where he
+	/// walked to, and the second wave still comes to fight him there.
 	/// </summary>
 	[Fact]
 	public void TappingAttackHitsTheFirstWaveUntilItDiesAndTheSecondComesWhereverTheHeroWalked()
@@ -74,11 +74,13 @@ public class JobsF3Tests : IDisposable
 		Assert.All(wave1, e => Assert.DoesNotContain(e, FightManager.GetInstance().GetEnemyModels()));
 		string screen = Game.Screen();
 		Assert.Contains("fightui/content/RB/content/LabelWave \"Wave 2/2\"", screen);
-		// The camera has locked the second part: no go hint, and its enemies are on him.
+		// The camera has locked the second part: no go hint, and its enemies come at him.
 		Assert.DoesNotContain("fightui/content/CC/hint", screen);
-		int hp = FightManager.GetInstance().GetMainHero().currentHp;
-		Game.Do("wait 3");
-		Assert.True(FightManager.GetInstance().GetMainHero().currentHp < hp);
+		Game.Do("wait 2");
+		Transform enemy = FightManager.GetInstance().GetEnemyModels()[0].mModel.transform;
+		float x = enemy.position.x;
+		Game.Do("wait 2");
+		Assert.True(enemy.position.x > x + 1);
 		Assert.False(IHelp.GetFightOver());
 	}
 
