@@ -22,6 +22,15 @@ public class JobsETests
 		Game.Do("wait 1");
 	}
 
+	// The shop's gift tab, from the main city.
+	static void OpenGiftTab()
+	{
+		Game.Do("tap " + City + "LC/content/item_shop");
+		Game.Do("wait 1");
+		Game.Do("tap " + Shop + "btn/giftbtn");
+		Game.Do("wait 1");
+	}
+
 	// The game started again on the saved data: the player's row as the next login reads it.
 	static RoleObject Saved()
 	{
@@ -200,10 +209,7 @@ public class JobsETests
 	{
 		Game.StartInMainCity();
 		int charms = Role().GetItemNum(4302);
-		Game.Do("tap " + City + "LC/content/item_shop");
-		Game.Do("wait 1");
-		Game.Do("tap " + Shop + "btn/giftbtn");
-		Game.Do("wait 1");
+		OpenGiftTab();
 		Assert.Contains(Shop + "itemlist/uigrid/gift/1/Label1 \"Charm Pack\"", Game.Screen());
 
 		Game.Do("tap " + Shop + "itemlist/uigrid/gift/1/btn");
@@ -228,10 +234,7 @@ public class JobsETests
 		// The pets list gives the role its locked pets, as the main city's first preload in a process does.
 		Game.Do("tap " + City + "LC/content/item_baby");
 		Game.Do("tap UI Root/Camera/herodetail/content/RT/item_back/pic");
-		Game.Do("tap " + City + "LC/content/item_shop");
-		Game.Do("wait 1");
-		Game.Do("tap " + Shop + "btn/giftbtn");
-		Game.Do("wait 1");
+		OpenGiftTab();
 		Game.Do("tap " + Shop + "itemlist/uigrid/gift/2/btn");
 		Game.Do("wait 1");
 		string screen = Game.Screen();
@@ -254,10 +257,7 @@ public class JobsETests
 	public void E6_TheGiftTabsPetContractUnlocksPuffAsTheFormationPetWhenPaid()
 	{
 		Game.StartInMainCity();
-		Game.Do("tap " + City + "LC/content/item_shop");
-		Game.Do("wait 1");
-		Game.Do("tap " + Shop + "btn/giftbtn");
-		Game.Do("wait 1");
+		OpenGiftTab();
 		Game.Do("tap " + Shop + "itemlist/uigrid/gift/4/btn");
 		Game.Do("wait 1");
 		Assert.Contains("gift1ui/content/CC/desc1 \"Unlock the pet Puff.\"", Game.Screen());
@@ -333,8 +333,7 @@ public class JobsETests
 		Assert.DoesNotContain("commonchargegift", Game.Screen());
 
 		JobsFTests.EnterMission1_1(false);
-		Game.Do("tap UI Root/Camera/enemyinfo/content/CC/content/prop/btn2");
-		Game.Do("wait 1");
+		JobsFTests.CloseEnemyIntro();
 		FightManager.GetInstance().FightWinEvent();
 		Game.Do("wait 6");
 		Assert.Contains("newsettlementui/content/CC/win/ui/btnnext (tap)", Game.Screen());
@@ -346,8 +345,7 @@ public class JobsETests
 		Game.Do("wait 8");
 		Game.Do("tap UI Root/Camera/dungeonui2/content/CC/content/normal/1/levels/1");
 		Game.Do("wait 6");
-		Game.Do("tap UI Root/Camera/enemyinfo/content/CC/content/prop/btn2");
-		Game.Do("wait 1");
+		JobsFTests.CloseEnemyIntro();
 		GameConfig.SetGreenVersion(0);
 		try
 		{

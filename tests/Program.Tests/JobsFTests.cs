@@ -36,7 +36,7 @@ public class JobsFTests : IDisposable
 		return ServiceManager.ServiceScene.GetMainRole();
 	}
 
-	static void CloseEnemyIntro()
+	internal static void CloseEnemyIntro()
 	{
 		Game.Do("tap UI Root/Camera/enemyinfo/content/CC/content/prop/btn2");
 		Game.Do("wait 1");

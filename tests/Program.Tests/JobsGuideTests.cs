@@ -32,6 +32,34 @@ public class JobsGuideTests : IDisposable
 	}
 
 	/// <summary>
+	/// A new player follows the guide into the first guided fight (mission 1-1).
+	/// </summary>
+	static void EnterFirstGuidedFight()
+	{
+		StartNewPlayer();
+		Game.Do("tap " + Guide + "CC/content/NextBtn");
+		Game.Do("tap " + Guide + "RB/item_fight");
+		Game.Do("wait 1");
+		Game.Do("tap " + Guide + "CC/1");
+		Game.Do("wait 6");
+	}
+
+	/// <summary>
+	/// A new player wins the first guided fight and follows the guide into the second (mission 1-2).
+	/// </summary>
+	static void EnterSecondGuidedFight()
+	{
+		EnterFirstGuidedFight();
+		PlayUntilSettlement();
+		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
+		Game.Do("wait 8");
+		Game.Do("tap " + Guide + "RB/item_fight");
+		Game.Do("wait 1");
+		Game.Do("tap " + Guide + "CC/2");
+		Game.Do("wait 6");
+	}
+
+	/// <summary>
 	/// Taps, every 0.1 s, what the story, the enemy card or the guide shows, else Attack, until the
 	/// screen shows until (the settlement by default) or 60 s have passed; returns the screens the
 	/// guide showed.
@@ -68,12 +96,7 @@ public class JobsGuideTests : IDisposable
 	[Fact]
 	public void TheFirstGuidedFightShowsItsButtonsAndItsWinSavesTheGuidePastIt()
 	{
-		StartNewPlayer();
-		Game.Do("tap " + Guide + "CC/content/NextBtn");
-		Game.Do("tap " + Guide + "RB/item_fight");
-		Game.Do("wait 1");
-		Game.Do("tap " + Guide + "CC/1");
-		Game.Do("wait 6");
+		EnterFirstGuidedFight();
 
 		string guided = PlayUntilSettlement();
 
@@ -97,19 +120,7 @@ public class JobsGuideTests : IDisposable
 	[Fact]
 	public void TheSecondGuidedFightBringsItsBossAndItsWinPassesMission1_2()
 	{
-		StartNewPlayer();
-		Game.Do("tap " + Guide + "CC/content/NextBtn");
-		Game.Do("tap " + Guide + "RB/item_fight");
-		Game.Do("wait 1");
-		Game.Do("tap " + Guide + "CC/1");
-		Game.Do("wait 6");
-		PlayUntilSettlement();
-		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
-		Game.Do("wait 8");
-		Game.Do("tap " + Guide + "RB/item_fight");
-		Game.Do("wait 1");
-		Game.Do("tap " + Guide + "CC/2");
-		Game.Do("wait 6");
+		EnterSecondGuidedFight();
 
 		string guided = PlayUntilSettlement() + PlayUntilSettlement();
 
@@ -129,19 +140,7 @@ public class JobsGuideTests : IDisposable
 	[Fact]
 	public void TheThirdGuidedFightsBossWarningBringsTheSuperSkillHint()
 	{
-		StartNewPlayer();
-		Game.Do("tap " + Guide + "CC/content/NextBtn");
-		Game.Do("tap " + Guide + "RB/item_fight");
-		Game.Do("wait 1");
-		Game.Do("tap " + Guide + "CC/1");
-		Game.Do("wait 6");
-		PlayUntilSettlement();
-		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
-		Game.Do("wait 8");
-		Game.Do("tap " + Guide + "RB/item_fight");
-		Game.Do("wait 1");
-		Game.Do("tap " + Guide + "CC/2");
-		Game.Do("wait 6");
+		EnterSecondGuidedFight();
 		PlayUntilSettlement();
 		PlayUntilSettlement();
 		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
