@@ -41,7 +41,7 @@ public class AttackActionEx : Action
     protected float mAttackCd;
     float _preCd;
     /// <summary>
-    /// mAttackMode, mAttackCd and _preCd are filled only by SetData, and Init does not call it.
+    /// mAttackMode, mAttackCd and _preCd are filled only by SetData, which Init calls.
     /// </summary>
     public override void Init(AIAgent owner)
     {
@@ -49,6 +49,7 @@ public class AttackActionEx : Action
         mOwnerController = mOwnerAI.GetController();
         
         mAttackData = mOwnerAI.GetAttackData();
+        SetData(mAttackData);
     }
 
     private void SetData(AttackDate mAttackData)
