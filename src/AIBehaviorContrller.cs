@@ -117,7 +117,7 @@ public class AIBehaviorContrller
 
 	/// <summary>
 	/// Asking for the current name does nothing. For an unknown name, the old state still exits and
-	/// the name is recorded, but curState keeps the previous state.
+	/// the name is recorded, and curState is cleared.
 	/// </summary>
 	public void ChangeState(string state)
 	{
@@ -138,6 +138,7 @@ public class AIBehaviorContrller
             }
             else
             {
+                curState = null;
                 if (state != StateMachine.none)
                 {
                     Debug.LogError("Change AI State Fail!!!!! Please Check If State Name is Correct!!! :" + state);
