@@ -125,7 +125,7 @@ public class ActionDetailConfigVO : BaseConfigVO
                         data.attackdatas.Add(ad);
                     }
                     else
-                        Debug.LogError("Not Get Attack Id :" + int.Parse(valueConf[i]));
+                        Debug.LogError("Not Get Attack Id :" + valueConf[i]);
                 }
                 data.id = _id;
                 data.runspeed = _runspeed;
