@@ -118,7 +118,7 @@ public class BabyHangupController : IController {
     public OneRewardData GetOneRandomReward(string _str)
     {
         string[] rewardSplit = _str.Split('|');   //格式：  Type1,Id1,Num1,概率;Type2,Id2,Num2,概率|...
-        int randomIndex = UnityEngine.Random.Range(0, rewardSplit.Length-1);
+        int randomIndex = UnityEngine.Random.Range(0, rewardSplit.Length);
         string[] mRewardList = rewardSplit[randomIndex].Split(';');
         int AllProbability = 0;
         //按概率排序
