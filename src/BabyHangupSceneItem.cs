@@ -309,7 +309,7 @@ public class BabyHangupSceneItem : UIDragItem {
                             //防止时间太短，计算为小于1
                             if (mMono.CurrentTimeMin == 0)
                             {
-                                mCleancdDia = mCfgData.cleannum * LHelp.GetTimeMinute(mCfgData.cd);
+                                mCleancdDia = mCfgData.cleannum * LHelp.GetTimeMinute(mObjData.endTime - int.Parse(LHelp.GetTimeStamp(true)));
                             }
                         }
                         
@@ -332,7 +332,7 @@ public class BabyHangupSceneItem : UIDragItem {
                             //防止时间太短，计算为小于1
                             if (mMono.CurrentTimeMin == 0)
                             {
-                                mCleancdGold = mCfgData.cleannum * LHelp.GetTimeMinute(mCfgData.cd);
+                                mCleancdGold = mCfgData.cleannum * LHelp.GetTimeMinute(mObjData.endTime - int.Parse(LHelp.GetTimeStamp(true)));
                             }
                         }
                         if (mCleancdGold != 0)
