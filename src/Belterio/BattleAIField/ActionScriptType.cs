@@ -8,6 +8,6 @@ namespace Belterio.BattleAIField
         //API决定
         public const int Type1 = 1;
         //脚本决定
-        public const int Type2 = 1;
+        public const int Type2 = 2;
     }
 }
