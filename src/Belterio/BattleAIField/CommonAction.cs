@@ -501,8 +501,8 @@ namespace Belterio.BattleAIField
             var limitlist = new List<float>(con.FloatParam);
             limitlist.RemoveAt(0);
             limitlist.RemoveAt(0);
-            // Each branch returns on the first listed state. With no listed state or an unknown
-            // mode the result is false. A checktype outside 1-3 leaves state at 0.
+            // Mode 1 passes if any listed state matches; mode 2 passes only if none match. With no
+            // listed state or an unknown mode the result is false. A checktype outside 1-3 leaves state at 0.
             foreach (float ns in limitlist)
             {
                 if (type == 1)
@@ -511,10 +511,6 @@ namespace Belterio.BattleAIField
                     {
                         return true;
                     }
-                    else
-                    {
-                        return false;
-                    }
                 }
                 else if (type == 2)
                 {
@@ -522,14 +518,10 @@ namespace Belterio.BattleAIField
                     {
                         return false;
                     }
-                    else
-                    {
-                        return true;
-                    }
                 }
             }
 
-            return false;
+            return type == 2 && limitlist.Count > 0;
         }
 
 
