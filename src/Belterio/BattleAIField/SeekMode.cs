@@ -22,8 +22,7 @@ namespace Belterio.BattleAIField
         public SeekModeType1() { }
 
         /// <summary>
-        /// ctr stays null for any other type, including "role", and Init then throws
-        /// NullReferenceException.
+        /// Any other type, including "role", gets the base picker, which selects nothing.
         /// </summary>
         public static SeekModeType1 CreatSeekMode(string type, AIBehaviorContrller owner, AI_SeekMode table)
         {
@@ -36,6 +35,10 @@ namespace Belterio.BattleAIField
             else if (type == SeekModeTypes.Baby)
             {
                 ctr = new BabySeekMode();
+            }
+            else
+            {
+                ctr = new SeekModeType1();
             }
 
             ctr.Init(owner, table);
