@@ -82,7 +82,7 @@ public class BoomFightModel : IFightModel
                 }
             }
 
-            if (_babyModel != null)
+            if (_babyModel != null && _babyModel.GetModel() != null)
             {
                 float _distance = Vector3.Distance(_babyModel.GetModel().transform.position, mModel.transform.position);
                 if (_distance < 4.5f)
