@@ -166,9 +166,9 @@ public class BossHpData {
             mHpBar.width = 0;
         }
 
-        int index = HpBarNum - (currentHp / HpBarMax);
+        int index = Mathf.Max(0, HpBarNum - (currentHp / HpBarMax));
 
-        HpBarCurrent = currentHp - ((HpBarNum - index) * HpBarMax);
+        HpBarCurrent = Mathf.Min(HpBarMax, currentHp - ((HpBarNum - index) * HpBarMax));
 
         Change = true;
 
