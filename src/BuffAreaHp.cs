@@ -79,7 +79,7 @@ public class BuffAreaHp : IBuffBase {
                 }
             }
             // 宝宝
-            if (mbabyModel != null) {
+            if (mbabyModel != null && mbabyModel.GetModel() != null) {
                 float dis = UnityEngine.Vector3.Distance(mbabyModel.GetModel().transform.position, mBuffModel.transform.position);
                 if (dis <= mArea) {
                     mbabyModel.BuffChangeHp(mHp);
