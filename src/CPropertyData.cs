@@ -216,7 +216,7 @@ public class CPropertyData
     }
     public float GetFloat()
     {
-        return (float)BitConverter.ToDouble(this.m_buffer, 0);
+        return BitConverter.ToSingle(this.m_buffer, 0);
     }
     public ulong GetLong()
     {
