@@ -347,6 +347,8 @@ public class CSharpRoot : MonoBehaviour
             catch (Exception e)
             {
                 Debug.LogError("xml format error:" + e.ToString());
+
+                StartCoroutine(StartCheck());
             }
 
             w.Dispose();

@@ -5,8 +5,9 @@ using UnityEngine;
 
 /// <summary>
 /// Fetches the remote Config.xml on the web thread and hands the parsed document to
-/// CSharpRoot.SetXMLInfo, or calls CSharpRoot.WebGetFail when the fetch or the parse fails. The
-/// fetch gives up after a few seconds.
+/// CSharpRoot.SetXMLInfo, or calls CSharpRoot.WebGetFail when the fetch or the parse fails. A
+/// document that lacks a node SetXMLInfo reads still goes on to the start check. The fetch gives up
+/// after a few seconds.
 /// </summary>
 public class WebGetMsg : CThreadMsg
 {
@@ -41,7 +42,16 @@ public class WebGetMsg : CThreadMsg
     {
         if (mXml != null)
         {
-            CSharpRoot.Instance.SetXMLInfo(mXml);
+            try
+            {
+                CSharpRoot.Instance.SetXMLInfo(mXml);
+            }
+            catch (Exception e)
+            {
+                Debug.LogError("xml format error:" + e.ToString());
+
+                CSharpRoot.Instance.StartCoroutine("StartCheck");
+            }
         }
         else
         {
