@@ -12,7 +12,7 @@ public class ChargeShopConfigVO : BaseConfigVO
 	
 	private Dictionary<int,ChargeShopData> mLocalDic;
 	
-	public  string XmlName = "charge_conf";
+	public  string XmlName = "chargeshop_conf";
 	
 	//机器调试，真机场景需求修改文件目录
 	private string mDebugPath = "force/config/chargeshop_conf";
