@@ -96,10 +96,10 @@ public class ClientEventDispatcher
         if (!mListeners.ContainsKey(msg))
             return;
 
-        var list = mListeners[msg];
+        var list = new List<ObjectDelegate>(mListeners[msg]);
 
-        // Count is read on every pass. A listener added during dispatch runs in the same dispatch,
-        // and a removal shifts the later entries down by one index.
+        // A copy of the list is walked, so listeners added or removed during dispatch take effect
+        // from the next dispatch.
         for (int i = 0; i < list.Count; i++)
         {
             var listener = list[i];
