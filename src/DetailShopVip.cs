@@ -286,7 +286,7 @@ public class DetailShopVip
 
                 mRewardicon.SetData(heroData.icon, Vector3.one);
 
-                int _itemQuality = itemdata.quality;
+                int _itemQuality = heroData.quality;
 
                 mFrame.spriteName = LHelp.GetFrameSpriteNameByQuality(_itemQuality);
                 mFramebg.spriteName = LHelp.GetFrameBackSpriteNameByQuality(_itemQuality);
