@@ -276,6 +276,7 @@ public class EnemyAIAgent : AIAgent
                     if (rnd >= mAttackRange[0] && rnd < mAttackRange[1])
                     {
                         //attack1
+                        _owner.SendCommand(Command.CMD_Attack);
                     }
                     else if (rnd >= mAttack3Range[0] && rnd < mAttack3Range[1])
                     {
