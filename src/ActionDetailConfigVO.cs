@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Xml;
 using System.Collections.Generic;
@@ -57,35 +58,35 @@ public class ActionDetailConfigVO : BaseConfigVO
                 value = node.Attributes.GetNamedItem("attack_move_parameter").Value;
                 valueConf = value.Split(new char[] { ',' });
                 data.attackmove_type = int.Parse(valueConf[0]);
-                data.attackmove_distance = float.Parse(valueConf[1]);
-                data.attackmove_time = float.Parse(valueConf[2]);
+                data.attackmove_distance = float.Parse(valueConf[1], CultureInfo.InvariantCulture);
+                data.attackmove_time = float.Parse(valueConf[2], CultureInfo.InvariantCulture);
 
                 value = node.Attributes.GetNamedItem("beattack_fly_parameter").Value;
                 valueConf = value.Split(new char[] { ',' });
                 data.hitfly_anim = int.Parse(valueConf[0]);
                 data.hitfly_type = int.Parse(valueConf[1]);
-                data.hitfly_distance = float.Parse(valueConf[2]);
-                data.hitfly_time = float.Parse(valueConf[3]);
+                data.hitfly_distance = float.Parse(valueConf[2], CultureInfo.InvariantCulture);
+                data.hitfly_time = float.Parse(valueConf[3], CultureInfo.InvariantCulture);
 
                 value = node.Attributes.GetNamedItem("attack_range_parameter").Value;
                 valueConf = value.Split(new char[] { ',' });
-                data.attackrange_distance = float.Parse(valueConf[0]);
-                data.attackrange_anger = float.Parse(valueConf[1]);
+                data.attackrange_distance = float.Parse(valueConf[0], CultureInfo.InvariantCulture);
+                data.attackrange_anger = float.Parse(valueConf[1], CultureInfo.InvariantCulture);
                 // The order here is anim, time, size, delay, which is not the order the fields are
                 // declared in.
                 value = node.Attributes.GetNamedItem("attack_shake_parameter").Value;
                 valueConf = value.Split(new char[] { ',' });
                 data.attackshake_anim = (valueConf[0]);
-                data.attackshake_time = float.Parse(valueConf[1]);
-                data.attackshake_size = float.Parse(valueConf[2]);
-                data.attackshake_delay = float.Parse(valueConf[3]);
+                data.attackshake_time = float.Parse(valueConf[1], CultureInfo.InvariantCulture);
+                data.attackshake_size = float.Parse(valueConf[2], CultureInfo.InvariantCulture);
+                data.attackshake_delay = float.Parse(valueConf[3], CultureInfo.InvariantCulture);
 
                 value = node.Attributes.GetNamedItem("attack_anim_parameter").Value;
                 valueConf = value.Split(new char[] { ',' });
                 data.attackanim_name = (valueConf[0]);
-                data.attackanim_front = float.Parse(valueConf[1]);
-                data.attackanim_behind = float.Parse(valueConf[2]);
-                data.attackanim_long = float.Parse(valueConf[3]);
+                data.attackanim_front = float.Parse(valueConf[1], CultureInfo.InvariantCulture);
+                data.attackanim_behind = float.Parse(valueConf[2], CultureInfo.InvariantCulture);
+                data.attackanim_long = float.Parse(valueConf[3], CultureInfo.InvariantCulture);
 
                 value = node.Attributes.GetNamedItem("attack_frame_parameter").Value;
                 valueConf = value.Split(new char[] { ',' });
@@ -105,13 +106,13 @@ public class ActionDetailConfigVO : BaseConfigVO
                 int _id = int.Parse(node.Attributes.GetNamedItem("ID").Value);
                 value = node.Attributes.GetNamedItem("run_parameter").Value;
                 valueConf = value.Split(new char[] { ',' });
-                float _runspeed = float.Parse(valueConf[0]);
-                float _runspeeddegree = float.Parse(valueConf[1]);
+                float _runspeed = float.Parse(valueConf[0], CultureInfo.InvariantCulture);
+                float _runspeeddegree = float.Parse(valueConf[1], CultureInfo.InvariantCulture);
                 value = node.Attributes.GetNamedItem("roll_move_parameter").Value;
                 valueConf = value.Split(new char[] { ',' });
 
-                float _rolltime = float.Parse(valueConf[0]);
-                float _rolleffect = float.Parse(valueConf[1]);
+                float _rolltime = float.Parse(valueConf[0], CultureInfo.InvariantCulture);
+                float _rolleffect = float.Parse(valueConf[1], CultureInfo.InvariantCulture);
 
                 // Ids are joined by '_'. Example: "101_102" gives two attacks in that order. An
                 // unknown id is logged and left out.

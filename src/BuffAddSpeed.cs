@@ -1,3 +1,4 @@
+using System.Globalization;
 public class BuffAddSpeed : IBuffBase {
 
     public BuffAddSpeed() {
@@ -14,11 +15,11 @@ public class BuffAddSpeed : IBuffBase {
         base.Init(id, att, model, owner);
         BuffData data = ConfigManager.Instance.BuffConfigClass.GetBuffData(mId);
         string param = data.param;
-        mRunSpeed = float.Parse(param.Split(',')[0]);
-        mAttackPer = float.Parse(param.Split(',')[1]);
+        mRunSpeed = float.Parse(param.Split(',')[0], CultureInfo.InvariantCulture);
+        mAttackPer = float.Parse(param.Split(',')[1], CultureInfo.InvariantCulture);
         this.attPer = this.mAttackPer;
-        mContinueTime = float.Parse(param.Split(',')[2]);
-        mBeAttackPer = float.Parse(param.Split(',')[3]);
+        mContinueTime = float.Parse(param.Split(',')[2], CultureInfo.InvariantCulture);
+        mBeAttackPer = float.Parse(param.Split(',')[3], CultureInfo.InvariantCulture);
         this.beattPer = this.mBeAttackPer;
         if (owner != null && owner.mController != null) {
             owner.mController.ChangeSpeed(mRunSpeed, 1.0f);

@@ -1,3 +1,4 @@
+using System.Globalization;
 /// <summary>
 /// Area buff owned by FightManager, not by a fighter. Once a second it changes hp on every target
 /// of the chosen side within mArea of the buff model.
@@ -20,10 +21,10 @@ public class BuffAreaHp : IBuffBase {
 
         // param is "per,base,radius,seconds". The amount is floor(per * att) + base. For example,
         // per 0.5, att 205 and base 10 give 102 + 10 = 112.
-        mPer = float.Parse(param.Split(',')[0]);
+        mPer = float.Parse(param.Split(',')[0], CultureInfo.InvariantCulture);
         mHp = UnityEngine.Mathf.FloorToInt(mPer * mAtt) + int.Parse(param.Split(',')[1]);
-        mArea = float.Parse(param.Split(',')[2]);
-        mContinueTime = float.Parse(param.Split(',')[3]);
+        mArea = float.Parse(param.Split(',')[2], CultureInfo.InvariantCulture);
+        mContinueTime = float.Parse(param.Split(',')[3], CultureInfo.InvariantCulture);
         mIndex = 0.0f;
     }
 

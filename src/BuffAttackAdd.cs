@@ -1,3 +1,4 @@
+using System.Globalization;
 public class BuffAttackAdd : IBuffBase {
 
     public BuffAttackAdd() {
@@ -13,8 +14,8 @@ public class BuffAttackAdd : IBuffBase {
         string param = data.param;
 
         string[] arr = param.Split(',');
-        this.attPer = float.Parse(arr[0]);
-        mContinueTime = float.Parse(arr[1]);
+        this.attPer = float.Parse(arr[0], CultureInfo.InvariantCulture);
+        mContinueTime = float.Parse(arr[1], CultureInfo.InvariantCulture);
     }
 
     public override void OnUpdate() {

@@ -1,3 +1,4 @@
+using System.Globalization;
 public class BuffControl : IBuffBase {
 
     public BuffControl() {
@@ -16,7 +17,7 @@ public class BuffControl : IBuffBase {
         BuffData data = ConfigManager.Instance.BuffConfigClass.GetBuffData(mId);
         string param = data.param;
 
-        mContinueTime = float.Parse(param);
+        mContinueTime = float.Parse(param, CultureInfo.InvariantCulture);
     }
     public override void OnUpdate() {
         base.OnUpdate();

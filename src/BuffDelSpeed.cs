@@ -1,3 +1,4 @@
+using System.Globalization;
 public class BuffDelSpeed : IBuffBase {
 
     public BuffDelSpeed() {
@@ -13,9 +14,9 @@ public class BuffDelSpeed : IBuffBase {
         base.Init(id, att, model, owner);
         BuffData data = ConfigManager.Instance.BuffConfigClass.GetBuffData(mId);
         string param = data.param;
-        mRunSpeed = float.Parse(param.Split(',')[0]);
-        mAttackSpeed = float.Parse(param.Split(',')[1]);
-        mContinueTime = float.Parse(param.Split(',')[2]);
+        mRunSpeed = float.Parse(param.Split(',')[0], CultureInfo.InvariantCulture);
+        mAttackSpeed = float.Parse(param.Split(',')[1], CultureInfo.InvariantCulture);
+        mContinueTime = float.Parse(param.Split(',')[2], CultureInfo.InvariantCulture);
 
         if (owner != null && owner.mController != null) {
             owner.mController.ChangeSpeed(mRunSpeed, mAttackSpeed);

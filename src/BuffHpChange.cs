@@ -1,3 +1,4 @@
+using System.Globalization;
 public class BuffHpChange : IBuffBase {
 
     public BuffHpChange() {
@@ -19,9 +20,9 @@ public class BuffHpChange : IBuffBase {
         string param = data.param;
 
         string[] arr = param.Split(',');
-        mHpPer = float.Parse(arr[0]);
+        mHpPer = float.Parse(arr[0], CultureInfo.InvariantCulture);
         mHpBase = int.Parse(arr[1]);
-        mContinueTime = float.Parse(arr[2]);
+        mContinueTime = float.Parse(arr[2], CultureInfo.InvariantCulture);
         mIndex = 0.0f;
 
         mChangeHp = UnityEngine.Mathf.FloorToInt(att * mHpPer + mHpBase);

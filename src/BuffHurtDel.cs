@@ -1,3 +1,4 @@
+using System.Globalization;
 public class BuffHurtDel : IBuffBase {
 
     public BuffHurtDel() {
@@ -13,8 +14,8 @@ public class BuffHurtDel : IBuffBase {
         string param = data.param;
 
         string[] arr = param.Split(',');
-        this.beattPer = float.Parse(arr[0]);
-        mContinueTime = float.Parse(arr[1]);
+        this.beattPer = float.Parse(arr[0], CultureInfo.InvariantCulture);
+        mContinueTime = float.Parse(arr[1], CultureInfo.InvariantCulture);
     }
 
     public override void OnUpdate() {

@@ -1,3 +1,4 @@
+using System.Globalization;
 public class BuffInvincible : IBuffBase {
 
     public BuffInvincible() {
@@ -11,7 +12,7 @@ public class BuffInvincible : IBuffBase {
         base.Init(id, att, model, owner);
         BuffData data = ConfigManager.Instance.BuffConfigClass.GetBuffData(mId);
         string param = data.param;
-        mContinueTime = float.Parse(param);
+        mContinueTime = float.Parse(param, CultureInfo.InvariantCulture);
     }
 
     public override void OnUpdate() {

@@ -1,6 +1,7 @@
 using System.Xml;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 public class EnemyInfoConfigVO : BaseConfigVO{
     public string XmlName = "enemymodedetail_conf";
@@ -35,18 +36,18 @@ public class EnemyInfoConfigVO : BaseConfigVO{
 
                 string p = node.Attributes.GetNamedItem("position").Value;
                 // position, size and angel are each three comma-separated floats, such as
-                // "0,1.5,0". Fewer than three parts throws. float.Parse follows the current
-                // culture's decimal separator.
+                // "0,1.5,0". Fewer than three parts throws. float.Parse uses the invariant
+                // culture, so '.' is the decimal separator.
                 temp = p.Split(new char[] {','});
-                detail.position = new Vector3(float.Parse(temp[0]), float.Parse(temp[1]), float.Parse(temp[2]));
+                detail.position = new Vector3(float.Parse(temp[0], CultureInfo.InvariantCulture), float.Parse(temp[1], CultureInfo.InvariantCulture), float.Parse(temp[2], CultureInfo.InvariantCulture));
 
                 string s = node.Attributes.GetNamedItem("size").Value;
                 temp = s.Split(new char[] {','});
-                detail.size = new Vector3(float.Parse(temp[0]), float.Parse(temp[1]), float.Parse(temp[2]));
+                detail.size = new Vector3(float.Parse(temp[0], CultureInfo.InvariantCulture), float.Parse(temp[1], CultureInfo.InvariantCulture), float.Parse(temp[2], CultureInfo.InvariantCulture));
 
                 string a = node.Attributes.GetNamedItem("angel").Value;
                 temp = a.Split(new char[] {','});
-                detail.angel = new Vector3(float.Parse(temp[0]), float.Parse(temp[1]), float.Parse(temp[2]));
+                detail.angel = new Vector3(float.Parse(temp[0], CultureInfo.InvariantCulture), float.Parse(temp[1], CultureInfo.InvariantCulture), float.Parse(temp[2], CultureInfo.InvariantCulture));
 
                 mLocalDic.Add(detail.id, detail);
             }

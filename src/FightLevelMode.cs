@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Story-level fight mode. SetData must run first: it sets mgrFight and mSubMissionData and builds
@@ -895,7 +896,7 @@ public class StarCheck
         else if (condition.type == StarConTypes.HpNum)
         {
             mStarHpType = int.Parse(coninfo[0]);
-            mStarHpNum = float.Parse(coninfo[1]);
+            mStarHpNum = float.Parse(coninfo[1], CultureInfo.InvariantCulture);
             Content = true;
             mCheckVoid = CheckHpNum;
         }

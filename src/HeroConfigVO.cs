@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using System.Xml;
 
 
@@ -81,8 +82,8 @@ public class HeroConfigVO: BaseConfigVO {
 				int levelmax = int.Parse (node.Attributes.GetNamedItem ("level_max").Value);
 				int detaiId = int.Parse( node.Attributes.GetNamedItem ("detail_id").Value);
 				// The percentages become fractions, so attackpef 150 gives 1.5.
-				float attack_pef = float.Parse (node.Attributes.GetNamedItem ("attackpef").Value) / 100.0f; 
-				float def_pef = float.Parse (node.Attributes.GetNamedItem ("defendpef").Value) / 100.0f;
+				float attack_pef = float.Parse (node.Attributes.GetNamedItem ("attackpef").Value, CultureInfo.InvariantCulture) / 100.0f; 
+				float def_pef = float.Parse (node.Attributes.GetNamedItem ("defendpef").Value, CultureInfo.InvariantCulture) / 100.0f;
 				string evolution = node.Attributes.GetNamedItem ("evolution2").Value;
                 // Weaponid, WinSound and MainSound are optional and default to 0 or an empty
                 // string.
@@ -109,7 +110,7 @@ public class HeroConfigVO: BaseConfigVO {
                 }
 				float remote_speed = 0.0f;
 				if(node.Attributes.GetNamedItem("remote_speed") != null) {
-					remote_speed = float.Parse(node.Attributes.GetNamedItem("remote_speed").Value) / 100.0f;
+					remote_speed = float.Parse(node.Attributes.GetNamedItem("remote_speed").Value, CultureInfo.InvariantCulture) / 100.0f;
 				}
 				
 				// These defaults apply when the attributes are absent. Either way they overwrite
@@ -117,10 +118,10 @@ public class HeroConfigVO: BaseConfigVO {
 				float add_hp = 8.0f;
 				float add_mp = 1.0f;
 				if(node.Attributes.GetNamedItem("add_mp") != null) {
-					add_hp = float.Parse(node.Attributes.GetNamedItem("add_mp").Value);
+					add_hp = float.Parse(node.Attributes.GetNamedItem("add_mp").Value, CultureInfo.InvariantCulture);
 				}
 				if(node.Attributes.GetNamedItem("add_mp_per") != null) {
-					add_mp = float.Parse(node.Attributes.GetNamedItem("add_mp_per").Value) * 1.0f / 100.0f;
+					add_mp = float.Parse(node.Attributes.GetNamedItem("add_mp_per").Value, CultureInfo.InvariantCulture) * 1.0f / 100.0f;
 				}
                 // "add" has the form "type-amount", and "0" means no buff. Any other value without
                 // '-' throws IndexOutOfRangeException.
@@ -190,19 +191,19 @@ public class HeroConfigVO: BaseConfigVO {
 				// h, s and v are optional percentages, so s=80 gives 0.8. When absent, the field
 				// defaults 100, 1 and 1 remain.
 				if (node.Attributes.GetNamedItem("h") != null) {
-					float h = float.Parse(node.Attributes.GetNamedItem("h").Value);
+					float h = float.Parse(node.Attributes.GetNamedItem("h").Value, CultureInfo.InvariantCulture);
 					h = h / 100.0f;
 					heroData.h = h;
 				}
 				
 				if (node.Attributes.GetNamedItem("s") != null) {
-					float s = float.Parse(node.Attributes.GetNamedItem("s").Value);
+					float s = float.Parse(node.Attributes.GetNamedItem("s").Value, CultureInfo.InvariantCulture);
 					s = s / 100.0f;
 					heroData.s = s;
 				}
 				
 				if (node.Attributes.GetNamedItem("v") != null) {
-					float v = float.Parse(node.Attributes.GetNamedItem("v").Value);
+					float v = float.Parse(node.Attributes.GetNamedItem("v").Value, CultureInfo.InvariantCulture);
 					v = v / 100.0f;
 					heroData.v = v;
 				}

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 using System.Xml;
@@ -57,13 +58,13 @@ public class NpcConfigVO : BaseConfigVO
                 string desc = node.Attributes.GetNamedItem("desc").Value;
 
                 int attack = int.Parse(node.Attributes.GetNamedItem("Attack").Value);
-                // float.Parse uses the current culture, so the decimal separator in the XML must
-                // match it.
-                float attackCD = float.Parse(node.Attributes.GetNamedItem("AttackCD").Value);
+                // float.Parse uses the invariant culture, so the decimal separator in the XML is
+                // '.'.
+                float attackCD = float.Parse(node.Attributes.GetNamedItem("AttackCD").Value, CultureInfo.InvariantCulture);
                 // Stored in hundredths: AttackCD 150 becomes 1.5 and AttackDistance 250 becomes
                 // 2.5.
                 attackCD /= 100;
-                float attackDistance = float.Parse(node.Attributes.GetNamedItem("AttackDistance").Value);
+                float attackDistance = float.Parse(node.Attributes.GetNamedItem("AttackDistance").Value, CultureInfo.InvariantCulture);
                 attackDistance /= 100;
 
                 int boomTime = int.Parse(node.Attributes.GetNamedItem("BoomTime").Value);
@@ -86,7 +87,7 @@ public class NpcConfigVO : BaseConfigVO
 				float remote_speed = 0f;
 				if(node.Attributes.GetNamedItem("remote_speed") != null)
 				{
-					remote_speed = float.Parse (node.Attributes.GetNamedItem ("remote_speed").Value);
+					remote_speed = float.Parse (node.Attributes.GetNamedItem ("remote_speed").Value, CultureInfo.InvariantCulture);
 					remote_speed /= 100;
 				}
 
@@ -94,7 +95,7 @@ public class NpcConfigVO : BaseConfigVO
                 string attack2 = node.Attributes.GetNamedItem("AttackSound2").Value;
                 string attack3 = node.Attributes.GetNamedItem("AttackSound3").Value;
                 string beattack = node.Attributes.GetNamedItem("BeAttackSound").Value;
-                float scale = float.Parse(node.Attributes.GetNamedItem("scale").Value);
+                float scale = float.Parse(node.Attributes.GetNamedItem("scale").Value, CultureInfo.InvariantCulture);
                 int detailId = int.Parse(node.Attributes.GetNamedItem("detail_id").Value);
                 int hpbarnum = int.Parse(node.Attributes.GetNamedItem("HpBarNum").Value);
                 string typestr = node.Attributes.GetNamedItem("type_desc").Value;
@@ -106,7 +107,7 @@ public class NpcConfigVO : BaseConfigVO
 				float warning_time = 3f;
 				if(node.Attributes.GetNamedItem("warning_time") != null)
 				{
-					warning_time = float.Parse(node.Attributes.GetNamedItem("warning_time").Value);
+					warning_time = float.Parse(node.Attributes.GetNamedItem("warning_time").Value, CultureInfo.InvariantCulture);
 				}
 
                 int buff_id = 0;
@@ -167,19 +168,19 @@ public class NpcConfigVO : BaseConfigVO
                 // 100, so 50 becomes 0.5.
                 if (node.Attributes.GetNamedItem("h") != null)
                 {
-                    float h = float.Parse(node.Attributes.GetNamedItem("h").Value);
+                    float h = float.Parse(node.Attributes.GetNamedItem("h").Value, CultureInfo.InvariantCulture);
                     h = h / 100;
                     data.h = h;
                 }
                 if (node.Attributes.GetNamedItem("s") != null)
                 {
-                    float s = float.Parse(node.Attributes.GetNamedItem("s").Value);
+                    float s = float.Parse(node.Attributes.GetNamedItem("s").Value, CultureInfo.InvariantCulture);
                     s = s / 100;
                     data.s = s;
                 }
                 if (node.Attributes.GetNamedItem("v") != null)
                 {
-                    float v = float.Parse(node.Attributes.GetNamedItem("v").Value);
+                    float v = float.Parse(node.Attributes.GetNamedItem("v").Value, CultureInfo.InvariantCulture);
                     v = v / 100;
                     data.v = v;
                 }

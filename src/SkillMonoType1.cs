@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -52,7 +53,7 @@ public class SkillMonoType1 : ISkillMono
             this.mForward = model.mModel.transform.forward;
         }
         // Only the offset field of hurtdistance is used here.
-        this.mStartPos = this.mAttackModel.GetPosition() + this.mForward * float.Parse(array[0]);
+        this.mStartPos = this.mAttackModel.GetPosition() + this.mForward * float.Parse(array[0], CultureInfo.InvariantCulture);
         // hurtparam must be an integer, and int.Parse throws on empty or non-numeric text. 0 buffs
         // the caster's camp, 1 buffs the caster only, 2 enrages an NPC caster, and other values do
         // nothing.

@@ -1,3 +1,4 @@
+using System.Globalization;
 /// <summary>
 /// Flying skill. State 0 plays the opening effect, state 1 spawns the fly model, state 2 deals
 /// periodic damage whose stage rises with FightManager.FlySkillStage, and state 3 lands the caster.
@@ -78,7 +79,7 @@ public class SkillMonoType200 : ISkillMono
         });
         for (int i = 0; i < array.Length; i++)
         {
-            this.mListPer.Add(float.Parse(array[i]));
+            this.mListPer.Add(float.Parse(array[i], CultureInfo.InvariantCulture));
         }
         // hurtdistance is "_forward_x1_x2_z1_z2_z3". Index 0 is not read here, and z1..z3 are the
         // range depths for hurt stages 0..2.
@@ -90,12 +91,12 @@ public class SkillMonoType200 : ISkillMono
         {
             this.mForward = model.mModel.transform.forward;
         }
-        this.forward = float.Parse(array2[1]);
-        this.x1 = float.Parse(array2[2]);
-        this.x2 = float.Parse(array2[3]);
-        this.z1 = float.Parse(array2[4]);
-        this.z2 = float.Parse(array2[5]);
-        this.z3 = float.Parse(array2[6]);
+        this.forward = float.Parse(array2[1], CultureInfo.InvariantCulture);
+        this.x1 = float.Parse(array2[2], CultureInfo.InvariantCulture);
+        this.x2 = float.Parse(array2[3], CultureInfo.InvariantCulture);
+        this.z1 = float.Parse(array2[4], CultureInfo.InvariantCulture);
+        this.z2 = float.Parse(array2[5], CultureInfo.InvariantCulture);
+        this.z3 = float.Parse(array2[6], CultureInfo.InvariantCulture);
         model.SetWD(true);
         model.ShowLittleModel();
         this.flydata = AttackFlyData.CreateAttackFlyData(5);

@@ -1,3 +1,4 @@
+using System.Globalization;
 /// <summary>
 /// Self heal and buff. It heals the caster on each hurt entry, then at mFrameDic[0] adds the skill
 /// buff and sets rage from the buff config.
@@ -86,7 +87,7 @@ public class SkillMonoType4 : ISkillMono
                     {
                         '_'
                     });
-                    float num = float.Parse(array[0]);
+                    float num = float.Parse(array[0], CultureInfo.InvariantCulture);
                     int num2 = int.Parse(array[1]);
                     int num3 = int.Parse(array[2]);
                     if (this.mHpTime >= num)
@@ -112,7 +113,7 @@ public class SkillMonoType4 : ISkillMono
                         float rage = float.Parse(param.Split(new char[]
                         {
                             ','
-                        })[2]);
+                        })[2], CultureInfo.InvariantCulture);
                         this.mAttackModel.mModel.GetComponent<RoleAction>().SetRage(rage);
                     }
                 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 /// <summary>
@@ -65,19 +66,19 @@ public class SkillMonoType5 : ISkillMono
         // places the ground effect ahead of the attacker, and the rest feed InSkillRange.
         string[] distance = mSkillData.hurtdistance.Split('_');
 
-        forward = float.Parse(distance[1]);
-        x1 = float.Parse(distance[2]);
-        x2 = float.Parse(distance[3]);
-        z = float.Parse(distance[4]);
+        forward = float.Parse(distance[1], CultureInfo.InvariantCulture);
+        x1 = float.Parse(distance[2], CultureInfo.InvariantCulture);
+        x2 = float.Parse(distance[3], CultureInfo.InvariantCulture);
+        z = float.Parse(distance[4], CultureInfo.InvariantCulture);
 
         // mForward stays zero when the model is missing, so the effect then sits at the attacker's
         // own position.
-        mStartPos = mAttackModel.GetPosition() + mForward * float.Parse(distance[0]);
+        mStartPos = mAttackModel.GetPosition() + mForward * float.Parse(distance[0], CultureInfo.InvariantCulture);
 
         // param is "dashTime_dashDistance", and both parts are parsed as floats.
-        mForwardTime = float.Parse(data.param.Split('_')[0]);
+        mForwardTime = float.Parse(data.param.Split('_')[0], CultureInfo.InvariantCulture);
 
-        mForwardDistance = float.Parse(data.param.Split('_')[1]);
+        mForwardDistance = float.Parse(data.param.Split('_')[1], CultureInfo.InvariantCulture);
     }
 
     public override void Update()
@@ -97,7 +98,7 @@ public class SkillMonoType5 : ISkillMono
         if (mHurtParam.Count > 0)
         {
             string[] str = mHurtParam[0].Split('_');
-            float itime = float.Parse(str[0]);
+            float itime = float.Parse(str[0], CultureInfo.InvariantCulture);
             int per = int.Parse(str[1]);
             int type = int.Parse(str[2]);
             if (mHpTime >= itime)

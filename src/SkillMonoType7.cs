@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 
 /// <summary>
@@ -97,7 +98,7 @@ public class SkillMonoType7 : ISkillMono
                         // The buff param is comma-separated and its third field is the rage value,
                         // so fewer than three fields throws here. The model must carry a
                         // RoleAction component.
-                        float heal = float.Parse(s_buffparam.Split(',')[2]);
+                        float heal = float.Parse(s_buffparam.Split(',')[2], CultureInfo.InvariantCulture);
 
                         mAttackModel.mModel.GetComponent<RoleAction>().SetRage(heal);
                     }

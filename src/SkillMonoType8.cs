@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 /// <summary>
@@ -54,7 +55,7 @@ public class SkillMonoType8 : ISkillMono
 
         mHurtParam = GetHpFrame();
         // hurtdistance is a single radius, so "3" hits enemies within 3 units of mStartPos.
-        distance = float.Parse(mSkillData.hurtdistance);
+        distance = float.Parse(mSkillData.hurtdistance, CultureInfo.InvariantCulture);
         mStartPos = model.mModel.transform.position;
         flydata = AttackFlyData.CreateAttackFlyData(1);
 
@@ -81,7 +82,7 @@ public class SkillMonoType8 : ISkillMono
         if (mHurtParam.Count > 0)
         {
             string[] str = mHurtParam[0].Split('_');
-            float itime = float.Parse(str[0]);
+            float itime = float.Parse(str[0], CultureInfo.InvariantCulture);
             int per = int.Parse(str[1]);
             int type = int.Parse(str[2]);
             if (mHpTime >= itime)
@@ -150,10 +151,10 @@ public class SkillMonoType8 : ISkillMono
 
                         int enemyid = int.Parse(enems[0]);
                         int count = int.Parse(enems[1]);
-                        int newHp = Mathf.FloorToInt(float.Parse(enems[2]) * hp);
-                        int newAttack = Mathf.FloorToInt(float.Parse(enems[3]) * att);
-                        int newDef = Mathf.FloorToInt(float.Parse(enems[4]) * def);
-                        int newCrit = Mathf.FloorToInt(float.Parse(enems[5]) * crit);
+                        int newHp = Mathf.FloorToInt(float.Parse(enems[2], CultureInfo.InvariantCulture) * hp);
+                        int newAttack = Mathf.FloorToInt(float.Parse(enems[3], CultureInfo.InvariantCulture) * att);
+                        int newDef = Mathf.FloorToInt(float.Parse(enems[4], CultureInfo.InvariantCulture) * def);
+                        int newCrit = Mathf.FloorToInt(float.Parse(enems[5], CultureInfo.InvariantCulture) * crit);
 
                         for (int i = 0; i < count; i++)
                         {
