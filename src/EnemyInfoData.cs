@@ -85,7 +85,10 @@ public class EnemyInfoData
         {
             Debug.Log("detail id :" + npcdata.detail_id);
         }
-        detail.AdaptModel(model.transform);
+        else
+        {
+            detail.AdaptModel(model.transform);
+        }
         IHelp.SetLayer(model.transform, 10);
         mShowModels.Add(model);
         mTexture.SetActive(true);
