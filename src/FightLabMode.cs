@@ -72,6 +72,8 @@ public class FightLabMode : IFightMode
         LoadNextRoundRes(preRoundNum, true);
         mabypath.AddRange(mLoadList1);
         mgrFight.LoadPathRes(mabypath);
+        mLoadList3.AddRange(mLoadList1);
+        mLoadList1.Clear();
     }
 
     /// <summary>
