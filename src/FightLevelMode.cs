@@ -531,14 +531,14 @@ public class FightLevelMode : IFightMode
         if (OnCheckTime)
         {
             timecount = FightHeroController.getInstance().GetUseTime();
-            if (targetid == WinConTypes.OutTargetCount)
+            if (timetype == TimeTargetData.NotEnoughTime)
             {
                 if (timecount >= timelimit)
                 {
                     mgrFight.FightLose();
                 }
             }
-            else if (targetid == WinConTypes.InTimeCount)
+            else if (timetype == TimeTargetData.EnoughTime)
             {
                 if (timecount >= timelimit)
                 {
