@@ -179,7 +179,7 @@ public class FightManager
 
     public void SetFightStart(bool _bool)
     {
-        mFightStart = true;
+        mFightStart = _bool;
     }
 
     public bool GetFightStart()
@@ -2372,6 +2372,11 @@ public class FightManager
         {
             mBabyFightModel.Destroy();
             mBabyFightModel = null;
+        }
+        if (mProtectModel != null)
+        {
+            mProtectModel.Destroy();
+            mProtectModel = null;
         }
         for (int i = 0; i < mEnemyFightModel.Count; ++i)
         {
