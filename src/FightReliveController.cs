@@ -188,7 +188,6 @@ public class FightReliveController : IController
         {
             FightManager.GetInstance().FightLose();
         }
-        FightManager.GetInstance().FightLose();
     }
 
     public bool IsNoUi
