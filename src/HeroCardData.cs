@@ -299,6 +299,10 @@ public class HeroCardData : ICard
 
     protected override void LevelUpOverCallBack()
     {
+        if (mData == null)
+        {
+            return;
+        }
         base.LevelUpOverCallBack();
         // Power is refreshed after the front delay, while the effect is still visible. The effect
         // is hidden Level_Up_Behind_Time later.
@@ -308,6 +312,10 @@ public class HeroCardData : ICard
     }
     protected override void StarUpOverCallBack()
     {
+        if (mData == null)
+        {
+            return;
+        }
         base.StarUpOverCallBack();
         SetHeroCardPower();
         FrushCardData();
