@@ -45,8 +45,8 @@ public class HeroItem
         HeroItem hi = new HeroItem();
         hi.mHeroId = heroid;
         hi.mIcom = icon;
-        // The slot starts at full health, because mCurrentHp is taken from maxhp.
-        hi.mCurrentHp = maxhp;
+        // The slot starts at the passed current health.
+        hi.mCurrentHp = currenthp;
         hi.mPos = pos;
         hi.mMaxHp =maxhp;
         hi.transform = model.transform;
