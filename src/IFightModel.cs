@@ -631,7 +631,7 @@ public class IFightModel
         // phases share mYZIndex.
         if (boss == FightInfo.BOSSOPEN)
         {
-            if (currentYZ > 0)
+            if (currentYZ > 0 && !yzAdding)
             {
                 mYZIndex += Time.deltaTime;
                 if (mYZIndex >= 1f)
@@ -935,9 +935,9 @@ public class IFightModel
                 if (!yzAdding)
                 {
                     // Each accepted hit on a boss removes delYZ unless the gauge is refilling.
-                    // Here only going below zero starts the refill.
+                    // Reaching zero or going below it starts the refill.
                     currentYZ -= delYZ;
-                    if (currentYZ < 0)
+                    if (currentYZ <= 0)
                     {
                         currentYZ = 0;
                         mController.SetYZ(false);
