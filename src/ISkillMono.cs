@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 /// <summary>
 /// Base for a running skill. It holds the config row, the caster, and a queue of camera shakes
@@ -165,9 +166,9 @@ public class ISkillMono : IMonoBase
             {
                 '_'
             });
-            float num = float.Parse(array[0]);
-            float num2 = float.Parse(array[1]);
-            float speed = float.Parse(array[2]);
+            float num = float.Parse(array[0], CultureInfo.InvariantCulture);
+            float num2 = float.Parse(array[1], CultureInfo.InvariantCulture);
+            float speed = float.Parse(array[2], CultureInfo.InvariantCulture);
             string text = array[3];
             // "shake3" is always played as its looping variant.
             if (text == "shake3")
