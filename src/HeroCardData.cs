@@ -256,7 +256,7 @@ public class HeroCardData : ICard
             mIsShow = false;
             return false;
         }
-        if (PayUpgradeCost(1,mData.level) && !isStarUp)
+        if (!isStarUp && PayUpgradeCost(1,mData.level))
         {
             ServiceManager.ServiceScene.GetMainRole().SetHeroLevelUp(mData);
             return true;
@@ -354,6 +354,9 @@ public class HeroCardData : ICard
     private void StopLevelUpEffect()
     {
         isLevelUp = false;
-        mLevelUpEffect.SetActive(false);
+        if (mLevelUpEffect != null)
+        {
+            mLevelUpEffect.SetActive(false);
+        }
     }
 }

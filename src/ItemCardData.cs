@@ -106,7 +106,8 @@ public class ItemCardData : ICard
     private void StopLevelUpEffect()
     {
         isLevelUp = false;
-        mLevelUpEffect.SetActive(false);
+        if (mLevelUpEffect != null)
+            mLevelUpEffect.SetActive(false);
     }
     /// <summary>
     /// 是否升级成功。
@@ -120,7 +121,7 @@ public class ItemCardData : ICard
             mIsShow = false;
             return false;
         }
-        if (PayUpgradeCost(2, mData.addlevel + 1) && !isStarUp)
+        if (!isStarUp && PayUpgradeCost(2, mData.addlevel + 1))
         {
             ServiceManager.ServiceScene.GetMainRole().SetEquipLevelUp(mData);
             return true;
