@@ -461,6 +461,7 @@ public class LHelp
                     if (iteminfo == null)
                     {
                         Debug.Log(args[i].id);
+                        continue;
                     }
 
                     if (iteminfo.type == 3 || iteminfo.type == 4)
