@@ -47,7 +47,7 @@ namespace LSharpDLL
         public static void ReceiveS2C(byte[] buff, int startIndex, int len)
         {
             DebugTool.Log("LSharpReceiveS2C:" + len);
-            INetMsgBaseS2C netMsgBaseS2C = INetMsgBaseS2C.DeserialFromServer(buff, 0, len);
+            INetMsgBaseS2C netMsgBaseS2C = INetMsgBaseS2C.DeserialFromServer(buff, startIndex, len);
             if (netMsgBaseS2C != null)
             {
                 DebugTool.Log("DispatchMessage:" + netMsgBaseS2C.GetS2CMsgID());
