@@ -100,11 +100,11 @@ public static class MathHelp
     /// <returns></returns>
     public static bool RectIntersect(Rect lhs, Rect rhs)
     {
-        // True when an x edge of lhs lies in rhs's span [x, xMax) and a y edge of lhs lies in [y,
-        // yMax).
-        if ((rhs.x <= lhs.x && rhs.xMax > lhs.x) || (rhs.x <= lhs.xMax && rhs.xMax > lhs.xMax))
+        // True when, on each axis, an edge of lhs lies in rhs's span [x, xMax) / [y, yMax), or the
+        // min edge of rhs lies in lhs's span.
+        if ((rhs.x <= lhs.x && rhs.xMax > lhs.x) || (rhs.x <= lhs.xMax && rhs.xMax > lhs.xMax) || (lhs.x <= rhs.x && lhs.xMax > rhs.x))
         {
-            if ((rhs.y <= lhs.y && rhs.yMax > lhs.y) || (rhs.y <= lhs.yMax && rhs.yMax > lhs.yMax))
+            if ((rhs.y <= lhs.y && rhs.yMax > lhs.y) || (rhs.y <= lhs.yMax && rhs.yMax > lhs.yMax) || (lhs.y <= rhs.y && lhs.yMax > rhs.y))
             {
                 return true;
             }
@@ -173,7 +173,7 @@ public static class MathHelp
         return new Rect()
         {
             x = rt.x + 0.5f,
-            xMin = rt.xMax - 0.5f,
+            xMax = rt.xMax - 0.5f,
             y = rt.y + 0.5f,
             yMax = rt.yMax - 0.5f,
         };
