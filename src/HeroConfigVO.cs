@@ -189,7 +189,7 @@ public class HeroConfigVO: BaseConfigVO {
 				heroData.main_sound = main_sound;
 				
 				// h, s and v are optional percentages, so s=80 gives 0.8. When absent, the field
-				// defaults 100, 1 and 1 remain.
+				// defaults 1, 1 and 1 remain.
 				if (node.Attributes.GetNamedItem("h") != null) {
 					float h = float.Parse(node.Attributes.GetNamedItem("h").Value, CultureInfo.InvariantCulture);
 					h = h / 100.0f;
@@ -471,7 +471,7 @@ public class HeroData {
 	public int maxbufftype; //增加buff
     public int maxbuffnum; //增加强度
 
-    public float h = 100;
+    public float h = 1;
     public float s = 1;
     public float v = 1;
 }

@@ -277,7 +277,7 @@ public class NpcData
     public int mp;
 
     //血条颜色
-    public float h = 100; //百分比，色调
+    public float h = 1; //百分比，色调
     public float s = 1;//饱和度
     public float v = 1;//亮度
 
