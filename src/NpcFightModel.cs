@@ -49,7 +49,7 @@ public class NpcFightModel : IFightModel
             }
             skillId = this.mData.skillId1;
             // Only skills with a non-empty warning effect path get the pre-cast warning.
-            if (skillData.warning != string.Empty)
+            if (skillData != null && skillData.warning != string.Empty)
             {
                 warning = true;
             }
@@ -58,7 +58,7 @@ public class NpcFightModel : IFightModel
         {
             SkillData skillData2 = ConfigManager.Instance.SkillConfigClass.GetSkillData(this.mData.skillId2);
             skillId2 = this.mData.skillId2;
-            if (skillData2.warning != string.Empty)
+            if (skillData2 != null && skillData2.warning != string.Empty)
             {
                 warning2 = true;
             }
