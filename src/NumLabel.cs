@@ -331,7 +331,7 @@ public class NumLabel : EffectLabel {
 		
 		// Hides unused high slots from index 6 down and stops at the first nonzero digit. Zeros
 		// between nonzero digits stay visible.
-		for(int i=6;i>=0;i--){
+		for(int i=6;i>0;i--){
 			if(int.Parse(num.nums[i])==0){
 				nums[i].gameObject.SetActive(false);
 				pos++;
