@@ -87,7 +87,7 @@ public class RoleAction : MonoBehaviour {
     public void ShowHightLight()
     {
         // A call while already lit is ignored, so repeated hits do not extend the flash.
-        if (mHightLighting || mMats == null)
+        if (mHightLighting || mMats == null || !gameObject.activeInHierarchy)
             return;
         for (int i = 0; i < mMats.Count; i++)
         {
@@ -120,7 +120,7 @@ public class RoleAction : MonoBehaviour {
         this.mWarning = warning;
         if (!mWarning)
         {
-            for (int i = 0; i < mMats.Count; i++)
+            for (int i = 0; mMats != null && i < mMats.Count; i++)
             {
                 mMats[i].SetFloat("_H", mH);
             }
