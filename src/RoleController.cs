@@ -1821,7 +1821,7 @@ public class RoleController : MonoBehaviour
         {
             type = mPreAttackIndex - 1;
         }
-        if (this.mActionDetail.attackdatas.Count > type)
+        if (type >= 0 && this.mActionDetail.attackdatas.Count > type)
         {
             AttackDamgeData damgeData = new AttackDamgeData();
             AttackDetailData attackData = this.mActionDetail.attackdatas[type];
@@ -2175,7 +2175,7 @@ public class RoleController : MonoBehaviour
 
 	/// <summary>
 	/// The root takes the bone's x and z while keeping its own height. The bone then gets x and z
-	/// of zero with its old height.
+	/// of the root with its old height.
 	/// </summary>
 	public void SkillComplete2()
 	{
@@ -2184,8 +2184,8 @@ public class RoleController : MonoBehaviour
         float y = vec.y;
         vec.y = this.transform.position.y;
         this.transform.position = vec;
-        vec.x = 0f;
-        vec.z = 0f;
+        vec.x = this.transform.position.x;
+        vec.z = this.transform.position.z;
         vec.y = y;
         nest.position = vec;
         if (this.mRoleType == 0)
