@@ -1264,7 +1264,7 @@ public class RoleObject : IBaseObject
             HeroData newherodata = ConfigManager.Instance.HeroConfigClass.GetHeroData(newid);
             // The weapon linked to the old hero data is turned into the new hero's weapon, and it
             // is created first if missing. This keeps the weapon matching the evolved form.
-            ItemObject obj = GetWeaonById(herodata.weaponid, herodata.id);
+            ItemObject obj = GetWeaonById(herodata.weaponid, data.id);
             int itemid = newherodata.weaponid;
             obj.itemid = itemid;
 
