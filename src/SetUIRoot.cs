@@ -33,11 +33,11 @@ public class SetUIRoot : MonoBehaviour
         Vector3 scale = Vector3.one;
 
         // In landscape y is squeezed: a 2.0 aspect gives a y scale of 1.7777/2, about 0.889. In
-        // portrait x is stretched instead.
+        // portrait x is squeezed the same way: a 0.5 aspect gives 1.7777*0.5, about 0.889.
         if (w > 1)
             scale = new Vector3(1, mAspect / w, 1);
         else
-            scale = new Vector3(mAspect / w, 1, 1);
+            scale = new Vector3(mAspect * w, 1, 1);
 
         //系统自动处理的缩放适配列表
         if (mScaleTpFitList.Count != 0)
