@@ -271,7 +271,6 @@ public class Signin : UIDragItem
 		}
 		else if (m_SignData.type == 4)
 		{
-			HeroDetailController.getInstance().InitUI();
 			HeroData HeroData  = ConfigManager.Instance.HeroConfigClass.GetHeroData(m_SignData.id);
 			PropDetailController.getInstance().SetType(5);
 			PropDetailController.getInstance().SetData(HeroData.id);
