@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -45,9 +46,9 @@ public class SkillConfigVO : BaseConfigVO
                 skill.id = id;
                 // type comes from the clientType attribute, not from an attribute named type.
                 skill.type = int.Parse(node.Attributes.GetNamedItem("clientType").Value);
-                // float.Parse uses the current culture's decimal separator.
-                skill.cd = float.Parse(node.Attributes.GetNamedItem("cd").Value);
-                skill.per = float.Parse(node.Attributes.GetNamedItem("per").Value);
+                // float.Parse uses the invariant culture's decimal separator.
+                skill.cd = float.Parse(node.Attributes.GetNamedItem("cd").Value, CultureInfo.InvariantCulture);
+                skill.per = float.Parse(node.Attributes.GetNamedItem("per").Value, CultureInfo.InvariantCulture);
                 skill.playanim = int.Parse(node.Attributes.GetNamedItem("playanim").Value);
                 skill.mp = int.Parse(node.Attributes.GetNamedItem("mp").Value);
                 skill.name = node.Attributes.GetNamedItem("name").Value;
@@ -91,7 +92,7 @@ public class SkillConfigVO : BaseConfigVO
                 {
                     string[] temp = frameArr[i].Split(',');
                     int index = int.Parse(temp[0]);
-                    float value = float.Parse(temp[1]);
+                    float value = float.Parse(temp[1], CultureInfo.InvariantCulture);
                     frameDic.Add(index, value);
                 }
                 skill.frame = frameDic;
