@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -58,12 +59,12 @@ public class SkillMonoType0 : ISkillMono
 		{
 			this.mForward = model.mModel.transform.forward;
 		}
-		this.forward = float.Parse(array[1]);
-		this.x1 = float.Parse(array[2]);
-		this.x2 = float.Parse(array[3]);
-		this.z = float.Parse(array[4]);
+		this.forward = float.Parse(array[1], CultureInfo.InvariantCulture);
+		this.x1 = float.Parse(array[2], CultureInfo.InvariantCulture);
+		this.x2 = float.Parse(array[3], CultureInfo.InvariantCulture);
+		this.z = float.Parse(array[4], CultureInfo.InvariantCulture);
 		// The effect position uses the caster's position and facing at Init time.
-		this.mStartPos = this.mAttackModel.GetPosition() + this.mForward * float.Parse(array[0]);
+		this.mStartPos = this.mAttackModel.GetPosition() + this.mForward * float.Parse(array[0], CultureInfo.InvariantCulture);
     }
 
     public override void Update()
@@ -85,7 +86,7 @@ public class SkillMonoType0 : ISkillMono
 			{
 				'_'
 			});
-			float num = float.Parse(array[0]);
+			float num = float.Parse(array[0], CultureInfo.InvariantCulture);
 			int num2 = int.Parse(array[1]);
 			int hittype = int.Parse(array[2]);
             if (this.mHpTime >= num)
@@ -97,7 +98,7 @@ public class SkillMonoType0 : ISkillMono
                     AttackFlyData attackFlyData = AttackFlyData.CreateAttackFlyData(hittype);
                     for (int i = 0; i < otherCamps.Count; i++)
                     {
-						if (otherCamps[i] != null && otherCamps[i].mModel != null && otherCamps[i].CanBeHurt() && base.InSkillRange(this.forward, this.x1, this.x2, this.z, this.mAttackModel.mModel.transform, otherCamps[i].mModel.transform))
+						if (otherCamps[i] != null && otherCamps[i].mModel != null && otherCamps[i].CanBeHurt() && this.mAttackModel != null && this.mAttackModel.mModel != null && base.InSkillRange(this.forward, this.x1, this.x2, this.z, this.mAttackModel.mModel.transform, otherCamps[i].mModel.transform))
 						{
 							// GetSkillHurt(attack + bonus, per) is reduced by the hurtmiss
 							// percent, floored, then negated. For example, 200 with hurtmiss 25

@@ -1,3 +1,5 @@
+using System.Globalization;
+
 /// <summary>
 /// Cinematic ultimate. Init hides the caster, its HP bar, the scene, companions, other fighters,
 /// joystick input and all UI, and pauses the background music. State 1 and Restore bring these
@@ -85,7 +87,7 @@ public class SkillMonoType100 : ISkillMono
             {
                 '_'
             });
-            float num = float.Parse(array[0]);
+            float num = float.Parse(array[0], CultureInfo.InvariantCulture);
             int num2 = int.Parse(array[1]);
             int sid = int.Parse(array[2]);
             if (this.mHpTime >= num)

@@ -1,3 +1,5 @@
+using System.Globalization;
+
 /// <summary>
 /// Single-cast area attack. It plays the effect, sound and animation, then applies timed hurt
 /// entries to enemies inside a range box in front of the caster.
@@ -64,11 +66,11 @@ public class SkillMonoType2 : ISkillMono
         {
             this.mForward = model.mModel.transform.forward;
         }
-        this.forward = float.Parse(array[1]);
-        this.x1 = float.Parse(array[2]);
-        this.x2 = float.Parse(array[3]);
-        this.z = float.Parse(array[4]);
-        this.mStartPos = this.mAttackModel.GetPosition() + this.mForward * float.Parse(array[0]);
+        this.forward = float.Parse(array[1], CultureInfo.InvariantCulture);
+        this.x1 = float.Parse(array[2], CultureInfo.InvariantCulture);
+        this.x2 = float.Parse(array[3], CultureInfo.InvariantCulture);
+        this.z = float.Parse(array[4], CultureInfo.InvariantCulture);
+        this.mStartPos = this.mAttackModel.GetPosition() + this.mForward * float.Parse(array[0], CultureInfo.InvariantCulture);
         this.mStartRotation = model.mModel.transform.localRotation;
     }
 
@@ -87,7 +89,7 @@ public class SkillMonoType2 : ISkillMono
             {
                 '_'
             });
-            float num = float.Parse(array[0]);
+            float num = float.Parse(array[0], CultureInfo.InvariantCulture);
             int num2 = int.Parse(array[1]);
             int sid = int.Parse(array[2]);
             if (this.mHpTime >= num)
