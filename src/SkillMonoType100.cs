@@ -187,17 +187,17 @@ public class SkillMonoType100 : ISkillMono
                     this.mEffect1 = GameObjectTool.Instantiate(res3);
                     this.mEffect1.transform.parent = this.mP;
                     this.mEffect1.transform.localPosition = UnityEngine.Vector3.zero;
-                    FightManager.GetInstance().SetSceneActive(true);
-                    FightManager.GetInstance().SetEnemyLittle(true);
-                    FightManager.GetInstance().SetBabyActive(true);
-                    FightManager.GetInstance().SetInputJoy(true);
-                    FightManager.GetInstance().SetFightOthersActive(true);
                     DelayEffectMono delayEffectMono = new DelayEffectMono();
                     // The return effect is handed to the skill manager's delayed-effect list with
                     // a 3 second time.
                     delayEffectMono.Init(3f, this.mEffect1);
                     FightSkillManager.GetInstance().AddDelayEffect(delayEffectMono);
                 }
+                FightManager.GetInstance().SetSceneActive(true);
+                FightManager.GetInstance().SetEnemyLittle(true);
+                FightManager.GetInstance().SetBabyActive(true);
+                FightManager.GetInstance().SetInputJoy(true);
+                FightManager.GetInstance().SetFightOthersActive(true);
             }
             else if (this.time >= this.mFrameDic[1])
             {
