@@ -71,7 +71,10 @@ public class SkillMonoType2 : ISkillMono
         this.x2 = float.Parse(array[3], CultureInfo.InvariantCulture);
         this.z = float.Parse(array[4], CultureInfo.InvariantCulture);
         this.mStartPos = this.mAttackModel.GetPosition() + this.mForward * float.Parse(array[0], CultureInfo.InvariantCulture);
-        this.mStartRotation = model.mModel.transform.localRotation;
+        if (model.mModel != null)
+        {
+            this.mStartRotation = model.mModel.transform.localRotation;
+        }
     }
 
     public override void Update()
@@ -112,11 +115,11 @@ public class SkillMonoType2 : ISkillMono
                             {
                                 transform = this.mAttackModel.mModel.transform;
                             }
-                            else
+                            else if (this.mEffect != null)
                             {
                                 transform = this.mEffect.transform;
                             }
-                            if (base.InSkillRange(this.forward, this.x1, this.x2, this.z, transform, otherCamps[i].mModel.transform))
+                            if (transform != null && base.InSkillRange(this.forward, this.x1, this.x2, this.z, transform, otherCamps[i].mModel.transform))
                             {
                                 int num3 = -(int)UnityEngine.Mathf.Floor((float)(LTool.GetSkillHurt(num2 + this.mAttack, this.mSkillData.per) * (100 - otherCamps[i].hurtmiss) / 100));
                                 otherCamps[i].SetDamageAction(this.mAttackModelPosion, num3, false, false, attackFlyData);
