@@ -458,7 +458,7 @@ public class UIBackpack : UITop
 
         // The "btm" marker is placed by row count minus one. Example: 4 items give 1, so y = -160.
         // Zero or one item is clamped to 0.
-        int count = (piont / 2) - 1;
+        int count = ((piont + 1) / 2) - 1;
         if (count < 0)
             count = 0;
 
@@ -520,7 +520,7 @@ public class UIBackpack : UITop
 
         }
 
-        int count = (countlist.Count / 2) - 1;
+        int count = ((countlist.Count + 1) / 2) - 1;
         if (count < 0)
             count = 0;
 
@@ -582,7 +582,7 @@ public class UIBackpack : UITop
 
         }
 
-        int count = (countlist.Count / 2) - 1;
+        int count = ((countlist.Count + 1) / 2) - 1;
         if (count < 0)
             count = 0;
 
@@ -642,7 +642,7 @@ public class UIBackpack : UITop
 
         }
 
-        int count = (countlist.Count / 2) - 1;
+        int count = ((countlist.Count + 1) / 2) - 1;
         if (count < 0)
             count = 0;
 
@@ -711,7 +711,7 @@ public class UIBackpack : UITop
 
         }
 
-        int count = (countlist.Count / 2) - 1;
+        int count = ((countlist.Count + 1) / 2) - 1;
         if (count < 0)
             count = 0;
 
