@@ -224,7 +224,7 @@ public class UICarbon :UITop
             mSuperChapters.gameObject.SetActive(false);
 
             mNromalBtn.transform.FindChild("active").gameObject.SetActive(true);
-            mNromalBtn.transform.FindChild("disactive").gameObject.SetActive(true);
+            mNromalBtn.transform.FindChild("disactive").gameObject.SetActive(false);
             mSuperBtn.transform.FindChild("active").gameObject.SetActive(false);
             mSuperBtn.transform.FindChild("disactive").gameObject.SetActive(true);
         }
@@ -232,10 +232,10 @@ public class UICarbon :UITop
         {
             mNormalChapters.gameObject.SetActive(false);
             mSuperChapters.gameObject.SetActive(true);
-            mNromalBtn.transform.FindChild("active").gameObject.SetActive(true);
+            mNromalBtn.transform.FindChild("active").gameObject.SetActive(false);
             mNromalBtn.transform.FindChild("disactive").gameObject.SetActive(true);
-            mSuperBtn.transform.FindChild("active").gameObject.SetActive(false);
-            mSuperBtn.transform.FindChild("disactive").gameObject.SetActive(true);
+            mSuperBtn.transform.FindChild("active").gameObject.SetActive(true);
+            mSuperBtn.transform.FindChild("disactive").gameObject.SetActive(false);
         }
         // Set before CheckLeftRightBtn, which reads it.
         currentPage = index;
