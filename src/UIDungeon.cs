@@ -401,6 +401,7 @@ public class UIDungeon:UITop
 		{
 			string text = TextItemManager.getInstance().GetText("dungeonui_condition3");
 			MsgHintController.getInstance().Hint(text);
+			return;
 		}
 
 		HeroDetailController.getInstance().InitUI();
