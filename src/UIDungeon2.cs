@@ -537,6 +537,7 @@ public class UIDungeon2 : UITop
         {
             string hint = TextItemManager.getInstance().GetText("dungeonui_condition3");
             MsgHintController.getInstance().Hint(hint);
+            return;
         }
         HeroDetailController.getInstance().InitUI();
     }
