@@ -49,6 +49,10 @@ public class UIFightAward : UIBase
 		for(int i=0;i<item_temp.Length;i++)
 		{
 			string[] item_temp1 = item_temp[i].Split(',');
+			if(int.Parse(item_temp1[0])==2)
+				mCoin+=int.Parse(item_temp1[2]);
+			else if(int.Parse(item_temp1[0])==3)
+				mItems.Add(item_temp[i]);
 			
 			if(int.Parse(item_temp1[0])==1){
 				
