@@ -237,7 +237,7 @@ public class UIFightHero : UIBase
 
     private void ShengFlyCD()
     {
-        mFlyCD -= Time.fixedDeltaTime;
+        mFlyCD -= Time.deltaTime;
         // The bar width tracks the remaining share of the full flight time over 360 px, plus 5.
         // Example: a full time of 10 with 5 remaining gives floor(36 * 5 + 5) = 185; at 0
         // remaining it is 5.
@@ -2110,11 +2110,11 @@ public class UIFightHero : UIBase
 			}
 			else if(GameConfig.GetHeroFightUpdateMax()==1)
 			{
-				IHelp.SetGamePause(true);
 				int _id = FightManager.GetInstance().GetMainRole().id;
                 NpcObject npc = ServiceManager.ServiceScene.GetMainRole().GetNpcById(_id);
                 if (npc.isLevelMax())
                     return;
+				IHelp.SetGamePause(true);
                 MaxUpgradeController.getInstance().SetNpcdata("Hero_Max", npc, SuperHeroLevelUp);
                 MaxUpgradeController.getInstance().InitUI();
 				string str = TextItemManager.getInstance().GetText("fight_skillunlock");
