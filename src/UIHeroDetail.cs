@@ -1753,6 +1753,7 @@ public class UIHeroDetail : UITop
         // Re-checked because the disabled button look does not block clicks.
         if(cost <= count)
         {
+            ServiceManager.ServiceScene.GetMainRole().DelItem(posdata.FreeType, cost);
             GetPreBaby();
         }
         else
@@ -1890,13 +1891,13 @@ public class UIHeroDetail : UITop
         if ((int)cost.sale <= diamond)
         {
             ServiceManager.ServiceScene.GetMainRole().AddDiamond(-(int)cost.sale);
+            HeroData herodata = ConfigManager.Instance.HeroConfigClass.GetHeroData(mPreBabyItem.npcdata.npcId);
+            int num = herodata.levelmax - mPreBabyItem.npcdata.level;
             ServiceManager.ServiceScene.GetMainRole().SetHeroSuperLevelUp(mPreBabyItem.npcdata);
             // Uses the OldLevel/Maxlevel left by the last panel refresh. SetBabyPropData writes
             // them for a baby below max.
             CheckLevelGift(4, HeroDetailController.getInstance().OldLevel, HeroDetailController.getInstance().Maxlevel);
             BabyLevelUpCallBack();
-            HeroData herodata = ConfigManager.Instance.HeroConfigClass.GetHeroData(mPreBabyItem.npcdata.npcId);
-            int num = herodata.levelmax - mPreBabyItem.npcdata.level;
             ServiceManager.CheckUserEverydayTask(UserEverydayType.BABYADD, num);
         }
         else
