@@ -137,14 +137,14 @@ public class BabyHangupController : IController {
         QuickSort(ref mSortRewardList, 0, mSortRewardList.Count);
 
         // Weighted pick. For weights 10, 30 and 60 the total is 100 and the draw is 0..99. A draw
-        // of 35 drops 10 to leave 25, and 25 is not over 30, so the 30-weight entry wins.
+        // of 35 drops 10 to leave 25, and 25 is under 30, so the 30-weight entry wins.
         int tempAP = UnityEngine.Random.Range(0, AllProbability);
         RandomReward _tReward = new RandomReward();
         for (int i = 0; i < mSortRewardList.Count; i++)
         {
-            // A draw exactly equal to an entry's weight selects that entry, because the test uses
-            // > and not >=.
-            if (tempAP > mSortRewardList[i].Probability)
+            // A draw equal to an entry's weight goes on to the next entry, so each entry gets as
+            // many draws as its weight.
+            if (tempAP >= mSortRewardList[i].Probability)
             {
                 tempAP -= mSortRewardList[i].Probability;
             }

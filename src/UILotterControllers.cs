@@ -182,8 +182,8 @@ public class LotteryController : IController
 		LotteryListData data = ConfigManager.Instance.LotteryConfigClass.GetDataList(type);
 		int totalweight = 0;
 		// The upper bound of Random.Range(int, int) is exclusive. With degrees 30 and 70 and
-		// totaldegree 100, the roll runs from 1 to 99, and the first item wins when roll ≤ 30.
-		int roll = Random.Range (1, data.totaldegree );
+		// totaldegree 100, the roll runs from 1 to 100, and the first item wins when roll ≤ 30.
+		int roll = Random.Range (1, data.totaldegree + 1);
 		for (int i= 0; i<data.itemlist.Count; i++)
 		{
 			totalweight += data.itemlist[i].degree;
