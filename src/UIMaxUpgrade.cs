@@ -194,9 +194,9 @@ public class UIMaxUpgrade : UIBase
 		rNum.text = rnum + "";
 		string text = TextItemManager.getInstance().GetText("weaponmaxbuff_type1");
 		rBuff.text = string.Format(text, herodata.maxeffectnum);
-		// For equipment m_MaxLv is the stat gap plus one (145 - 110 + 1 = 36 in the example
+		// For equipment m_MaxLv is the number of levels gained (10 - 3 = 7 in the example
 		// above). This is what OnPayCallBack reports for Equip_Max.
-		m_MaxLv = rnum - lnum + 1;
+		m_MaxLv = herodata.levelmax - mCurrentLv;
 	}
 	
 	/// <summary>
