@@ -57,7 +57,7 @@ public class UIRandomName : UIBase
     private void ConfirmOnClick(GameObject go)
     {
         // An empty label does nothing, so the screen stays open.
-        if (this.mLabel.text != string.Empty)
+        if (this.mLabel.text != string.Empty && this.mLabel.text != TextItemManager.getInstance().GetText("inputname"))
         {
             // The name is set before "Event_ChangeName" is dispatched, so listeners read the new
             // name. The screen closes afterwards.
