@@ -114,7 +114,10 @@ public class UISeldedexCharge : UIBase
 			ShowMainModel(hero,quality,prehero.isBaby);
             SetHsv(mShowModel, hero.h, hero.s, hero.v);
 		}
-		SetPropPanel(prehero);
+		if (prehero != null)
+		{
+			SetPropPanel(prehero);
+		}
         if (npcId == 3000002)//牌子
         {
             SetData(1027);
