@@ -577,6 +577,7 @@ public class UISettle : UIBase
         // The pay and show events are global dispatcher events, so they are removed before the
         // screen is torn down.
         RomveWinListener();
+        IClientEventManager.ClientDispatcher.RemoveEventListener("Event_UISettleLoadComplete", OnPreLoadComplete);
 
         base.Destroy();
         mFightMode = null;
