@@ -11,7 +11,7 @@ public class UISuitgiftbag : UIBase
     GameObject mRBtn;
     Dictionary<int,SuitgiftBag> mGifts;
     int mXPos = 0;
-    int centerID = 1;
+    int centerID = 0;
     SuitgiftMono mSuitGiftMono;
     GameObject mShopBtn;
     int mBtnPos = 0;
@@ -77,7 +77,7 @@ public class UISuitgiftbag : UIBase
 
     private void SetEffect0()
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < mGifts.Count; i++)
         {
             if (i != 0)
             {
@@ -98,7 +98,7 @@ public class UISuitgiftbag : UIBase
 
     private void SetEffect1()
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < mGifts.Count; i++)
         {
             if (i != 1)
             { 
@@ -119,7 +119,7 @@ public class UISuitgiftbag : UIBase
 
     private void SetEffect2()
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < mGifts.Count; i++)
         {
             if (i != 2)
             {
@@ -227,7 +227,8 @@ public class UISuitgiftbag : UIBase
                 plusID = 0;
             }
 			Debug.Log("LeftBtn:" + plusID + "=" + minusID + "-500;centerID=" + centerID + "");
-            mGifts[plusID].root.transform.localPosition = mGifts[minusID].root.transform.localPosition - new Vector3(500f, 0f, 0f);
+            mGifts[minusID].root.transform.localPosition = mGifts[plusID].root.transform.localPosition - new Vector3(500f, 0f, 0f);
+            centerID = minusID;
             if (centerID == 0)
             {
                 mBtnPos = 0;
@@ -243,10 +244,10 @@ public class UISuitgiftbag : UIBase
                 mBtnPos = 2;
                 SetEffect2();
             }
-            centerID++;
-            if (centerID > mGifts.Count - 1)
+            else
             {
-                centerID = 0;
+                mBtnPos = centerID;
+                ShowEffect();
             }
         }
     }
@@ -263,18 +264,19 @@ public class UISuitgiftbag : UIBase
             SuitgiftbagController.getInstance().ReseTime();
             mXPos -= 500;
             iTween.MoveTo(mGrid1.gameObject, iTween.Hash("x", mXPos, "time", 1, "islocal", true));
-            int minusID = centerID - 1;
+            int minusID = centerID;
             if (minusID < 0)
             {
                 minusID = mGifts.Count - 1;
             }
-            int plusID = centerID;
+            int plusID = centerID + 1;
             if (plusID > mGifts.Count - 1)
             {
                 plusID = 0;
             }
 			Debug.Log("RightBtn:" + plusID + "=" + minusID + "+500;centerID=" + centerID + "");
             mGifts[plusID].root.transform.localPosition = mGifts[minusID].root.transform.localPosition + new Vector3(500f, 0f, 0f);
+            centerID = plusID;
             if (centerID == 0)
             {
                 mBtnPos = 0;
@@ -290,18 +292,10 @@ public class UISuitgiftbag : UIBase
                 mBtnPos = 2;
                 SetEffect2();
             }
-            centerID--;
-            if (centerID == 1)
+            else
             {
-                centerID = 0;
-            }
-            else if (centerID == 0)
-            {
-                centerID = mGifts.Count-1;
-            }
-            else if (centerID < 0)
-            {
-                centerID = mGifts.Count - 2;
+                mBtnPos = centerID;
+                ShowEffect();
             }
         }
     }
