@@ -20,6 +20,7 @@ public class UIUpGradeReward : UIBase
     private GameObject mContent2;
 
     private System.Collections.Generic.List<CarbonReward> mGifts;
+    private bool mConfirmed;
     public override void OnInit()
     {
         base.OnInit();
@@ -380,6 +381,11 @@ public class UIUpGradeReward : UIBase
 
     private void ConfirmBtn(GameObject go)
     {
+        if (mConfirmed)
+        {
+            return;
+        }
+        mConfirmed = true;
         PlayBuySuccessedSound();
         CSharpEnumerator.Instance.YieldReturn(0.5f, GetGift);
     }
