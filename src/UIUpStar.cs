@@ -90,7 +90,7 @@ public class UIUpStar : UIBase
 		HeroData nextHeroData = ConfigManager.Instance.HeroConfigClass.GetHeroData(heroNewId);
 		
 		mLIcon.SetData(herodata.icon,Vector3.one);
-		mRIcon.SetData(herodata.icon,Vector3.one);
+		mRIcon.SetData(nextHeroData.icon,Vector3.one);
 		
 		Debug.Log("level :" + herodata.quality + " level 2: " + nextHeroData.quality);
 		LHelp.SetStarNumber(herodata.quality, mLStarTrans, "pic_star","pic_star2", string.Empty);
