@@ -309,12 +309,14 @@ public class UIUserGuide : UIBase
     
     		mTextLabel = mParent.transform.FindChild("Label").GetComponent<UILabel>();
     	}
-    	// Buttons, hint and picture always come from "content", even when position 2 shows
-    	// content2.
-    	mBtnNext = mContent.transform.FindChild("content/NextBtn").gameObject;
-        mBtnPre = mContent.transform.FindChild("content/PreBtn").gameObject;
-        mHintLabel = mContent.transform.FindChild("content/hint").gameObject;
-        mPicTextrue = mContent.transform.FindChild("content/Pic").GetComponent<AsynTexture>();
+    	// Buttons, hint and picture come from the panel being shown, and the page handlers move
+    	// with them.
+    	RemoveListener();
+    	mBtnNext = mParent.transform.FindChild("NextBtn").gameObject;
+        mBtnPre = mParent.transform.FindChild("PreBtn").gameObject;
+        mHintLabel = mParent.transform.FindChild("hint").gameObject;
+        mPicTextrue = mParent.transform.FindChild("Pic").GetComponent<AsynTexture>();
+        RisEventListener();
     }
     
     public void ShowUserGuide(GameObject clickui, float delay)
@@ -449,13 +451,16 @@ public class UIUserGuide : UIBase
         if (mOldParent != null && mClickUI != null)
         {
             //点击事件移除
-            if (mData.triggertype == "click")
+            foreach (string type in mData.triggertype.Split('|'))
             {
-                UIEventListener.Get(go).onClick -= OnClickNext;
-            }
-            else if (mData.triggertype == "drag")
-            {
-                UIEventListener.Get(go).onDragOver -= OnClickNext;
+                if (type == "click")
+                {
+                    UIEventListener.Get(go).onClick -= OnClickNext;
+                }
+                else if (type == "drag")
+                {
+                    UIEventListener.Get(go).onDragOver -= OnClickNext;
+                }
             }
 
             mClickUI.transform.parent = mOldParent;
