@@ -337,15 +337,15 @@ public class UserGuideController : IController
         else if (mStepData.condition.type == 1)
         {
             // parme is "id_chapter_section"; e.g. "0_2_3" passes when the role's progress for id 0
-            // has chapter at least 2 and section at least 3. A missing field or a non-number
-            // throws from the array index or int.Parse.
+            // is in a chapter after 2, or in chapter 2 at section 3 or later. A missing field or a
+            // non-number throws from the array index or int.Parse.
             string targetStr = mStepData.condition.parme;
             string[] strs = targetStr.Split('_');
             int id = int.Parse(strs[0]);
             int chapter = int.Parse(strs[1]);
             int section = int.Parse(strs[2]);
             List<int> ids = ServiceManager.ServiceScene.GetMainRole().GetMissionChapterSection(id);
-            if (chapter <= ids[0] && section <= ids[1])
+            if (chapter < ids[0] || (chapter == ids[0] && section <= ids[1]))
             {
                 ret = true;
             }
@@ -1386,6 +1386,8 @@ public class UserGuideCheckStep : IMonoBase
             UserGuideStepData data = ConfigManager.Instance.UserGuideClasee.GetIndexData(step, index + 1);
             if (data == null)
             {
+                UserGuideController.getInstance().Clear();
+                UserGuideController.getInstance().SetStep(step + 1);
                 UserGuideController.getInstance().SetSpecialIndex(step + 1, 1);
             }
             else
