@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -105,9 +106,9 @@ public class UserGuideVO : BaseConfigVO
                     string lightPath = cNode.Attributes.GetNamedItem("lightPath").Value;
                     stepData.lightPath = lightPath;
                     // The attribute is spelled clickdaley and must match that spelling in the XML.
-                    float clickDelay = float.Parse(cNode.Attributes.GetNamedItem("clickdaley").Value);
+                    float clickDelay = float.Parse(cNode.Attributes.GetNamedItem("clickdaley").Value, CultureInfo.InvariantCulture);
                     stepData.clickDelay = clickDelay;
-                    float delay = float.Parse(cNode.Attributes.GetNamedItem("delay").Value);
+                    float delay = float.Parse(cNode.Attributes.GetNamedItem("delay").Value, CultureInfo.InvariantCulture);
                     stepData.delay = delay;
                     string picpath = cNode.Attributes.GetNamedItem("picpath").Value;
                     stepData.picpath = picpath;
