@@ -211,17 +211,18 @@ public class UIVipChargeGift : UIBase
     {
         UIEventListener.Get(m_CloseBtn).onClick = null;
         UIEventListener.Get(m_ShopBtn).onClick = null;
+        IClientEventManager.ClientDispatcher.RemoveEventListener("Event_PayCallBack", OnPayCallBack);
     }
 
     // 关闭界面
     private void OnClickClose(GameObject obj)
     {
         UIManager.CloseUI("force/uinew/chargegift/vipchargegift");
-		if (prehero.isBaby == 1)
+		if (prehero != null && prehero.isBaby == 1)
 		{
 			MainCityController.getInstance().ShowBabyByNpcData(prehero);
 		}
-		else
+		else if (prehero != null)
 		{
         	MainCityController.getInstance().ShowModelByNpcData(prehero);
 		}
