@@ -215,6 +215,8 @@ public class JobsCTests
 			Assert.Contains("upgradereward/content/CC/bbg/Label \"Your hero reached level 5: a free reward.\"", screen);
 			Assert.Contains("upgradereward/content/CC/content1/btn (tap)", screen);
 			Assert.Equal(5, Role().GetHeroAwardLevel());
+			// Tapped twice before it closes, it still grants once.
+			Game.Do("tap " + Gift + "content1/btn");
 			Game.Do("tap " + Gift + "content1/btn");
 			Game.Do("wait 1");
 

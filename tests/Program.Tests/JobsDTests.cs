@@ -236,6 +236,8 @@ public class JobsDTests
 		Game.Do("tap " + Baby + "lock/btn2");
 		Assert.False(Role().GetNpcByNpcId(3000011).isLock);
 		Assert.Equal(3000011, Reload().GetFormationBabyNpc().npcId);
+		// The ten shards are spent.
+		Assert.Equal(0, Reload().GetItemNum(4401));
 	}
 
 	[Fact]
