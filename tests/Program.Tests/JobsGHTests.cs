@@ -136,6 +136,25 @@ public class JobsGHTests
 		Assert.Contains(Scenes + "0/btn/label \"Collect\"", Game.Screen());
 	}
 
+	/// <summary>
+	/// Finish now tapped as soon as the screen opens, before its countdown's first refresh, costs
+	/// the minutes left, not the whole cd.
+	/// </summary>
+	[Fact]
+	public void H1_FinishingNowAsTheScreenOpensCostsTheMinutesLeft()
+	{
+		Game.StartInMainCity();
+		SendPuffToFlowerMeadow();
+		Role().AddDiamond(30);
+		Role().GetBabyHangup(100011).endTime = Now() + 290;
+		Game.Do("tap " + Hangup + "RT/item_back/pic");
+		Game.Do("tap " + City + "LC/content/item_babyhangup");
+		Game.Do("tap " + Scenes + "0/btn");
+		Assert.Contains("msgboxui/content/CC/txt \"Spend 5 Diamonds to finish now?\"", Game.Screen());
+		Game.Do("tap UI Root/Camera/msgboxui/content/CC/btntre/btnyes");
+		Assert.Equal(25, Role().GetDiamond());
+	}
+
 	[Fact]
 	public void H1_WithoutEnoughDiamondsNeitherACooldownIsClearedNorAFieldBought()
 	{
