@@ -156,6 +156,24 @@ public class JobsF8Tests : IDisposable
 	}
 
 	/// <summary>
+	/// The chariot's cinematic takes the stick away; its return (4005 has no return effect) gives it
+	/// back, and the stick walks the hero again.
+	/// </summary>
+	[Fact]
+	public void AfterTheChariotTheStickWalksTheHeroAgain()
+	{
+		EnterMission1_5AndTakeTheTrial();
+		Game.Do(Chariot);
+		Game.Do("wait 4");
+		Transform hero = FightManager.GetInstance().GetMainHero().mModel.transform;
+		Vector3 from = hero.position;
+		Game.Do("drag UI Root/InputManager 100 0");
+		Game.Do("wait 1");
+		Game.Do("tap UI Root/InputManager");
+		Assert.True(hero.position.x > from.x + 2);
+	}
+
+	/// <summary>
 	/// With the version switch off, the trial's end offers the chariot pack first: unpaid, the
 	/// fight's result (here given up) follows and no charge is granted.
 	/// </summary>
