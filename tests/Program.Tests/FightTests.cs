@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using Xunit;
 
 /// <summary>
@@ -84,5 +85,31 @@ public class FightTests
 		string screen = Game.Screen();
 		Assert.Contains("win/ui/con3/Label_con \"Keep HP above 50%\"", screen);
 		Assert.DoesNotContain("win/ui/con3/yes", screen);
+	}
+
+	/// <summary>
+	/// star_con's "0-0.5" is read the same on a device whose decimal separator is a comma: a hero
+	/// still at 90% hp keeps the hp star.
+	/// </summary>
+	[Fact]
+	public void OnACommaDecimalDeviceAHeroAboveHalfHpKeepsTheHpStar()
+	{
+		Game.StartInMainCity();
+		RoleObject role = ServiceManager.ServiceScene.GetMainRole();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			FightLevelMode mode = StartMission1_1();
+			FightManager.GetInstance().CheckStar(StarConTypes.HpNum, new ArrayList { FightInfo.PLAYER, 0.9f });
+			mode.FightWin();
+			Game.Do("wait 3");
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+
+		Assert.Equal(3, role.GetUserMission(0, 1).sections[0].star);
 	}
 }
