@@ -6,7 +6,7 @@ using Xunit;
 /// Mission 1-1's star rules as the fight code drives them: FightManager.SetCarbon (the dungeon's
 /// section tap) makes the FightLevelMode, the fight's timer and models report through
 /// FightManager.CheckStar, and the last wave ends in FightLevelMode.FightWin, without loading the
-/// fight scene (JobsFTests load it).
+/// fight scene (FightSceneTests load it).
 /// Mission 1-1: star 1 clear (+200), star 2 within 90 s (+300), star 3 hp above half (+500), drop 300.
 /// </summary>
 public class FightTests

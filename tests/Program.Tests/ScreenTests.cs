@@ -6,7 +6,7 @@ public class ScreenTests
 	public void EquipmentDetailShowsTheItemItWasGivenAndClosesOnTheMask()
 	{
 		// Chapter 1's first chest holds a gear reward (item_conf type 2) in its third slot.
-		JobsFTests.WinMissions1_1And1_2();
+		FightSceneTests.WinMissions1_1And1_2();
 		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/win/ui/btnnext");
 		Game.Do("wait 8");
 		Game.Do("tap UI Root/Camera/dungeonui2/content/LB/rewardpanel/reward/pic");

@@ -6,9 +6,9 @@ using Xunit;
 /// <summary>
 /// F3, the fight of mission 1-1 as a player fights it: the attack button's hits, the enemies' hits,
 /// deaths, the waves, the HP potion and the end of the fight, all run on the clips' animation events
-/// (Resources/force/clips). JobsFTests holds the HUD, pause, revive and settlement.
+/// (Resources/force/clips). FightSceneTests holds the HUD, pause, revive and settlement.
 /// </summary>
-public class JobsF3Tests : IDisposable
+public class FightPlayTests : IDisposable
 {
 	const string Attack = "tap UI Root/Camera/fightui/content/RB/content/skillitem/skill0/Btn/Btn0";
 	const string Skill = "tap UI Root/Camera/fightui/content/RB/content/skillitem/skill2/Btn/Btn2";
@@ -17,12 +17,12 @@ public class JobsF3Tests : IDisposable
 
 	public void Dispose()
 	{
-		new JobsFTests().Dispose();
+		new FightSceneTests().Dispose();
 	}
 
 	static RoleObject EnterMission1_1()
 	{
-		RoleObject role = JobsFTests.EnterMission1_1();
+		RoleObject role = FightSceneTests.EnterMission1_1();
 		Game.Do("tap UI Root/Camera/enemyinfo/content/CC/content/prop/btn2");
 		Game.Do("wait 1");
 		return role;

@@ -7,7 +7,7 @@ using Xunit;
 /// scene Fight01 loaded with FightLevelMode (its scene objects played by the host as the scene held
 /// them), and the screens the fight opens. FightTests holds mission 1-1's star rules.
 /// </summary>
-public class JobsFTests : IDisposable
+public class FightSceneTests : IDisposable
 {
 	/// <summary>
 	/// A fight still open after a test is given up and left as the game leaves it (back to Main), so

@@ -8,7 +8,7 @@ using Xunit;
 /// rewards: 4001 x1 or 4305 x2, 500 pet exp, 500-1000 coins), 100012 Moon Lake (50000 coins),
 /// 100013 Star Peak (200 diamonds). Pet Puff (3000011) unlocks for 10000 coins.
 /// </summary>
-public class JobsGHTests
+public class ExpeditionAndHangupTests
 {
 	const string City = "UI Root/Camera/uimaincity/content/";
 	const string Hangup = "UI Root/Camera/babyhangup/content/";

@@ -5,9 +5,9 @@ using Xunit;
 /// <summary>
 /// F8, the fight's popups as a player meets them: mission 1-4's round story and boss, mission 1-5's
 /// chariot-skill trial at the start and its pack offer at the end; and F4's revive after a real
-/// death in play. JobsFTests holds the enemy intro.
+/// death in play. FightSceneTests holds the enemy intro.
 /// </summary>
-public class JobsF8Tests : IDisposable
+public class FightPopupTests : IDisposable
 {
 	const string Attack = "tap UI Root/Camera/fightui/content/RB/content/skillitem/skill0/Btn/Btn0";
 	const string CloseIntro = "tap UI Root/Camera/enemyinfo/content/CC/content/prop/btn2";
@@ -15,7 +15,7 @@ public class JobsF8Tests : IDisposable
 
 	public void Dispose()
 	{
-		new JobsFTests().Dispose();
+		new FightSceneTests().Dispose();
 	}
 
 	/// <summary>

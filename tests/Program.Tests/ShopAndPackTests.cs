@@ -5,7 +5,7 @@ using Xunit;
 /// try unpaid (CSharpRoot.PayCallBack("-1", ...)), so a try grants nothing; the granted branch is shown
 /// by the test's own PayCallBack with the item's pay id (IAPPropID), as the SDK answers a paid try.
 /// </summary>
-public class JobsETests
+public class ShopAndPackTests
 {
 	const string City = "UI Root/Camera/uimaincity/content/";
 	const string Shop = "UI Root/Camera/shopping/content/CC/content/";
@@ -332,8 +332,8 @@ public class JobsETests
 		Game.Do("wait 1");
 		Assert.DoesNotContain("commonchargegift", Game.Screen());
 
-		JobsFTests.EnterMission1_1(false);
-		JobsFTests.CloseEnemyIntro();
+		FightSceneTests.EnterMission1_1(false);
+		FightSceneTests.CloseEnemyIntro();
 		FightManager.GetInstance().FightWinEvent();
 		Game.Do("wait 6");
 		Assert.Contains("newsettlementui/content/CC/win/ui/btnnext (tap)", Game.Screen());
@@ -345,7 +345,7 @@ public class JobsETests
 		Game.Do("wait 8");
 		Game.Do("tap UI Root/Camera/dungeonui2/content/CC/content/normal/1/levels/1");
 		Game.Do("wait 6");
-		JobsFTests.CloseEnemyIntro();
+		FightSceneTests.CloseEnemyIntro();
 		GameConfig.SetGreenVersion(0);
 		try
 		{
@@ -358,7 +358,7 @@ public class JobsETests
 		finally
 		{
 			GameConfig.SetGreenVersion(1);
-			new JobsFTests().Dispose();
+			new FightSceneTests().Dispose();
 		}
 	}
 

@@ -6,7 +6,7 @@ using Xunit;
 /// B5, the tutorial past its first step: the first guided fight (FirstFightInit, userguide step 1)
 /// as a new player plays it.
 /// </summary>
-public class JobsGuideTests : IDisposable
+public class GuidedFightTests : IDisposable
 {
 	const string Guide = "UI Root/Camera/userguideui/content/";
 	const string Attack = "tap UI Root/Camera/fightui/content/RB/content/skillitem/skill0/Btn/Btn0";

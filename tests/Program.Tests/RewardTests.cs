@@ -4,7 +4,7 @@ using Xunit;
 /// <summary>
 /// Group C: sign-in (C1), daily tasks and point chests (C2), achievements (C3), level gifts (C4).
 /// </summary>
-public class JobsCTests
+public class RewardTests
 {
 	const string City = "UI Root/Camera/uimaincity/content/";
 	const string Signin = "UI Root/Camera/signinui/content/CC/content/";

@@ -4,7 +4,7 @@ using Xunit;
 /// <summary>
 /// Group B: the main city, the notice, the settings, the gift code and the tutorial, as a player runs them.
 /// </summary>
-public class JobsBTests
+public class MainCityTests
 {
 	const string City = "UI Root/Camera/uimaincity/content/";
 	const string Settings = "UI Root/Camera/adjustmentsui/content/CC/content/";

@@ -4,7 +4,7 @@ using Xunit;
 /// <summary>
 /// Group D: heroes and pets, driven from the main city as a player taps them.
 /// </summary>
-public class JobsDTests
+public class HeroAndPetTests
 {
 	const string City = "UI Root/Camera/uimaincity/content/";
 	const string Detail = "UI Root/Camera/herodetail/content/";
