@@ -47,7 +47,7 @@ public class ExpeditionAndHangupTests
 	}
 
 	[Fact]
-	public void H1_FieldsBoughtAreSavedAndAPetSentAndFinishedNowBringsItsRewards()
+	public void FieldsBoughtAreSavedAndAPetSentAndFinishedNowBringsItsRewards()
 	{
 		Game.StartInMainCity();
 		Role().AddGold(58000);
@@ -108,7 +108,7 @@ public class ExpeditionAndHangupTests
 	}
 
 	[Fact]
-	public void H1_OnceTheTimeHasPassedThePetCanBeCollectedFreeAndAPetOnDutyCannotBeSentTwice()
+	public void OnceTheTimeHasPassedThePetCanBeCollectedFreeAndAPetOnDutyCannotBeSentTwice()
 	{
 		Game.StartInMainCity();
 		SendPuffToFlowerMeadow();
@@ -141,7 +141,7 @@ public class ExpeditionAndHangupTests
 	/// the minutes left, not the whole cd.
 	/// </summary>
 	[Fact]
-	public void H1_FinishingNowAsTheScreenOpensCostsTheMinutesLeft()
+	public void FinishingNowAsTheScreenOpensCostsTheMinutesLeft()
 	{
 		Game.StartInMainCity();
 		SendPuffToFlowerMeadow();
@@ -156,7 +156,7 @@ public class ExpeditionAndHangupTests
 	}
 
 	[Fact]
-	public void H1_WithoutEnoughDiamondsNeitherACooldownIsClearedNorAFieldBought()
+	public void WithoutEnoughDiamondsNeitherACooldownIsClearedNorAFieldBought()
 	{
 		Game.StartInMainCity();
 		SendPuffToFlowerMeadow();
@@ -208,7 +208,7 @@ public class ExpeditionAndHangupTests
 	}
 
 	[Fact]
-	public void G1_ARunSpendsTheDaysTryLoadsTheExpeditionFightAndItsEndPaysTheLastRoundCleared()
+	public void ARunSpendsTheDaysTryLoadsTheExpeditionFightAndItsEndPaysTheLastRoundCleared()
 	{
 		Game.StartInMainCity();
 		OpenExpedition();
@@ -242,7 +242,7 @@ public class ExpeditionAndHangupTests
 	}
 
 	[Fact]
-	public void G1_AgainReturnsToTheExpeditionAndAWorseRunPaysNothingAndKeepsTheBestResult()
+	public void AgainReturnsToTheExpeditionAndAWorseRunPaysNothingAndKeepsTheBestResult()
 	{
 		Game.StartInMainCity();
 		OpenExpedition();
@@ -272,7 +272,7 @@ public class ExpeditionAndHangupTests
 	}
 
 	[Fact]
-	public void G1_WithNoRunLeftTheStartShowsTheHintOrTheVipOffer()
+	public void WithNoRunLeftTheStartShowsTheHintOrTheVipOffer()
 	{
 		Game.StartInMainCity();
 		Role().UseLabCount();
@@ -302,7 +302,7 @@ public class ExpeditionAndHangupTests
 	}
 
 	[Fact]
-	public void G2_TheRankingListsRankConfWithThePlayerPlacedByRoundsThenTime()
+	public void TheRankingListsRankConfWithThePlayerPlacedByRoundsThenTime()
 	{
 		Game.StartInMainCity();
 		OpenExpedition();

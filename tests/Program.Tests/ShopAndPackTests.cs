@@ -42,7 +42,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E1_TheCoinShopListsMoneyConfAndGrantsCoinsOnlyWhenPaid()
+	public void TheCoinShopListsMoneyConfAndGrantsCoinsOnlyWhenPaid()
 	{
 		Game.StartInMainCity();
 		Game.Do("tap " + City + "CT/content/item_gold/btn");
@@ -61,7 +61,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E2_TheDiamondShopShowsTheVipStepAndGrantsDiamondsOnlyWhenPaid()
+	public void TheDiamondShopShowsTheVipStepAndGrantsDiamondsOnlyWhenPaid()
 	{
 		Game.StartInMainCity();
 		Game.Do("tap " + City + "CT/content/item_diamond/btn");
@@ -103,7 +103,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E3_ACoinCatchBeyondThePlayersCoinsOffersPack1052WhileItIsBuyable()
+	public void ACoinCatchBeyondThePlayersCoinsOffersPack1052WhileItIsBuyable()
 	{
 		Game.StartInMainCity();
 		Role().SetBabyNum(0);
@@ -120,7 +120,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E3_OncePack1052IsBoughtTheQuickChargeOpensAndGrantsItsCoinsWhenPaid()
+	public void OncePack1052IsBoughtTheQuickChargeOpensAndGrantsItsCoinsWhenPaid()
 	{
 		Game.StartInMainCity();
 		Role().SetAstrictshop("1052");
@@ -140,7 +140,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E4_BellaBoughtWithCoinsIsUnlockedAndTooFewCoinsOpenTheCoinShop()
+	public void BellaBoughtWithCoinsIsUnlockedAndTooFewCoinsOpenTheCoinShop()
 	{
 		Game.StartInMainCity();
 		Game.Do("tap " + City + "LC/content/item_shop");
@@ -167,7 +167,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E5_ACrownBoughtWithLabPointsIsAriasDecoration()
+	public void ACrownBoughtWithLabPointsIsAriasDecoration()
 	{
 		Game.StartInMainCity();
 		Role().AddLabPoint(300);
@@ -187,7 +187,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E5_TooFewLabPointsBuyNothing()
+	public void TooFewLabPointsBuyNothing()
 	{
 		Game.StartInMainCity();
 		Role().AddLabPoint(299);
@@ -205,7 +205,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E6_TheGiftTabsCharmPackGrantsItsItemsOnceWhenPaid()
+	public void TheGiftTabsCharmPackGrantsItsItemsOnceWhenPaid()
 	{
 		Game.StartInMainCity();
 		int charms = Role().GetItemNum(4302);
@@ -228,7 +228,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E6_TheGiftTabsFourPetsPackShowsItsPetsAndUnlocksThemWhenPaid()
+	public void TheGiftTabsFourPetsPackShowsItsPetsAndUnlocksThemWhenPaid()
 	{
 		Game.StartInMainCity();
 		// The pets list gives the role its locked pets, as the main city's first preload in a process does.
@@ -254,7 +254,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E6_TheGiftTabsPetContractUnlocksPuffAsTheFormationPetWhenPaid()
+	public void TheGiftTabsPetContractUnlocksPuffAsTheFormationPetWhenPaid()
 	{
 		Game.StartInMainCity();
 		OpenGiftTab();
@@ -274,7 +274,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E7_TheSuperDragonPackUnlocksElsaWithItsDiamondsAndCoinsWhenPaid()
+	public void TheSuperDragonPackUnlocksElsaWithItsDiamondsAndCoinsWhenPaid()
 	{
 		Game.StartInMainCity();
 		Game.Do("tap " + City + "RC/content/item_dragon");
@@ -301,7 +301,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E8_TheStarterPackGrantsItsFourRewardsWhenPaid()
+	public void TheStarterPackGrantsItsFourRewardsWhenPaid()
 	{
 		Game.StartInMainCity();
 		int potions = Role().GetItemNum(4001);
@@ -323,7 +323,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E8_APackClosedOutsideAFightLosesNoFightAndOneFromTheReviveLosesItsFight()
+	public void APackClosedOutsideAFightLosesNoFightAndOneFromTheReviveLosesItsFight()
 	{
 		Game.StartInMainCity();
 		Game.Do("tap " + City + "RC/content/item_novice");
@@ -363,7 +363,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E9_VipBoughtMakesThePlayerVip1WithStarFox()
+	public void VipBoughtMakesThePlayerVip1WithStarFox()
 	{
 		Game.StartInMainCity();
 		Game.Do("tap " + City + "LT/content/item_activatevip");
@@ -381,7 +381,7 @@ public class ShopAndPackTests
 	}
 
 	[Fact]
-	public void E10_ChariotSkillChargesBoughtStopAtThree()
+	public void ChariotSkillChargesBoughtStopAtThree()
 	{
 		Game.StartInMainCity();
 		Game.Do("tap " + City + "RC/content/item_jineng");
