@@ -1,5 +1,5 @@
 // Stand-in for the L# (CLRSharp) IL interpreter. The game calls LSharpDLL.LSharpInterface directly, so the
-// interpreter is never on a job's path: this only holds what src/CSharpRoot.cs calls. Types are looked up
+// interpreter is never reached in a run: this only holds what src/CSharpRoot.cs calls. Types are looked up
 // by reflection in the assemblies added with AddSerachAssembly; LoadModule (interpreting a module) is not
 // available.
 using System;

@@ -2,7 +2,7 @@ using System;
 using Xunit;
 
 /// <summary>
-/// Groups G and H: the expedition (gamelabelui, FightLabMode, settlementlabui), its ranking
+/// The expedition (gamelabelui, FightLabMode, settlementlabui), its ranking
 /// (labrankui, Rank_conf) and the pet hang-up (babyhangup, babyhangup_conf).
 /// Hang-up fields: 100011 Flower Meadow (owned, cd 1800 s, 1 diamond a minute to finish now;
 /// rewards: 4001 x1 or 4305 x2, 500 pet exp, 500-1000 coins), 100012 Moon Lake (50000 coins),

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// F3, the fight of mission 1-1 as a player fights it: the attack button's hits, the enemies' hits,
+/// The fight of mission 1-1 as a player fights it: the attack button's hits, the enemies' hits,
 /// deaths, the waves, the HP potion and the end of the fight, all run on the clips' animation events
 /// (Resources/force/clips). FightSceneTests holds the HUD, pause, revive and settlement.
 /// </summary>

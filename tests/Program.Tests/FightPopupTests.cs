@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// F8, the fight's popups as a player meets them: mission 1-4's round story and boss, mission 1-5's
-/// chariot-skill trial at the start and its pack offer at the end; and F4's revive after a real
+/// The fight's popups as a player meets them: mission 1-4's round story and boss, mission 1-5's
+/// chariot-skill trial at the start and its pack offer at the end; and the revive after a real
 /// death in play. FightSceneTests holds the enemy intro.
 /// </summary>
 public class FightPopupTests : IDisposable
@@ -91,7 +91,7 @@ public class FightPopupTests : IDisposable
 		Game.Do("wait 3");
 		Assert.DoesNotContain("bossui", Game.Screen());
 
-		// F6: with the version switch at 0 the win offers show_award's pack (1009, 300 diamonds).
+		// With the version switch at 0 the win offers show_award's pack (1009, 300 diamonds).
 		// Unpaid, nothing is granted; the win is saved and 1-5 opens.
 		GameConfig.SetGreenVersion(0);
 		try
@@ -206,7 +206,7 @@ public class FightPopupTests : IDisposable
 	}
 
 	/// <summary>
-	/// F4 in play: the hero left idle falls to the imps; the stone brings him back from death to
+	/// The revive in play: the hero left idle falls to the imps; the stone brings him back from death to
 	/// his full HP and the imps' hits land on him again.
 	/// </summary>
 	[Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Group F from the start: the main city's fight button, the dungeon's first section, the fight
+/// The fight from the start: the main city's fight button, the dungeon's first section, the fight
 /// scene Fight01 loaded with FightLevelMode (its scene objects played by the host as the scene held
 /// them), and the screens the fight opens. FightTests holds mission 1-1's star rules.
 /// </summary>
@@ -57,7 +57,7 @@ public class FightSceneTests : IDisposable
 	}
 
 	/// <summary>
-	/// F1's charms (fightbuff_conf index 0 attack, 1 hp, 2 power, as the fight's start reads them):
+	/// The charms (fightbuff_conf index 0 attack, 1 hp, 2 power, as the fight's start reads them):
 	/// the attack and power charms chosen in the dungeon are each spent once and applied, +10% attack
 	/// and 10 power; the hp charm, not chosen, is neither spent nor applied.
 	/// </summary>

@@ -3,7 +3,7 @@ using System.Reflection;
 using Xunit;
 
 /// <summary>
-/// B5, the tutorial past its first step: the first guided fight (FirstFightInit, userguide step 1)
+/// The tutorial past its first step: the first guided fight (FirstFightInit, userguide step 1)
 /// as a new player plays it.
 /// </summary>
 public class GuidedFightTests : IDisposable

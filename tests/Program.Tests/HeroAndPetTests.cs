@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Group D: heroes and pets, driven from the main city as a player taps them.
+/// Heroes and pets, driven from the main city as a player taps them.
 /// </summary>
 public class HeroAndPetTests
 {

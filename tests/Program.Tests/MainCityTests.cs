@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Group B: the main city, the notice, the settings, the gift code and the tutorial, as a player runs them.
+/// The main city, the notice, the settings, the gift code and the tutorial, as a player runs them.
 /// </summary>
 public class MainCityTests
 {

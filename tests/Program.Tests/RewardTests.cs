@@ -2,7 +2,7 @@ using System;
 using Xunit;
 
 /// <summary>
-/// Group C: sign-in (C1), daily tasks and point chests (C2), achievements (C3), level gifts (C4).
+/// Sign-in, daily tasks and point chests, achievements, level gifts.
 /// </summary>
 public class RewardTests
 {

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Group E: the shops and paid packs, from the main city's buttons. Billing's stand-in answers every
+/// The shops and paid packs, from the main city's buttons. Billing's stand-in answers every
 /// try unpaid (CSharpRoot.PayCallBack("-1", ...)), so a try grants nothing; the granted branch is shown
 /// by the test's own PayCallBack with the item's pay id (IAPPropID), as the SDK answers a paid try.
 /// </summary>
@@ -83,7 +83,7 @@ public class ShopAndPackTests
 
 	// Mission 1-2 (its baby_catch is 1) won, as FightTests drives it (the fight scene can't load
 	// here): the settle screen opens with its pet catch. The player comes to a fight through the
-	// hero screen (F1), whose pet list gives the role its locked pets.
+	// hero screen, whose pet list gives the role its locked pets.
 	static void WinMission1_2()
 	{
 		Game.Do("tap " + City + "LC/content/item_baby");
