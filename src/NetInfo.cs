@@ -19,7 +19,7 @@ public abstract class INetMsgBaseC2S
 
     public virtual void Serial(BetterList<byte> buffer)
     {
-        LHelp.Push(buffer, (short)GetMsgID());
+        LHelp.Push(buffer, GetMsgID());
     }
 }
 
@@ -56,11 +56,11 @@ public class CMsgLogin : INetMsgBaseC2S
     {
         // The push order below is the field order on the wire.
         base.Serial(buffer);
-        LHelp.Push(buffer, (Int32)versionId);
-        LHelp.Push(buffer, (string)openId, 128);
-        LHelp.Push(buffer, (string)gameId, 128);
-        LHelp.Push(buffer, (string)sessionId, 128);
-        LHelp.Push(buffer, (string)whiteId, 128);
+        LHelp.Push(buffer, versionId);
+        LHelp.Push(buffer, openId, 128);
+        LHelp.Push(buffer, gameId, 128);
+        LHelp.Push(buffer, sessionId, 128);
+        LHelp.Push(buffer, whiteId, 128);
     }
 }
 
@@ -73,7 +73,7 @@ public class CMsgLoginGame : INetMsgBaseC2S
     public override void Serial(BetterList<byte> buffer)
     {
         base.Serial(buffer);
-        LHelp.Push(buffer, (UInt64)userId);
+        LHelp.Push(buffer, userId);
     }
 }
 
@@ -89,11 +89,11 @@ public class CMsgCreateRole : INetMsgBaseC2S
     public override void Serial(BetterList<byte> buffer)
     {
         base.Serial(buffer);
-        LHelp.Push(buffer, (UInt64)userId);
+        LHelp.Push(buffer, userId);
         // Sex and occupation are sent as one byte each.
-        LHelp.Push(buffer, (byte)sex);
-        LHelp.Push(buffer, (byte)occupation);
-        LHelp.Push(buffer, (string)nickName, 128);
+        LHelp.Push(buffer, sex);
+        LHelp.Push(buffer, occupation);
+        LHelp.Push(buffer, nickName, 128);
     }
 }
 public class CMsgSceneLoaded : INetMsgBaseC2S
