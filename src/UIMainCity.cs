@@ -618,7 +618,7 @@ public class UIMainCity : UIBase
         if (CheckCost(1))
         {
             //记录日常任务：升级任务 英雄升级
-            ServiceManager.CheckUserEverydayTask(4, 1);
+            ServiceManager.CheckUserEverydayTask(UserEverydayType.ROLEADD, 1);
             string heroLvStr = string.Format(TextItemManager.getInstance().GetText("herolevelup"));
             MsgHintController.getInstance().DelayHint(heroLvStr, 0.0f);
             ShowEffectCallBack1();
@@ -631,7 +631,7 @@ public class UIMainCity : UIBase
         if (CheckCost(1))
         {
             //记录日常任务：升级任务 英雄升级
-            ServiceManager.CheckUserEverydayTask(4, 1);
+            ServiceManager.CheckUserEverydayTask(UserEverydayType.ROLEADD, 1);
             string heroLvStr = string.Format(TextItemManager.getInstance().GetText("herolevelup"));
             MsgHintController.getInstance().DelayHint(heroLvStr, 0.0f);
             ShowEffectCallBack1();
@@ -673,7 +673,7 @@ public class UIMainCity : UIBase
         if (CheckCost(2))
         {
             //记录日常任务  升级任务 装备强化
-            ServiceManager.CheckUserEverydayTask(3, 1);
+            ServiceManager.CheckUserEverydayTask(UserEverydayType.EQUITADD, 1);
             string equipLvStr = string.Format(TextItemManager.getInstance().GetText("equiplevelup"));
             MsgHintController.getInstance().DelayHint(equipLvStr, 0.0f);
             ShowEffectCallBack1();
@@ -686,7 +686,7 @@ public class UIMainCity : UIBase
         if (CheckCost(2))
         {
             //记录日常任务：升级任务 装备强化
-            ServiceManager.CheckUserEverydayTask(3, 1);
+            ServiceManager.CheckUserEverydayTask(UserEverydayType.EQUITADD, 1);
             string heroLvStr = string.Format(TextItemManager.getInstance().GetText("equiplevelup"));
             MsgHintController.getInstance().DelayHint(heroLvStr, 0.0f);
             ShowEffectCallBack1();
