@@ -75,11 +75,11 @@ public class GameConfigVO : BaseConfigVO {
             }
 
             //armor
-            XmlNodeList xlj = doc.SelectNodes("config/eqpt/field");
+            XmlNodeList eqpt = doc.SelectNodes("config/eqpt/field");
             UpGradeDataList tdataList1 = new UpGradeDataList();
             tdataList1.mDataList = new Dictionary<int, UpGradeData>();
             tdataList1.Type = (int)UpGradType.Type_Equip;
-            foreach (XmlNode node in xlj)
+            foreach (XmlNode node in eqpt)
             {
                 UpGradeData tdata = new UpGradeData();
                 tdata.level = int.Parse(node.Attributes.GetNamedItem("Level").Value);

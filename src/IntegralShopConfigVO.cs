@@ -42,10 +42,10 @@ public class IntegralShopConfigVO : BaseConfigVO
         if (!LocalConfiged)
         {
             mLocaDic = new Dictionary<int, IntegralShopsData>();
-            XmlDocument xmlsure = new XmlDocument();
-            xmlsure.LoadXml(mData);
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(mData);
 
-            XmlNodeList nodeList = xmlsure.SelectNodes("config/integral/field");
+            XmlNodeList nodeList = doc.SelectNodes("config/integral/field");
             foreach (XmlNode node in nodeList)
             {
                 IntegralShopsData data = new IntegralShopsData();

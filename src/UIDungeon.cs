@@ -747,9 +747,9 @@ public class ChapterItem:UIDragItem
 		// award_geted is a '_'-separated list of flags, and the reward's index picks one. A flag
 		// of 0 gives 1 when the required stars exceed the stars earned, otherwise 2. Any other
 		// flag gives 3. A non-numeric flag or an index past the list makes this throw.
-		string[] tfoos = mission.award_geted.Split('_');
+		string[] flags = mission.award_geted.Split('_');
 
-		state = int.Parse(tfoos[index]);
+		state = int.Parse(flags[index]);
 		if(state == 0)
 		{
 			if (stars > maxStar)

@@ -1106,7 +1106,7 @@ public class UIMainCity : UIBase
         DragonNewGiftController.GetInstance().InitUI();
     }
     // 点击幸运军旗
-    private void ClickEvtazaEvent(GameObject go)
+    private void ClickWstnGiftEvent(GameObject go)
     {
         DragonNewGiftController.GetInstance().Id = 1055;
         DragonNewGiftController.GetInstance().InitUI();
@@ -1624,7 +1624,7 @@ public class UIMainCity : UIBase
 
         UIEventListener.Get(mSkillBtn).onClick = ClickSkillEvent;                  //载具技能
         UIEventListener.Get(mQiandiBtn).onClick = ClickQiandiEvent;                //钱笛
-        UIEventListener.Get(mwstngiftBtn).onClick = ClickEvtazaEvent;             //礼包
+        UIEventListener.Get(mwstngiftBtn).onClick = ClickWstnGiftEvent;             //礼包
         UIEventListener.Get(mHeroUpBtn).onClick = ClickHeroUpEvent;                //武将升级
         UIEventListener.Get(mEquipUpBtn).onClick = ClickEquipUpEvent;              //武器升级
         UIEventListener.Get(mMaxUpBtn).onClick = ClickMaxUpEvent;                  //极限升级
