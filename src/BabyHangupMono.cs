@@ -54,6 +54,7 @@ public class BabaHangUpMono : IMonoBase
     public void Init(int _time,UILabel _label,int _id)
     {
         timeremaining = _time;
+        mCurrentTimeMin = LHelp.GetTimeMinute(_time);
         mLabel = _label;
         mId = _id;       
     }
@@ -86,8 +87,8 @@ public class BabaHangUpMono : IMonoBase
     }
 
     /// <summary>
-    /// CurrentTimeMin only changes here. It stays 0 when there is no label and holds its last value
-    /// between refreshes.
+    /// Init sets CurrentTimeMin from the time it is given; after that it only changes here. It holds
+    /// its last value between refreshes, and a countdown without a label keeps Init's value.
     /// </summary>
     private void SetLabel()
     {

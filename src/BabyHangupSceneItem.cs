@@ -309,7 +309,7 @@ public class BabyHangupSceneItem : UIDragItem {
                             //防止时间太短，计算为小于1
                             if (mMono.CurrentTimeMin == 0)
                             {
-                                mCleancdDia = mCfgData.cleannum * LHelp.GetTimeMinute(mObjData.endTime - int.Parse(LHelp.GetTimeStamp(true)));
+                                mCleancdDia = mCfgData.cleannum;
                             }
                         }
                         
@@ -332,7 +332,7 @@ public class BabyHangupSceneItem : UIDragItem {
                             //防止时间太短，计算为小于1
                             if (mMono.CurrentTimeMin == 0)
                             {
-                                mCleancdGold = mCfgData.cleannum * LHelp.GetTimeMinute(mObjData.endTime - int.Parse(LHelp.GetTimeStamp(true)));
+                                mCleancdGold = mCfgData.cleannum;
                             }
                         }
                         if (mCleancdGold != 0)
