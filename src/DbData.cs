@@ -132,6 +132,7 @@ public class DBUserInfoManager
                 List<UserDBData> userTasks = GetTableAllItem("UserTaskTable", dbInstance, oldStuck);
                 List<UserDBData> userGuides = GetTableAllItem("UserGuideStepTable", dbInstance, oldStuck);
                 List<UserDBData> userBabyHangups = GetTableAllItem("UserBabyHangupTable", dbInstance, oldStuck);
+                List<UserDBData> userMissionStars = GetTableAllItem("UserMissionStarTable", dbInstance, oldStuck);
 
                 //转移数据
                 //1.userInfo
@@ -235,6 +236,18 @@ public class DBUserInfoManager
                         datas[i] = "'" + userNewBabyHangups[j].GetData(newTable.Property[i].key).ToString().Replace("'", "''") + "'";
                     }
                     InsertInfo("UserBabyHangupTable", datas, true);
+                }
+
+                newTable = dbStuct.GetTaleStuct("UserMissionStarTable");
+                List<UserDBData> userNewMissionStars = ShiftTableDateFromOldToNew(userMissionStars, oldStuck.GetTaleStuct("UserMissionStarTable"), newTable);
+                for (int j = 0; j < userNewMissionStars.Count; j++)
+                {
+                    datas = new string[newTable.Property.Count];
+                    for (int i = 0; i < newTable.Property.Count; i++)
+                    {
+                        datas[i] = "'" + userNewMissionStars[j].GetData(newTable.Property[i].key).ToString().Replace("'", "''") + "'";
+                    }
+                    InsertInfo("UserMissionStarTable", datas, true);
                 }
                 // The version is recorded only after every table is copied. If copying throws
                 // first, the next launch migrates again and File.Create empties the partial new
