@@ -791,6 +791,7 @@ public class MsgBoxController : IController
 	{
 		this.mText = txt;
 		this.mOkCallBack = okCallBack;
+		this.mCloseCallBack = null;
 		this.mBtnTraType = _btntratype;
 	}
 	/// <summary>
@@ -808,6 +809,7 @@ public class MsgBoxController : IController
 		{
 			this.mOkCallBack = new VoidDelegate(this.OpenGoldUI);
 		}
+		this.mCloseCallBack = null;
 		this.mBtnTraType = _btntratype;
 	}
 	private void OpenGoldUI()

@@ -155,6 +155,34 @@ public class ExpeditionAndHangupTests
 		Assert.Equal(25, Role().GetDiamond());
 	}
 
+	/// <summary>
+	/// The revive box's close handler (lose the fight) is not left behind for the next box: after a
+	/// revival in a fight, No on the finish-now box only closes it, and loses no fight in the city.
+	/// </summary>
+	[Fact]
+	public void NoOnTheFinishNowBoxAfterARevivalOnlyClosesIt()
+	{
+		FightSceneTests.EnterMission1_1();
+		ServiceManager.AddItem(4005, 1);
+		FightSceneTests.CloseEnemyIntro();
+		FightManager.GetInstance().CheckHeroDeadEvent();
+		Game.Do("tap UI Root/Camera/msgboxui/content/CC/btncontinue");
+		Game.Do("tap UI Root/Camera/fightui/content/CT/stop");
+		Game.Do("tap UI Root/Camera/pauseui/content/CC/btnclose");
+		Game.Do("wait 3");
+		Game.Do("tap UI Root/Camera/newsettlementui/content/CC/lose/ui/btnreturn");
+		Game.Do("wait 8");
+		SendPuffToFlowerMeadow();
+
+		Game.Do("tap " + Scenes + "0/btn");
+		Game.Do("tap UI Root/Camera/msgboxui/content/CC/btntre/btnno");
+		Game.Do("wait 3");
+		string screen = Game.Screen();
+		Assert.Contains(Scenes + "0/btn/label \"Finish now\"", screen);
+		Assert.False(IHelp.GetFightOver());
+		Assert.False(IHelp.GetGamePause());
+	}
+
 	[Fact]
 	public void WithoutEnoughDiamondsNeitherACooldownIsClearedNorAFieldBought()
 	{
