@@ -814,11 +814,11 @@ public class MsgBoxController : IController
 	}
 	private void OpenGoldUI()
 	{
-		DiamondShopController.getInstance().InitUi();
+		GoldShopController.getInstance().InitUi();
 	}
 	private void OpenDiaUI()
 	{
-		GoldShopController.getInstance().InitUi();
+		DiamondShopController.getInstance().InitUi();
 	}
 	public string GetContent()
 	{
