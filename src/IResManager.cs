@@ -110,7 +110,7 @@ public class IResManager : MonoBehaviour
 	/// </summary>
 	public Object GetRes(string path, string name)
 	{
-		string key = (name == path || name == ComTool.GetABNameByPath(path)) ? path : path + "/" + name;
+		string key = name == ComTool.GetABNameByPath(path) ? path : path + "/" + name;
 		Object obj;
 		if (!mRes.TryGetValue(key, out obj))
 		{

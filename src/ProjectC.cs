@@ -391,9 +391,8 @@ public class MainCityController : IController
 	{
 		HeroData heroData = ConfigManager.Instance.HeroConfigClass.GetHeroData(hero.npcId);
 		string text = heroData.model;
-		// The model path serves as both resource name and bundle name. The clip lookup below
-		// converts the same path with GetABNameByPath instead.
-		string abName = text;
+		// The bundle is named by the model path's last part, as in the clip lookup below.
+		string abName = ComTool.GetABNameByPath(text);
 		UnityEngine.Object res = IResManager.Instance.GetRes(text, abName);
 		GameObject gameObject = GameObjectTool.Instantiate(res);
 		// Instances are named by hero id, not by the index used as the cache key.
