@@ -862,7 +862,7 @@ public class RoleObject : IBaseObject
         if (npc != null)
         {
             mNpcs.Remove(npc);
-            ServiceManager.DeleteItemInfo(npc.id);
+            ServiceManager.DeleteNpcInfo(npc.id);
         }
     }
 
