@@ -660,6 +660,12 @@ public class DBUserInfoManager
         // The same force rule as InsertInfo. The queued entry holds the caller's arrays.
         if (force)
         {
+            // The inserts queued before it run first, so the row it changes is there.
+            while (mListInsert.Count > 0)
+            {
+                mTimeIndex = mTime;
+                Update();
+            }
             if (mLocalDBInstance.BeginTransaction())
             {
                 mLocalDBInstance.UpdateInto(tableName, cols, colsvalues, selectkey, selectvalue);
@@ -690,6 +696,11 @@ public class DBUserInfoManager
         // given.
         if (force)
         {
+            while (mListInsert.Count > 0)
+            {
+                mTimeIndex = mTime;
+                Update();
+            }
             if (mLocalDBInstance.BeginTransaction())
             {
                 mLocalDBInstance.DeleteItems(tableName, cols, colsvalues);
@@ -757,13 +768,14 @@ public class DBUserInfoManager
                     mLocalDBInstance.EndTransaction();
                 }
             }
-            if (mListUpdate != null && mListUpdate.Count > 0)
+            // Updates and deletes wait for the inserts queued before them, whose rows they change.
+            if (mListUpdate != null && mListUpdate.Count > 0 && mListInsert.Count == 0)
             {
                 DBUpdateData data = mListUpdate[0];
                 mListUpdate.RemoveAt(0);
                 mLocalDBInstance.UpdateInto(data.tableName, data.cols, data.colsvalues, data.selectkey, data.selectvalue);
             }
-            if (mListDelete != null && mListDelete.Count > 0)
+            if (mListDelete != null && mListDelete.Count > 0 && mListInsert.Count == 0)
             {
                 DBDeleteData data = mListDelete[0];
                 mListDelete.RemoveAt(0);

@@ -189,12 +189,16 @@ public class HeroAndPetTests
 
 		Role().AddDiamond(600);
 		Game.Do("tap UI Root/Camera/gift2ui/content/CC/btnok");
-		Game.Do("wait 0.5");
 		Assert.Equal(100 + 100, Role().GetDiamond());
 		Assert.False(Role().GetNpcByNpcId(3000020).isLock);
 		Assert.Contains(Prop + "unlock/level/unfinal/num \"Lv.1\"", Game.Screen());
+		// Levelled up at once, before the unlocked hero's new row has its turn in the write queue.
+		Game.Do("tap " + Prop + "unlock/level/unfinal/btn");
+		Game.Do("wait 0.5");
 
-		Assert.False(Reload().GetNpcByNpcId(3000020).isLock);
+		NpcObject hero = Reload().GetNpcByNpcId(3000020);
+		Assert.False(hero.isLock);
+		Assert.Equal(2, hero.level);
 	}
 
 	[Fact]
