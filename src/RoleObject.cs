@@ -2784,9 +2784,9 @@ public class RoleObject : IBaseObject
     /// <param name="time"></param>
     public void SetLabRank(int round, int time)
     {
-        // An equal round also overwrites the time. SetPassNum and SetPassTime each save
-        // separately.
-        if (passnum <= round )
+        // A record is more rounds, or the same rounds in less time. SetPassNum and SetPassTime
+        // each save separately.
+        if (passnum < round || (passnum == round && time < passtime))
         {
             passnum = round;
 

@@ -299,6 +299,25 @@ public class ExpeditionAndHangupTests
 		Game.Do("wait 5");
 	}
 
+	/// <summary>
+	/// A run to the record's round in more time keeps the record's time (the ranking puts the
+	/// shorter time first).
+	/// </summary>
+	[Fact]
+	public void ASlowerRunToTheSameRoundKeepsTheRecordTime()
+	{
+		Game.StartInMainCity();
+		Role().SetPassNum(1);
+		Role().SetPassTime(1);
+		OpenExpedition();
+		Game.Do("tap " + Lab + "RB/btn");
+		Game.Do("wait 6");
+		ClearARoundAndGiveUp(1);
+		Assert.Contains("settlementlabui/content/CC/panel/round_panel/num \"1\"", Game.Screen());
+		Assert.Equal(1, Role().GetPassNum());
+		Assert.Equal(1, Role().GetPassTime());
+	}
+
 	[Fact]
 	public void WithNoRunLeftTheStartShowsTheHintOrTheVipOffer()
 	{
